@@ -1,0 +1,9 @@
+namespace FirstExperienceController
+{
+	/// <summary>
+	/// Adds nothing; Method is the base no-op.
+	/// </summary>
+	public class ForceToUpdateUIMethodContainer : MethodContainer 
+	{
+	}
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
+
+namespace FirstExperienceController
+{
+    /// <summary>
+    /// Same scheme as the camera changer, using the movement axes and fixed thresholds 0.25, 0.5,
+    /// 0.75 and 1.
+    /// </summary>
+    [RequireComponent(typeof(ProcessTutorialStep))]
+    public class MoveJoystickProcessChanger : MonoBehaviour
+    {
+        ProcessTutorialStep processTutorialStep;
+
+        const string _horizontal = "Horizontal";
+        const string _vertical = "Vertical";
+
+        float _processingSpeed = 0.25f;
+
+        bool movedUp;
+        bool movedRight;
+        bool movedDown;
+        bool movedLeft;
+
+        float currentProcess = 0;
+
+        void Start()
+        {
+            processTutorialStep = GetComponent<ProcessTutorialStep>();
+        }
+
+        void Update()
+        {
+            // Direction is ignored; only total absolute deflection counts.
+            currentProcess += (Mathf.Abs(CrossPlatformInputManager.GetAxis(_horizontal)) + Mathf.Abs(CrossPlatformInputManager.GetAxis(_vertical))) * 0.01f;
+            if (!movedRight && currentProcess >= 0.25f)
+            {
+                processTutorialStep.Progress += _processingSpeed;
+                movedRight = true;
+            }
+            if (!movedLeft && currentProcess >= 0.5f)
+            {
+                processTutorialStep.Progress += _processingSpeed;
+                movedLeft = true;
+            }
+            if (!movedUp && currentProcess >= 0.75f)
+            {
+                processTutorialStep.Progress += _processingSpeed;
+                movedUp = true;
+            }
+            if (!movedDown && currentProcess >= 1f)
+            {
+                processTutorialStep.Progress += _processingSpeed;
+                movedDown = true;
+            }
+        }
+    }
+}
