@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 
-using Holoville.HOTween.Core;
-using Holoville.HOTween;
 
 namespace FirstExperienceController
 {

@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using FirstExperienceController;
+using StandIn;
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The game's scene, as the editor would hold it: the managers, the HUD with its elements, and the
+/// tutorial with its activator. Each object has the components and serialized values its jobs need.
+/// </summary>
+public static class GameScene
+{
+	public static void Build()
+	{
+		GameObject managers = new GameObject("Managers");
+		managers.AddComponent<AppInfo>();
+		managers.AddComponent<TestPause>();
+		FirstExpirienceController tutorials = managers.AddComponent<FirstExpirienceController>();
+		Inspector.Set(tutorials, ("tutorials", new List<Tutorial> { Engine.BuildAsset(BuildTutorial) }));
+		tutorials.tutorialSettings = new[] { new FirstExpirienceController.TutorialActivationSettings { name = "tutorial" } };
+
+		GameObject hud = new GameObject("HUD", typeof(RectTransform));
+		hud.AddComponent<GTAUIManager>();
+		HudElement(hud, "CharAvatar", UIElement.charAvatar);
+		HudElement(hud, "Joystick", UIElement.joystick);
+
+		new GameObject("TutorialActivator").AddComponent<TutorialActivator>();
+	}
+
+	private static GameObject HudElement(GameObject hud, string name, UIElement element)
+	{
+		GameObject widget = new GameObject(name, typeof(RectTransform));
+		widget.transform.SetParent(hud.transform);
+		widget.AddComponent<Image>();
+		widget.AddComponent<UIManagebleElement>().element = element;
+		return widget;
+	}
+
+	/// <summary>
+	/// The tutorial prefab. Its table (TransitionMatrixAsset 0) leads from the tap-anywhere step
+	/// straight to the timer step, whose skip (incorrect1) opens the side step; the side step's
+	/// Continue ends it with none, back to the timer step, whose end has no target and ends the
+	/// tutorial.
+	/// </summary>
+	private static Tutorial BuildTutorial()
+	{
+		Tutorial tutorial = new GameObject("Tutorial").AddComponent<Tutorial>();
+
+		PushAnywhereTutorialStep tapAnywhere = Step<PushAnywhereTutorialStep>(tutorial, "TapAnywhereStep", 0, "tutorial_tap_anywhere");
+		tapAnywhere.buttonsToAllot.Add(UIElement.joystick);
+		Inspector.Set(tapAnywhere, ("activateFade", true));
+
+		EmptyTutorialStep timer = Step<EmptyTutorialStep>(tutorial, "TimerStep", 1, "tutorial_wait_or_skip");
+		Inspector.Set(timer, ("showSkipButton", true));
+		timer.gameObject.AddComponent<TimerEndStep>();
+
+		EmptyTutorialStep side = Step<EmptyTutorialStep>(tutorial, "SideStep", 2, "tutorial_side_step");
+		GameObject continueButton = new GameObject("ContinueButton", typeof(RectTransform));
+		continueButton.transform.SetParent(side.transform);
+		continueButton.AddComponent<Image>();
+		CompleteStepWithMarkMethodContainer backToPausedStep = continueButton.AddComponent<CompleteStepWithMarkMethodContainer>();
+		Inspector.Set(backToPausedStep, ("doneMark", TutorialStepEndingMark.none));
+		UnityEventTools.AddPersistentListener(continueButton.AddComponent<Button>().onClick, backToPausedStep.FireMethod);
+
+		Inspector.Set(tutorial, ("tutorialSteps", new List<TutorialStep> { tapAnywhere, timer, side }));
+		return tutorial;
+	}
+
+	private static T Step<T>(Tutorial tutorial, string name, int index, string message) where T : TutorialStep
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(tutorial.transform);
+		T step = go.AddComponent<T>();
+		step.FSMStateIndex = index;
+		return Inspector.Set(step, ("message", message));
+	}
+}

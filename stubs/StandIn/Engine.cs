@@ -1,0 +1,305 @@
+// Stand-in for the Unity player's own loop, which the host (Play) drives: the scene's roots,
+// Unity's messages in their order, end-of-frame destroys and the touch of this frame.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace StandIn
+{
+	public static class Engine
+	{
+		private static readonly List<GameObject> roots = new List<GameObject>();
+		private static readonly List<Behaviour> behaviours = new List<Behaviour>();
+		private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+		private static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+
+		internal static int loading;
+		private static int buildingAsset;
+
+		internal static int mouseDownFrame = -1;
+
+		internal static bool BuildingAsset
+		{
+			get { return buildingAsset > 0; }
+		}
+
+		/// <summary>The active roots of the scene, in the order they were made.</summary>
+		public static IEnumerable<GameObject> Roots
+		{
+			get { return roots.FindAll(r => r.activeSelf); }
+		}
+
+		/// <summary>
+		/// Builds a scene: its objects are made and wired first, and then each gets Awake and
+		/// OnEnable, as when Unity loads a scene.
+		/// </summary>
+		public static void LoadScene(Action build)
+		{
+			loading++;
+			try
+			{
+				build();
+			}
+			finally
+			{
+				loading--;
+			}
+			foreach (GameObject root in roots.ToArray())
+			{
+				Activate(root);
+			}
+		}
+
+		/// <summary>Builds a prefab or data asset: its objects stay out of the scene.</summary>
+		public static T BuildAsset<T>(Func<T> build)
+		{
+			buildingAsset++;
+			try
+			{
+				return build();
+			}
+			finally
+			{
+				buildingAsset--;
+			}
+		}
+
+		/// <summary>Unloads the scene: every object is destroyed, and time and input start again.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject root in roots.ToArray())
+			{
+				DestroyNow(root);
+			}
+			destroys.Clear();
+			Time.Reset();
+			mouseDownFrame = -1;
+			PlayerPrefs.Reload();
+		}
+
+		/// <summary>A touch on the screen, seen by Input in the next frame.</summary>
+		public static void Touch()
+		{
+			mouseDownFrame = Time.frameCount + 1;
+		}
+
+		/// <summary>One frame: Start where due, Update, LateUpdate, then the destroys that are due.</summary>
+		public static void Frame(float deltaTime)
+		{
+			Time.Advance(deltaTime);
+			Behaviour[] snapshot = behaviours.ToArray();
+			foreach (Behaviour b in snapshot)
+			{
+				if (b.isActiveAndEnabled && !b.started)
+				{
+					b.started = true;
+					Send(b, "Start");
+				}
+			}
+			foreach (string message in new[] { "Update", "LateUpdate" })
+			{
+				foreach (Behaviour b in snapshot)
+				{
+					if (b.started && b.isActiveAndEnabled)
+					{
+						Send(b, message);
+					}
+				}
+			}
+			foreach (KeyValuePair<Object, float> due in destroys.FindAll(d => d.Value <= Time.time))
+			{
+				destroys.Remove(due);
+				DestroyNow(due.Key);
+			}
+		}
+
+		internal static void AddRoot(GameObject go)
+		{
+			if (!go.isAsset)
+			{
+				roots.Add(go);
+			}
+		}
+
+		internal static void RemoveRoot(GameObject go)
+		{
+			roots.Remove(go);
+		}
+
+		/// <summary>Awake and OnEnable for a hierarchy that has just become live, parents first.</summary>
+		internal static void Activate(GameObject go)
+		{
+			if (loading > 0)
+			{
+				return;
+			}
+			foreach (Component c in go.components.ToArray())
+			{
+				if (!go.Live)
+				{
+					return;
+				}
+				Awaken(c);
+			}
+			foreach (Transform child in go.transform.children.ToArray())
+			{
+				if (child.gameObject.activeSelf && go.Live)
+				{
+					Activate(child.gameObject);
+				}
+			}
+		}
+
+		internal static void Awaken(Component c)
+		{
+			Behaviour b = c as Behaviour;
+			if (b == null || loading > 0 || b.destroyed)
+			{
+				return;
+			}
+			if (!b.awoken)
+			{
+				b.awoken = true;
+				behaviours.Add(b);
+				Send(b, "Awake");
+			}
+			EnabledChanged(b);
+		}
+
+		/// <summary>OnDisable for a hierarchy that is no longer live.</summary>
+		internal static void Deactivate(GameObject go)
+		{
+			foreach (Component c in go.components.ToArray())
+			{
+				Behaviour b = c as Behaviour;
+				if (b != null)
+				{
+					EnabledChanged(b);
+				}
+			}
+			foreach (Transform child in go.transform.children.ToArray())
+			{
+				Deactivate(child.gameObject);
+			}
+		}
+
+		/// <summary>Sends OnEnable or OnDisable where the behaviour's running state has changed.</summary>
+		internal static void EnabledChanged(Behaviour b)
+		{
+			if (!b.awoken)
+			{
+				if (b.gameObject.Live)
+				{
+					Awaken(b);
+				}
+				return;
+			}
+			bool running = b.isActiveAndEnabled && !b.destroyed;
+			if (running && !b.onEnabled)
+			{
+				b.onEnabled = true;
+				Send(b, "OnEnable");
+			}
+			else if (!running && b.onEnabled)
+			{
+				b.onEnabled = false;
+				Send(b, "OnDisable");
+			}
+		}
+
+		internal static void DestroyLater(Object obj, float delay)
+		{
+			destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+		}
+
+		private static void DestroyNow(Object obj)
+		{
+			if (obj.destroyed)
+			{
+				return;
+			}
+			GameObject go = obj as GameObject;
+			if (go == null)
+			{
+				DestroyComponent((Component)obj);
+				return;
+			}
+			foreach (Transform child in go.transform.children.ToArray())
+			{
+				DestroyNow(child.gameObject);
+			}
+			foreach (Component c in go.components.ToArray())
+			{
+				DestroyComponent(c);
+			}
+			go.destroyed = true;
+			if (go.transform.parent != null)
+			{
+				go.transform.parent.children.Remove(go.transform);
+			}
+			roots.Remove(go);
+		}
+
+		private static void DestroyComponent(Component c)
+		{
+			Behaviour b = c as Behaviour;
+			if (b != null)
+			{
+				if (b.onEnabled)
+				{
+					b.onEnabled = false;
+					Send(b, "OnDisable");
+				}
+				if (b.awoken)
+				{
+					Send(b, "OnDestroy");
+				}
+				behaviours.Remove(b);
+			}
+			c.destroyed = true;
+			c.gameObject.components.Remove(c);
+		}
+
+		/// <summary>Calls a Unity message by name, if the behaviour has one; as in Unity, an exception is logged and the loop goes on.</summary>
+		internal static void Send(Object target, string message, params object[] args)
+		{
+			MethodInfo method = FindMessage(target.GetType(), message, args.Length);
+			if (method == null)
+			{
+				return;
+			}
+			try
+			{
+				method.Invoke(target, args.Length == 0 ? null : args);
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException);
+			}
+		}
+
+		private static MethodInfo FindMessage(Type type, string message, int argCount)
+		{
+			string key = type.FullName + "." + message + "/" + argCount;
+			MethodInfo found;
+			if (!messages.TryGetValue(key, out found))
+			{
+				for (Type t = type; found == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+				{
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (m.Name == message && m.GetParameters().Length == argCount)
+						{
+							found = m;
+							break;
+						}
+					}
+				}
+				messages[key] = found;
+			}
+			return found;
+		}
+	}
+}

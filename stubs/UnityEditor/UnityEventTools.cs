@@ -1,0 +1,14 @@
+// Stand-in for Unity's editor API UnityEditor.Events.UnityEventTools: the scene and prefab builders
+// wire events with it as the editor would.
+using UnityEngine.Events;
+
+namespace UnityEditor.Events
+{
+	public static class UnityEventTools
+	{
+		public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call)
+		{
+			unityEvent.persistent.Add(call);
+		}
+	}
+}

@@ -1,0 +1,58 @@
+// Stand-in for Unity's UnityEvent: persistent listeners (those the editor wires, which survive
+// Instantiate) are called first, then the listeners added at run time.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	[Serializable]
+	public abstract class UnityEventBase
+	{
+		internal readonly List<Delegate> persistent = new List<Delegate>();
+
+		protected readonly List<Delegate> runtime = new List<Delegate>();
+
+		/// <summary>Removes the listeners added at run time; persistent ones stay, as in Unity.</summary>
+		public void RemoveAllListeners()
+		{
+			runtime.Clear();
+		}
+
+		protected List<Delegate> Listeners()
+		{
+			List<Delegate> all = new List<Delegate>(persistent);
+			all.AddRange(runtime);
+			return all;
+		}
+
+		internal UnityEventBase Copy(Func<Object, Object> repoint)
+		{
+			UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+			foreach (Delegate call in persistent)
+			{
+				Object target = call.Target as Object;
+				copy.persistent.Add(ReferenceEquals(target, null) ? call : Delegate.CreateDelegate(call.GetType(), repoint(target), call.Method));
+			}
+			return copy;
+		}
+	}
+
+	[Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		public void AddListener(UnityAction call)
+		{
+			runtime.Add(call);
+		}
+
+		public void Invoke()
+		{
+			foreach (Delegate call in Listeners())
+			{
+				((UnityAction)call)();
+			}
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in holds one scene for the whole process, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh start of the game for one test: its own PlayerPrefs file, the scene that Play builds,
+/// and the host's commands, with what the game prints.
+/// </summary>
+public sealed class Play : IDisposable
+{
+	private readonly StringWriter output = new StringWriter();
+	private readonly TextWriter console = Console.Out;
+	private readonly Host host;
+
+	public readonly string PrefsFile = Path.GetTempFileName();
+
+	public Play()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", PrefsFile);
+		Console.SetOut(output);
+		host = new Host(output);
+		Start();
+	}
+
+	/// <summary>
+	/// Starts the game again, as a new run with the same PlayerPrefs file.
+	/// </summary>
+	public void Start()
+	{
+		Engine.Reset();
+		Engine.LoadScene(GameScene.Build);
+	}
+
+	/// <summary>
+	/// Runs the commands and returns what the game printed meanwhile.
+	/// </summary>
+	public string Run(params string[] commands)
+	{
+		output.GetStringBuilder().Clear();
+		foreach (string command in commands)
+		{
+			host.Run(command);
+		}
+		return output.ToString();
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		File.Delete(PrefsFile);
+	}
+}

@@ -1,0 +1,73 @@
+using System.IO;
+using FirstExperienceController;
+using Xunit;
+
+public class TutorialTests
+{
+	private const string SkipButton = "ShortTutorialUI(Clone)/SkipButton";
+	private const string SkipStepButton = "ShortTutorialUI(Clone)/SkipStepButton";
+	private const string ContinueButton = "Tutorial(Clone)/SideStep/ContinueButton";
+
+	[Fact]
+	public void TutorialRunsItsStepsReportsThemAndIsNotStartedAgain()
+	{
+		using (Play play = new Play())
+		{
+			string shown = play.Run("wait 1", "show");
+			Assert.Contains("Tap anywhere to begin.", shown);
+			Assert.Contains("AllotLayer\n    Joystick(Clone) [image]", shown.Replace("\r", ""));
+
+			shown = play.Run("tap", "show");
+			Assert.Contains("[Analytics] T_comp_Tutorial_st_0_do_1", shown);
+			Assert.Contains("[Firebase] T_comp_Tutorial_st_0_do_1", shown);
+			Assert.Contains("Wait a moment, tap the screen, or press Skip.", shown);
+			Assert.DoesNotContain("Joystick(Clone)", shown);
+
+			shown = play.Run("tap " + SkipButton, "show");
+			Assert.Contains("You skipped ahead. Press Continue to go back.", shown);
+			Assert.DoesNotContain("SkipStepButton", shown);
+			Assert.DoesNotContain("T_comp", shown);
+
+			shown = play.Run("tap " + ContinueButton, "show");
+			Assert.Contains("T_comp_Tutorial_st_2_do_1", shown);
+			Assert.Contains("Wait a moment, tap the screen, or press Skip.", shown);
+
+			shown = play.Run("wait 4", "show", "quit");
+			Assert.Contains("T_comp_Tutorial_st_1_do_1", shown);
+			Assert.Contains("[Analytics] T_comp_all_Tutorial_st_1", shown);
+			Assert.DoesNotContain("ShortTutorialUI", shown);
+			Assert.Contains("TutorialNumber0\t1", File.ReadAllText(play.PrefsFile));
+
+			play.Start();
+			shown = play.Run("wait 1", "show");
+			Assert.DoesNotContain("Tutorial", shown);
+		}
+	}
+
+	[Fact]
+	public void TapAnywhereEndsTheTimerStepWithItsMark()
+	{
+		using (Play play = new Play())
+		{
+			play.Run("wait 1", "tap");
+			string shown = play.Run("tap " + SkipStepButton, "show");
+			Assert.Contains("T_comp_all_Tutorial_st_1", shown);
+			Assert.DoesNotContain("ShortTutorialUI", shown);
+		}
+	}
+
+	[Fact]
+	public void DisabledTutorialCountsAsFinishedAndIsSavedSo()
+	{
+		using (Play play = new Play())
+		{
+			FirstExpirienceController.Instance.tutorialSettings[0].enabled = false;
+			Assert.True(FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial));
+			Assert.False(FirstExpirienceController.Instance.StartTutorial(TutorialType.tutorial));
+			Assert.DoesNotContain("ShortTutorialUI", play.Run("wait 1", "show", "quit"));
+
+			play.Start();
+			Assert.True(FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial));
+		}
+	}
+}
