@@ -128,6 +128,19 @@ namespace StandIn
 			roots.Remove(go);
 		}
 
+		/// <summary>Sends the messages of a hierarchy that has become live, or is no longer.</summary>
+		internal static void LiveChanged(GameObject go, bool wasLive)
+		{
+			if (go.Live && !wasLive)
+			{
+				Activate(go);
+			}
+			else if (wasLive && !go.Live)
+			{
+				Deactivate(go);
+			}
+		}
+
 		/// <summary>Awake and OnEnable for a hierarchy that has just become live, parents first.</summary>
 		internal static void Activate(GameObject go)
 		{

@@ -65,14 +65,7 @@ namespace UnityEngine
 			}
 			bool wasLive = Live;
 			active = value;
-			if (Live && !wasLive)
-			{
-				Engine.Activate(this);
-			}
-			else if (wasLive && !Live)
-			{
-				Engine.Deactivate(this);
-			}
+			Engine.LiveChanged(this, wasLive);
 		}
 
 		public T AddComponent<T>() where T : Component
@@ -94,14 +87,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
-			foreach (Component c in components)
-			{
-				if (c is T && !c.destroyed)
-				{
-					return (T)(object)c;
-				}
-			}
-			return default(T);
+			return (T)(object)GetComponent(typeof(T));
 		}
 
 		public Component GetComponent(Type type)

@@ -50,14 +50,7 @@ namespace UnityEngine
 			{
 				Engine.AddRoot(gameObject);
 			}
-			if (gameObject.Live && !wasLive)
-			{
-				Engine.Activate(gameObject);
-			}
-			else if (wasLive && !gameObject.Live)
-			{
-				Engine.Deactivate(gameObject);
-			}
+			Engine.LiveChanged(gameObject, wasLive);
 		}
 
 		/// <summary>Finds a child by name or by a path of names such as "Bar/Text"; inactive children count.</summary>
