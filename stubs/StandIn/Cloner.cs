@@ -34,10 +34,7 @@ namespace StandIn
 			{
 				Engine.loading--;
 			}
-			if (copy.Live)
-			{
-				Engine.Activate(copy);
-			}
+			Engine.LiveChanged(copy);
 			return map[original];
 		}
 

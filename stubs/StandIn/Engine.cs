@@ -48,7 +48,7 @@ namespace StandIn
 			}
 			foreach (GameObject root in roots.ToArray())
 			{
-				Activate(root);
+				LiveChanged(root);
 			}
 		}
 
@@ -128,21 +128,11 @@ namespace StandIn
 			roots.Remove(go);
 		}
 
-		/// <summary>Sends the messages of a hierarchy that has become live, or is no longer.</summary>
-		internal static void LiveChanged(GameObject go, bool wasLive)
-		{
-			if (go.Live && !wasLive)
-			{
-				Activate(go);
-			}
-			else if (wasLive && !go.Live)
-			{
-				Deactivate(go);
-			}
-		}
-
-		/// <summary>Awake and OnEnable for a hierarchy that has just become live, parents first.</summary>
-		internal static void Activate(GameObject go)
+		/// <summary>
+		/// Sends Awake, OnEnable or OnDisable, parents first, wherever a behaviour's running state in
+		/// this hierarchy differs from what its messages last told it.
+		/// </summary>
+		internal static void LiveChanged(GameObject go)
 		{
 			if (loading > 0)
 			{
@@ -150,18 +140,15 @@ namespace StandIn
 			}
 			foreach (Component c in go.components.ToArray())
 			{
-				if (!go.Live)
+				Behaviour b = c as Behaviour;
+				if (b != null)
 				{
-					return;
+					EnabledChanged(b);
 				}
-				Awaken(c);
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 			{
-				if (child.gameObject.activeSelf && go.Live)
-				{
-					Activate(child.gameObject);
-				}
+				LiveChanged(child.gameObject);
 			}
 		}
 
@@ -179,23 +166,6 @@ namespace StandIn
 				Send(b, "Awake");
 			}
 			EnabledChanged(b);
-		}
-
-		/// <summary>OnDisable for a hierarchy that is no longer live.</summary>
-		internal static void Deactivate(GameObject go)
-		{
-			foreach (Component c in go.components.ToArray())
-			{
-				Behaviour b = c as Behaviour;
-				if (b != null)
-				{
-					EnabledChanged(b);
-				}
-			}
-			foreach (Transform child in go.transform.children.ToArray())
-			{
-				Deactivate(child.gameObject);
-			}
 		}
 
 		/// <summary>Sends OnEnable or OnDisable where the behaviour's running state has changed.</summary>

@@ -65,7 +65,10 @@ namespace UnityEngine
 			}
 			bool wasLive = Live;
 			active = value;
-			Engine.LiveChanged(this, wasLive);
+			if (Live != wasLive)
+			{
+				Engine.LiveChanged(this);
+			}
 		}
 
 		public T AddComponent<T>() where T : Component

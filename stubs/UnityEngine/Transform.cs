@@ -50,7 +50,10 @@ namespace UnityEngine
 			{
 				Engine.AddRoot(gameObject);
 			}
-			Engine.LiveChanged(gameObject, wasLive);
+			if (gameObject.Live != wasLive)
+			{
+				Engine.LiveChanged(gameObject);
+			}
 		}
 
 		/// <summary>Finds a child by name or by a path of names such as "Bar/Text"; inactive children count.</summary>
