@@ -13,7 +13,21 @@ namespace StandIn
 {
 	internal static class Cloner
 	{
-		internal static Object Instantiate(Object original, Transform parent)
+		/// <summary>A copy placed at the world position and rotation, under the parent.</summary>
+		internal static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace, Vector3 position, Quaternion rotation)
+		{
+			Object copy = Instantiate(original, parent, instantiateInWorldSpace);
+			Transform transform = copy is GameObject ? ((GameObject)copy).transform : ((Component)copy).transform;
+			transform.position = position;
+			transform.rotation = rotation;
+			return copy;
+		}
+
+		/// <summary>
+		/// A copy under the parent: in world space it keeps the original's world position, rotation and
+		/// scale, otherwise its local ones.
+		/// </summary>
+		internal static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace = false)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -28,7 +42,7 @@ namespace StandIn
 					CopyFields(c, map[c], map);
 				}
 				copy.name = source.name + "(Clone)";
-				copy.transform.SetParent(parent);
+				copy.transform.SetParent(parent, instantiateInWorldSpace);
 			}
 			finally
 			{
@@ -42,8 +56,11 @@ namespace StandIn
 		{
 			GameObject copy = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
 			copy.SetActive(source.activeSelf);
+			copy.tag = source.tag;
+			copy.layer = source.layer;
 			map[source] = copy;
 			map[source.transform] = copy.transform;
+			sources.Add(source.transform);
 			foreach (Component c in source.components)
 			{
 				if (!(c is Transform))

@@ -1,6 +1,8 @@
 // Stand-in for the Unity player's own loop, which the host (Play) drives: the scene's roots,
-// Unity's messages in their order, end-of-frame destroys and the touch of this frame.
+// Unity's messages in their order, fixed steps, coroutines and invokes, end-of-frame destroys,
+// scene loads, and the touch and keys of this frame.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -14,11 +16,18 @@ namespace StandIn
 		private static readonly List<Behaviour> behaviours = new List<Behaviour>();
 		private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
 		private static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+		private static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		private static readonly List<Invocation> invocations = new List<Invocation>();
+		private static readonly Dictionary<KeyCode, int> keyDownFrames = new Dictionary<KeyCode, int>();
+		private static bool sceneLoadDue;
 
 		internal static int loading;
 		private static int buildingAsset;
 
 		internal static int mouseDownFrame = -1;
+
+		/// <summary>Builds the scene that SceneManager.LoadScene loads; the host sets it.</summary>
+		public static Action SceneLoader;
 
 		internal static bool BuildingAsset
 		{
@@ -69,14 +78,22 @@ namespace StandIn
 		/// <summary>Unloads the scene: every object is destroyed, and time and input start again.</summary>
 		public static void Reset()
 		{
+			UnloadScene();
+			Time.Reset();
+			mouseDownFrame = -1;
+			keyDownFrames.Clear();
+			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.Reset();
+			sceneLoadDue = false;
+			PlayerPrefs.Reload();
+		}
+
+		private static void UnloadScene()
+		{
 			foreach (GameObject root in roots.ToArray())
 			{
 				DestroyNow(root);
 			}
 			destroys.Clear();
-			Time.Reset();
-			mouseDownFrame = -1;
-			PlayerPrefs.Reload();
 		}
 
 		/// <summary>A touch on the screen, seen by Input in the next frame.</summary>
@@ -85,7 +102,23 @@ namespace StandIn
 			mouseDownFrame = Time.frameCount + 1;
 		}
 
-		/// <summary>One frame: Start where due, Update, LateUpdate, then the destroys that are due.</summary>
+		/// <summary>A key pressed on the keyboard, seen by Input in the next frame.</summary>
+		public static void PressKey(KeyCode key)
+		{
+			keyDownFrames[key] = Time.frameCount + 1;
+		}
+
+		internal static bool KeyDown(KeyCode key)
+		{
+			int frame;
+			return keyDownFrames.TryGetValue(key, out frame) && frame == Time.frameCount;
+		}
+
+		/// <summary>
+		/// One frame: Start where due; the fixed steps that scaled time has reached (FixedUpdate, physics,
+		/// WaitForFixedUpdate); Update, invokes and coroutines; LateUpdate; WaitForEndOfFrame; then the
+		/// destroys that are due and a scene load that was asked for.
+		/// </summary>
 		public static void Frame(float deltaTime)
 		{
 			Time.Advance(deltaTime);
@@ -98,20 +131,134 @@ namespace StandIn
 					Send(b, "Start");
 				}
 			}
-			foreach (string message in new[] { "Update", "LateUpdate" })
+			while (Time.BeginFixedStep())
 			{
-				foreach (Behaviour b in snapshot)
-				{
-					if (b.started && b.isActiveAndEnabled)
-					{
-						Send(b, message);
-					}
-				}
+				SendAll(snapshot, "FixedUpdate");
+				PhysicsWorld.Step(Time.fixedDeltaTime);
+				RunCoroutines(Coroutine.Phase.FixedUpdate);
+				Time.EndFixedStep();
 			}
+			SendAll(snapshot, "Update");
+			RunInvocations();
+			RunCoroutines(Coroutine.Phase.Update);
+			SendAll(snapshot, "LateUpdate");
+			RunCoroutines(Coroutine.Phase.EndOfFrame);
 			foreach (KeyValuePair<Object, float> due in destroys.FindAll(d => d.Value <= Time.time))
 			{
 				destroys.Remove(due);
 				DestroyNow(due.Key);
+			}
+			if (sceneLoadDue)
+			{
+				sceneLoadDue = false;
+				UnloadScene();
+				LoadScene(SceneLoader);
+			}
+		}
+
+		private static void SendAll(Behaviour[] snapshot, string message)
+		{
+			foreach (Behaviour b in snapshot)
+			{
+				if (b.started && b.isActiveAndEnabled)
+				{
+					Send(b, message);
+				}
+			}
+		}
+
+		/// <summary>Asks for the scene to be built again at the end of this frame.</summary>
+		internal static void LoadSceneLater()
+		{
+			if (SceneLoader == null)
+			{
+				Debug.LogError("No scene loader is set: the scene can't be loaded.");
+				return;
+			}
+			sceneLoadDue = true;
+		}
+
+		/// <summary>Runs a new coroutine up to its first yield; it goes on while its object stays active.</summary>
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			if (!owner.gameObject.Live)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				return null;
+			}
+			Coroutine coroutine = new Coroutine(owner, routine);
+			coroutines.Add(coroutine);
+			coroutine.Step();
+			if (coroutine.done)
+			{
+				coroutines.Remove(coroutine);
+			}
+			return coroutine;
+		}
+
+		internal static void StopCoroutine(Coroutine coroutine)
+		{
+			coroutine.done = true;
+			coroutines.Remove(coroutine);
+		}
+
+		private static void StopCoroutines(Predicate<Coroutine> match)
+		{
+			foreach (Coroutine c in coroutines.FindAll(match))
+			{
+				StopCoroutine(c);
+			}
+		}
+
+		private static void RunCoroutines(Coroutine.Phase phase)
+		{
+			foreach (Coroutine c in coroutines.ToArray())
+			{
+				if (!c.done && c.Due(phase))
+				{
+					c.Step();
+					if (c.done)
+					{
+						coroutines.Remove(c);
+					}
+				}
+			}
+		}
+
+		private sealed class Invocation
+		{
+			internal MonoBehaviour owner;
+			internal string method;
+			internal float time;
+			internal float repeatRate;
+		}
+
+		/// <summary>Calls the method after delay seconds of game time, and then every repeatRate seconds if that is above 0.</summary>
+		internal static void Invoke(MonoBehaviour owner, string method, float delay, float repeatRate)
+		{
+			invocations.Add(new Invocation { owner = owner, method = method, time = Time.time + delay, repeatRate = repeatRate });
+		}
+
+		private static void RunInvocations()
+		{
+			foreach (Invocation i in invocations.ToArray())
+			{
+				if (i.time > Time.time || !invocations.Contains(i))
+				{
+					continue;
+				}
+				if (i.repeatRate > 0f)
+				{
+					i.time += i.repeatRate;
+				}
+				else
+				{
+					invocations.Remove(i);
+				}
+				if (!Send(i.owner, i.method))
+				{
+					Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
+				}
 			}
 		}
 
@@ -137,6 +284,10 @@ namespace StandIn
 			if (loading > 0)
 			{
 				return;
+			}
+			if (!go.Live)
+			{
+				StopCoroutines(c => ReferenceEquals(c.owner.gameObject, go));
 			}
 			foreach (Component c in go.components.ToArray())
 			{
@@ -240,18 +391,23 @@ namespace StandIn
 					Send(b, "OnDestroy");
 				}
 				behaviours.Remove(b);
+				StopCoroutines(co => ReferenceEquals(co.owner, b));
+				invocations.RemoveAll(i => ReferenceEquals(i.owner, b));
 			}
 			c.destroyed = true;
 			c.gameObject.components.Remove(c);
 		}
 
-		/// <summary>Calls a Unity message by name, if the behaviour has one; as in Unity, an exception is logged and the loop goes on.</summary>
-		internal static void Send(Object target, string message, params object[] args)
+		/// <summary>
+		/// Calls a Unity message by name, if the behaviour has one, and tells whether it had; as in Unity,
+		/// an exception is logged and the loop goes on.
+		/// </summary>
+		internal static bool Send(Object target, string message, params object[] args)
 		{
 			MethodInfo method = FindMessage(target.GetType(), message, args.Length);
 			if (method == null)
 			{
-				return;
+				return false;
 			}
 			try
 			{
@@ -261,9 +417,10 @@ namespace StandIn
 			{
 				Debug.LogException(e.InnerException);
 			}
+			return true;
 		}
 
-		private static MethodInfo FindMessage(Type type, string message, int argCount)
+		internal static MethodInfo FindMessage(Type type, string message, int argCount)
 		{
 			string key = type.FullName + "." + message + "/" + argCount;
 			MethodInfo found;

@@ -10,5 +10,10 @@ namespace UnityEditor.Events
 		{
 			unityEvent.persistent.Add(call);
 		}
+
+		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call)
+		{
+			unityEvent.persistent.Add(call);
+		}
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's GameObject: the hierarchy's nodes, their active state and components.
+// Stand-in for Unity's GameObject: the hierarchy's nodes, their active state, tags, components and
+// messages.
 using System;
 using System.Collections.Generic;
 using StandIn;
@@ -13,6 +14,11 @@ namespace UnityEngine
 		internal readonly bool isAsset;
 
 		private bool active = true;
+
+		public string tag { get; set; } = "Untagged";
+
+		/// <summary>The physics layer, which a Raycast's layer mask filters.</summary>
+		public int layer { get; set; }
 
 		public Transform transform { get; private set; }
 
@@ -71,13 +77,91 @@ namespace UnityEngine
 			}
 		}
 
+		public bool CompareTag(string tag)
+		{
+			return this.tag == tag;
+		}
+
+		/// <summary>An active object of the scene with the tag, or null.</summary>
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			foreach (GameObject root in Engine.Roots)
+			{
+				GameObject found = root.FindWithTagInChildren(tag);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		public static GameObject FindWithTag(string tag)
+		{
+			return FindGameObjectWithTag(tag);
+		}
+
+		private GameObject FindWithTagInChildren(string tag)
+		{
+			if (!active)
+			{
+				return null;
+			}
+			if (CompareTag(tag))
+			{
+				return this;
+			}
+			foreach (Transform child in transform.children)
+			{
+				GameObject found = child.gameObject.FindWithTagInChildren(tag);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>Calls the method on every MonoBehaviour of the object that has it.</summary>
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			bool received = false;
+			foreach (Component c in components.ToArray())
+			{
+				if (c is MonoBehaviour)
+				{
+					received |= value == null ? Engine.Send(c, methodName) : Engine.Send(c, methodName, new object[] { value });
+				}
+			}
+			if (!received && options == SendMessageOptions.RequireReceiver)
+			{
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			}
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			SendMessage(methodName, null, options);
+		}
+
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
 		}
 
+		/// <summary>Adds the component, after the components that its RequireComponent attributes name and the object lacks.</summary>
 		public Component AddComponent(Type type)
 		{
+			foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				foreach (Type required in require.types)
+				{
+					if (!typeof(Transform).IsAssignableFrom(required) && GetComponent(required) == null)
+					{
+						AddComponent(required);
+					}
+				}
+			}
 			Component component = (Component)Activator.CreateInstance(type, true);
 			component.gameObject = this;
 			components.Add(component);
@@ -124,6 +208,13 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		/// <summary>The first such component on this active object or its active children, depth first.</summary>
+		public T GetComponentInChildren<T>()
+		{
+			T[] found = GetComponentsInChildren<T>();
+			return found.Length > 0 ? found[0] : default(T);
+		}
+
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> result = new List<T>();
@@ -143,5 +234,11 @@ namespace UnityEngine
 				child.gameObject.CollectInChildren(result, includeInactive);
 			}
 		}
+	}
+
+	public enum SendMessageOptions
+	{
+		RequireReceiver,
+		DontRequireReceiver
 	}
 }

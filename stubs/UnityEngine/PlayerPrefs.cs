@@ -50,6 +50,11 @@ namespace UnityEngine
 			Values[key] = value.ToString();
 		}
 
+		public static void DeleteAll()
+		{
+			Values.Clear();
+		}
+
 		public static void Save()
 		{
 			List<string> lines = new List<string>();

@@ -7,6 +7,8 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 
+	public delegate void UnityAction<T0>(T0 arg0);
+
 	[Serializable]
 	public abstract class UnityEventBase
 	{
@@ -47,11 +49,40 @@ namespace UnityEngine.Events
 			runtime.Add(call);
 		}
 
+		/// <summary>Removes a listener added at run time; persistent ones stay, as in Unity.</summary>
+		public void RemoveListener(UnityAction call)
+		{
+			runtime.Remove(call);
+		}
+
 		public void Invoke()
 		{
 			foreach (Delegate call in Listeners())
 			{
 				((UnityAction)call)();
+			}
+		}
+	}
+
+	[Serializable]
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0> call)
+		{
+			runtime.Add(call);
+		}
+
+		/// <summary>Removes a listener added at run time; persistent ones stay, as in Unity.</summary>
+		public void RemoveListener(UnityAction<T0> call)
+		{
+			runtime.Remove(call);
+		}
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (Delegate call in Listeners())
+			{
+				((UnityAction<T0>)call)(arg0);
 			}
 		}
 	}

@@ -9,10 +9,49 @@ namespace UnityEngine.UI
 	{
 		/// <summary>Whether a touch stops at this graphic; when false, it reaches nothing here.</summary>
 		public bool raycastTarget = true;
+
+		[SerializeField]
+		private Color m_Color = Color.white;
+
+		public Color color
+		{
+			get { return m_Color; }
+			set { m_Color = value; }
+		}
 	}
 
 	public class Image : Graphic
 	{
+		[SerializeField]
+		private Sprite m_Sprite;
+
+		[SerializeField]
+		private float m_FillAmount = 1f;
+
+		public Sprite sprite
+		{
+			get { return m_Sprite; }
+			set { m_Sprite = value; }
+		}
+
+		/// <summary>The shown part of a filled image, kept between 0 and 1.</summary>
+		public float fillAmount
+		{
+			get { return m_FillAmount; }
+			set { m_FillAmount = Mathf.Clamp01(value); }
+		}
+	}
+
+	public class RawImage : Graphic
+	{
+		[SerializeField]
+		private Texture m_Texture;
+
+		public Texture texture
+		{
+			get { return m_Texture; }
+			set { m_Texture = value; }
+		}
 	}
 
 	public class Text : Graphic
@@ -43,5 +82,51 @@ namespace UnityEngine.UI
 			get { return m_OnClick; }
 			set { m_OnClick = value; }
 		}
+	}
+
+	public class Slider : Selectable
+	{
+		[SerializeField]
+		private float m_MinValue;
+
+		[SerializeField]
+		private float m_MaxValue = 1f;
+
+		[SerializeField]
+		private float m_Value;
+
+		/// <summary>Kept between minValue and maxValue.</summary>
+		public float value
+		{
+			get { return m_Value; }
+			set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
+		}
+
+		/// <summary>Setting it clamps the value again, as in Unity.</summary>
+		public float maxValue
+		{
+			get { return m_MaxValue; }
+			set
+			{
+				m_MaxValue = value;
+				this.value = m_Value;
+			}
+		}
+	}
+
+	public class ContentSizeFitter : MonoBehaviour
+	{
+	}
+
+	public class HorizontalLayoutGroup : MonoBehaviour
+	{
+	}
+
+	public class VerticalLayoutGroup : MonoBehaviour
+	{
+	}
+
+	public class ToggleGroup : MonoBehaviour
+	{
 	}
 }
