@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// The game's scene, as the editor would hold it: the managers, the HUD with its elements, and the
 /// tutorial with its activator. Each object has the components and serialized values its jobs need.
 /// </summary>
-public static class GameScene
+public static partial class GameScene
 {
 	public static void Build()
 	{
@@ -24,8 +24,14 @@ public static class GameScene
 		hud.AddComponent<GTAUIManager>();
 		HudElement(hud, "CharAvatar", UIElement.charAvatar);
 		HudElement(hud, "Joystick", UIElement.joystick);
+		BuildServices(managers, hud);
+		BuildHero(hud);
+		BuildMap(hud);
+		BuildMarket(hud);
 
+		BuildTutorialPanels();
 		new GameObject("TutorialActivator").AddComponent<TutorialActivator>();
+		BuildCrossPromo();
 	}
 
 	private static GameObject HudElement(GameObject hud, string name, UIElement element)
@@ -40,8 +46,9 @@ public static class GameScene
 	/// <summary>
 	/// The tutorial prefab. Its table (TransitionMatrixAsset 0) leads from the tap-anywhere step
 	/// straight to the timer step, whose skip (incorrect1) opens the side step; the side step's
-	/// Continue ends it with none, back to the timer step, whose end has no target and ends the
-	/// tutorial.
+	/// Continue ends it with none, back to the timer step, whose end leads on to the panel steps
+	/// (PanelSteps). A skip of the panel steps (incorrect1) opens the skip panel, step 8, whose visit
+	/// is reported when the tutorial ends.
 	/// </summary>
 	private static Tutorial BuildTutorial()
 	{
@@ -63,7 +70,9 @@ public static class GameScene
 		Inspector.Set(backToPausedStep, ("doneMark", TutorialStepEndingMark.none));
 		UnityEventTools.AddPersistentListener(continueButton.AddComponent<Button>().onClick, backToPausedStep.FireMethod);
 
-		Inspector.Set(tutorial, ("tutorialSteps", new List<TutorialStep> { tapAnywhere, timer, side }));
+		List<TutorialStep> steps = new List<TutorialStep> { tapAnywhere, timer, side };
+		steps.AddRange(PanelSteps(tutorial));
+		Inspector.Set(tutorial, ("tutorialSteps", steps), ("analyticsSearchStep", 8));
 		return tutorial;
 	}
 

@@ -5,10 +5,13 @@ using System.IO;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.Characters.ThirdPerson;
+using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
 /// The player's part: each command stands for the player's touches or the passing of time, and
-/// runs the frames that follow. The commands: wait S, tap [PATH], show [PATH], quit.
+/// runs the frames that follow. The commands: wait S, tap [PATH], key NAME, axis NAME VALUE, press NAME,
+/// release NAME, send PATH METHOD [ARG], state PATH enter|exit [STATE], show [PATH], quit.
 /// </summary>
 public class Host
 {
@@ -38,6 +41,36 @@ public class Host
 			case "tap":
 				Tap(argument);
 				break;
+			case "key":
+				// A keyboard key, such as M: pressed in the next frame, which runs.
+				KeyCode key;
+				if (Enum.TryParse(argument, out key))
+				{
+					Engine.PressKey(key);
+					Engine.Frame(FrameTime);
+				}
+				else
+				{
+					output.WriteLine("unknown key: " + argument);
+				}
+				break;
+			case "axis":
+				Axis(argument);
+				break;
+			case "press":
+				Press(argument);
+				break;
+			case "release":
+				// A virtual button let go of: up in the next frame, which runs.
+				CrossPlatformInputManager.SetButtonUp(argument);
+				Engine.Frame(FrameTime);
+				break;
+			case "send":
+				Send(argument);
+				break;
+			case "state":
+				State(argument);
+				break;
 			case "show":
 				Show(argument);
 				break;
@@ -50,6 +83,88 @@ public class Host
 				break;
 		}
 		return true;
+	}
+
+	/// <summary>
+	/// Holds a virtual joystick axis, such as Vertical, at a value from -1 to 1, until the next axis command.
+	/// </summary>
+	private void Axis(string argument)
+	{
+		string[] words = (argument ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		float value;
+		if (words.Length != 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+		{
+			output.WriteLine("usage: axis NAME VALUE");
+			return;
+		}
+		CrossPlatformInputManager.SetAxis(words[0], value);
+	}
+
+	/// <summary>
+	/// A virtual button, such as Jump, pressed (down in the next frame, which runs) and held until
+	/// released. A button still held is first let go of, as a finger lifts before it touches again.
+	/// </summary>
+	private void Press(string name)
+	{
+		if (CrossPlatformInputManager.GetButton(name))
+		{
+			CrossPlatformInputManager.SetButtonUp(name);
+			Engine.Frame(FrameTime);
+		}
+		CrossPlatformInputManager.SetButtonDown(name);
+		Engine.Frame(FrameTime);
+	}
+
+	/// <summary>
+	/// An engine message with an optional argument (a number or a word) to the object at the path, as
+	/// the animation system sends animation events; a frame runs.
+	/// </summary>
+	private void Send(string argument)
+	{
+		string[] words = (argument ?? string.Empty).Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		GameObject target = words.Length >= 2 ? Find(words[0]) : null;
+		if (target == null)
+		{
+			output.WriteLine(words.Length < 2 ? "usage: send PATH METHOD [ARG]" : "nothing active at " + words[0]);
+			return;
+		}
+		float number;
+		object value = words.Length < 3 ? null
+			: float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? number : words[2];
+		target.SendMessage(words[1], value, SendMessageOptions.DontRequireReceiver);
+		Engine.Frame(FrameTime);
+	}
+
+	/// <summary>
+	/// Enters a state of the animator at the path (by default its first state with behaviours), or
+	/// exits the entered one, with the callbacks of the state's behaviours; a frame runs.
+	/// </summary>
+	private void State(string argument)
+	{
+		string[] words = (argument ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		GameObject target = words.Length >= 2 ? Find(words[0]) : null;
+		Animator animator = target != null ? target.GetComponent<Animator>() : null;
+		if (animator == null || (words[1] != "enter" && words[1] != "exit"))
+		{
+			output.WriteLine(words.Length < 2 ? "usage: state PATH enter|exit [STATE]" : "no animator active at " + words[0]);
+			return;
+		}
+		if (words[1] == "exit")
+		{
+			AnimatorStates.Exit(animator);
+		}
+		else
+		{
+			List<string> states = AnimatorStates.BehaviourStates(animator);
+			string state = words.Length > 2 ? words[2] : states.Count > 0 ? states[0] : null;
+			if (state == null)
+			{
+				output.WriteLine(words[0] + "'s animator has no state with behaviours");
+				return;
+			}
+			AnimatorStates.Enter(animator, state);
+		}
+		Engine.Frame(FrameTime);
 	}
 
 	/// <summary>
@@ -139,9 +254,63 @@ public class Host
 		Print(target, 0);
 	}
 
+	/// <summary>
+	/// A world coordinate to one decimal, with no minus sign on zero.
+	/// </summary>
+	private static string Rounded(float value)
+	{
+		return (Math.Round(value, 1) + 0.0).ToString(CultureInfo.InvariantCulture);
+	}
+
+	private static string Number(float value)
+	{
+		return Math.Round(value, 2).ToString(CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>
+	/// The colour's name after a space when it is red, green, blue, yellow or magenta, whatever its
+	/// alpha; otherwise empty.
+	/// </summary>
+	private static string Hue(Color color)
+	{
+		color.a = 1f;
+		foreach ((Color hue, string name) in new[] { (Color.red, "red"), (Color.green, "green"), (Color.blue, "blue"), (Color.yellow, "yellow"), (Color.magenta, "magenta") })
+		{
+			if (color == hue)
+			{
+				return " " + name;
+			}
+		}
+		return string.Empty;
+	}
+
 	private void Print(GameObject go, int depth)
 	{
+		Canvas canvas = go.GetComponent<Canvas>();
+		if (canvas != null && !canvas.enabled)
+		{
+			// A disabled canvas draws nothing of its objects.
+			return;
+		}
 		List<string> seen = new List<string> { go.name };
+		if (go.GetComponent<Collider>() != null || go.GetComponent<Camera>() != null || go.GetComponent<Renderer>() != null)
+		{
+			// An object in the world: where it is, and how a character stands.
+			Vector3 p = go.transform.position;
+			seen.Add("at (" + Rounded(p.x) + ", " + Rounded(p.y) + ", " + Rounded(p.z) + ")");
+		}
+		GTAThirdPersonCharacter character = go.GetComponent<GTAThirdPersonCharacter>();
+		if (character != null)
+		{
+			FlyState fly = character.TPCState as FlyState;
+			seen.Add(fly != null && fly.CurrentState is StartFlyState ? "[taking off]" : character.IsFlying ? "[flying]"
+				: character.M_IsGrounded ? "[grounded]" : "[in the air]");
+		}
+		CharLife life = go.GetComponent<CharLife>();
+		if (life != null)
+		{
+			seen.Add("[health " + Number(life.currentHealth) + "/" + Number(life.MaxHealth) + "]");
+		}
 		Text text = go.GetComponent<Text>();
 		if (text != null && text.enabled)
 		{
@@ -150,7 +319,39 @@ public class Host
 		Image image = go.GetComponent<Image>();
 		if (image != null && image.enabled)
 		{
-			seen.Add("[image]");
+			// A placeholder sprite is shown by its name, such as the mascot's mood.
+			string sprite = image.sprite != null && image.sprite.name != string.Empty ? " " + image.sprite.name : string.Empty;
+			sprite += Hue(image.color);
+			seen.Add(image.color.a < 1f ? "[image" + sprite + " alpha " + Number(image.color.a) + "]" : "[image" + sprite + "]");
+		}
+		RawImage rawImage = go.GetComponent<RawImage>();
+		if (rawImage != null && rawImage.enabled && rawImage.texture != null)
+		{
+			// A map scrolls by its pivot: the point of the texture that is at the image's place.
+			Vector2 pivot = go.GetComponent<RectTransform>().pivot;
+			seen.Add("[texture " + rawImage.texture.name + " pivot " + Number(pivot.x) + " " + Number(pivot.y) + "]");
+		}
+		Slider slider = go.GetComponent<Slider>();
+		if (slider != null && slider.enabled)
+		{
+			seen.Add("[slider " + Number(slider.value) + "]");
+		}
+		UIManagebleElement element = go.GetComponent<UIManagebleElement>();
+		if (element != null && UIParticlesManager.Instance != null && UIParticlesManager.Instance.Arrivals(element.element) > 0)
+		{
+			seen.Add("[" + UIParticlesManager.Instance.Arrivals(element.element) + " icons arrived]");
+		}
+		AudioSource source = go.GetComponent<AudioSource>();
+		if (source != null)
+		{
+			if (source.isPlaying)
+			{
+				seen.Add("[playing " + source.clip.name + " volume " + Number(source.volume) + "]");
+			}
+			foreach ((AudioClip clip, float volumeScale) in source.OneShotsPlaying())
+			{
+				seen.Add("[playing " + clip.name + " once, volume " + Number(volumeScale) + "]");
+			}
 		}
 		Button button = go.GetComponent<Button>();
 		if (button != null && button.enabled && button.IsInteractable() && (image == null || image.raycastTarget))

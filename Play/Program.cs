@@ -12,6 +12,12 @@ public static class Program
 	{
 		TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
 		Host host = new Host(Console.Out);
+		// PROMO_SERVER (host:port) asks for the promotion server's replacement there.
+		string promoServer = Environment.GetEnvironmentVariable("PROMO_SERVER");
+		if (!string.IsNullOrEmpty(promoServer))
+		{
+			new PromoServer(promoServer);
+		}
 		Engine.LoadScene(GameScene.Build);
 		bool echo = args.Length > 0 || Console.IsInputRedirected;
 		string line;

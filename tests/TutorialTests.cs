@@ -7,6 +7,7 @@ public class TutorialTests
 	private const string SkipButton = "ShortTutorialUI(Clone)/SkipButton";
 	private const string SkipStepButton = "ShortTutorialUI(Clone)/SkipStepButton";
 	private const string ContinueButton = "Tutorial(Clone)/SideStep/ContinueButton";
+	private const string GremlinSkipButton = "ShortTutorialUI(Clone)/Fade/GremlinCustomPanel(Clone)/SkipButton";
 
 	[Fact]
 	public void TutorialRunsItsStepsReportsThemAndIsNotStartedAgain()
@@ -32,9 +33,10 @@ public class TutorialTests
 			Assert.Contains("T_comp_Tutorial_st_2_do_1", shown);
 			Assert.Contains("Wait a moment, tap the screen, or press Skip.", shown);
 
-			shown = play.Run("wait 4", "show", "quit");
+			// The timer step leads on to the panel steps; a skip from the first of them ends the tutorial.
+			shown = play.Run("wait 4", "tap " + GremlinSkipButton, "tap SkipTutorialPanel(Clone)/SkipButton", "tap SkipTutorialDonePanel(Clone)/CollectButton", "show", "quit");
 			Assert.Contains("T_comp_Tutorial_st_1_do_1", shown);
-			Assert.Contains("[Analytics] T_comp_all_Tutorial_st_1", shown);
+			Assert.Contains("[Analytics] T_comp_all_Tutorial_st_9", shown);
 			Assert.DoesNotContain("ShortTutorialUI", shown);
 			Assert.Contains("TutorialNumber0\t1", File.ReadAllText(play.PrefsFile));
 
@@ -51,8 +53,8 @@ public class TutorialTests
 		{
 			play.Run("wait 1", "tap");
 			string shown = play.Run("tap " + SkipStepButton, "show");
-			Assert.Contains("T_comp_all_Tutorial_st_1", shown);
-			Assert.DoesNotContain("ShortTutorialUI", shown);
+			Assert.Contains("T_comp_Tutorial_st_1_do_1", shown);
+			Assert.Contains("GremlinCustomPanel(Clone)", shown);
 		}
 	}
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using XLocalizer;
 
 /// <summary>
 /// Tooltip panel placed beside a target element, with an arrow pointing back at it; built from a

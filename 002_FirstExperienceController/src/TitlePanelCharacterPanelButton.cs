@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using XLocalizer;
 
 [RequireComponent(typeof(RectTransform))]
 [RequireComponent(typeof(ContentSizeFitter))]

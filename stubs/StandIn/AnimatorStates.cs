@@ -33,6 +33,20 @@ namespace StandIn
 			}
 		}
 
+		/// <summary>The names of the states of the animator's controller that have behaviours, in its order.</summary>
+		public static List<string> BehaviourStates(Animator animator)
+		{
+			List<string> states = new List<string>();
+			foreach (KeyValuePair<string, StateMachineBehaviour> b in animator.Behaviours)
+			{
+				if (!states.Contains(b.Key))
+				{
+					states.Add(b.Key);
+				}
+			}
+			return states;
+		}
+
 		private static void Call(Animator animator, AnimatorStateInfo info, int layer, bool enter)
 		{
 			foreach (KeyValuePair<string, StateMachineBehaviour> b in animator.Behaviours.ToArray())

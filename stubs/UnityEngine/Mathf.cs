@@ -77,6 +77,11 @@ namespace UnityEngine
 			return (float)Math.Sin(f);
 		}
 
+		public static float Atan2(float y, float x)
+		{
+			return (float)Math.Atan2(y, x);
+		}
+
 		/// <summary>Interpolates from a to b with t clamped to 0..1.</summary>
 		public static float Lerp(float a, float b, float t)
 		{

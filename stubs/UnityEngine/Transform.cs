@@ -128,6 +128,12 @@ namespace UnityEngine
 			return rotation * direction;
 		}
 
+		/// <summary>A direction from world to local space: unrotated only.</summary>
+		public Vector3 InverseTransformDirection(Vector3 direction)
+		{
+			return Quaternion.Inverse(rotation) * direction;
+		}
+
 		/// <summary>A vector from world to local space, unrotated and unscaled.</summary>
 		public Vector3 InverseTransformVector(Vector3 vector)
 		{

@@ -7,7 +7,8 @@ using UnityEngine.UI;
 namespace FirstExperienceController {
 	/// <summary>
 	/// The tutorial's overlay over the HUD: the fade, the message in its text bar, the skip button,
-	/// the tap-anywhere button that ends a step, and copies of HUD elements raised above the fade.
+	/// the tap-anywhere button that ends a step, copies of HUD elements raised above the fade, and
+	/// the custom panels that steps place on the fade.
 	/// </summary>
 	public class TutorialUI : MonoBehaviour {
 
@@ -34,8 +35,22 @@ namespace FirstExperienceController {
 		/// </summary>
 		private Dictionary<UIManagebleElement, UIManagebleElement> allottedElements = new Dictionary<UIManagebleElement, UIManagebleElement>();
 
+		private List<RectTransform> customPanels = new List<RectTransform>();
+
+		/// <summary>
+		/// The fade's transform, which parents the steps' panels, so they show over the fade.
+		/// </summary>
+		public Transform Fade {
+			get {
+				return fade.transform;
+			}
+		}
+
+		/// <summary>
+		/// Dims the screen or not; the fade's panels stay on screen either way.
+		/// </summary>
 		public void ActivateFade(bool active) {
-			fade.SetActive(active);
+			fade.GetComponent<Image>().enabled = active;
 		}
 
 		/// <summary>
@@ -90,6 +105,40 @@ namespace FirstExperienceController {
 					allottedElements.Remove(allotted.Key);
 					return;
 				}
+			}
+		}
+
+		/// <summary>
+		/// Places a panel on the fade at x and y, fractions of the screen; -1 and -1 keep the place
+		/// the panel's prefab gives it.
+		/// </summary>
+		public void AddCustomPanel(RectTransform panel, float x, float y) {
+			panel.SetParent(fade.transform, false);
+			if (x != -1f || y != -1f) {
+				panel.anchorMin = new Vector2(x, y);
+				panel.anchorMax = new Vector2(x, y);
+				panel.anchoredPosition = Vector2.zero;
+			}
+			customPanels.Add(panel);
+		}
+
+		/// <summary>
+		/// Places a panel on the fade at a world position and returns it.
+		/// </summary>
+		public RectTransform AddCustomPanel(RectTransform panel, Vector3 position) {
+			panel.SetParent(fade.transform, false);
+			panel.position = position;
+			customPanels.Add(panel);
+			return panel;
+		}
+
+		/// <summary>
+		/// Destroys a panel added here, at the end of the frame; null or a panel already removed is
+		/// ignored.
+		/// </summary>
+		public void RemoveCustomPanel(RectTransform panel) {
+			if (panel != null && customPanels.Remove(panel)) {
+				Destroy(panel.gameObject);
 			}
 		}
 	}

@@ -338,7 +338,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                 // leaving flight.
                 if (CrossPlatformInputManager.GetButtonDown(_jump))
                 {
-                    TPCCommand command = _commandSender.CreateCommand(TPCCommandType.jump);
+                    TPCCommand command = _commandSender.CreateCommand(TPCCommandType.jump, 1);
                     m_Character.TPCState.ExecuteCommand(command);
                 }
             }

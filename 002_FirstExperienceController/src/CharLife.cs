@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityStandardAssets.Characters.ThirdPerson;
+
+/// <summary>
+/// A character's health and lives. Damage is announced through NPCEventMaster.
+/// </summary>
+public class CharLife : MonoBehaviour
+{
+	private static readonly List<Transform> _charls = new List<Transform>();
+
+	[SerializeField] private float _maxHealth = 100f;
+
+	[SerializeField] private int _continues;
+
+	private float _currentHealth;
+
+	/// <summary>
+	/// Scales the damage taken.
+	/// </summary>
+	public float _damageMultiplier = 1f;
+
+	/// <summary>
+	/// Raised with the current and the maximum health when the health changes.
+	/// </summary>
+	public event Action<float, float> OnHealthChanged;
+
+	public event Action OnDamagedFlying;
+
+	/// <summary>
+	/// The characters in the scene.
+	/// </summary>
+	public static IEnumerable<Transform> charls
+	{
+		get { return _charls; }
+	}
+
+	public float MaxHealth
+	{
+		get { return _maxHealth; }
+	}
+
+	public float currentHealth
+	{
+		get { return _currentHealth; }
+		set
+		{
+			_currentHealth = Mathf.Clamp(value, 0f, _maxHealth);
+			ReportPlayerHealth();
+			if (OnHealthChanged != null)
+			{
+				OnHealthChanged(_currentHealth, _maxHealth);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The lives left.
+	/// </summary>
+	public int Continues
+	{
+		get { return _continues; }
+		set { _continues = value; }
+	}
+
+	void Awake()
+	{
+		_currentHealth = _maxHealth;
+		ReportPlayerHealth();
+	}
+
+	/// <summary>
+	/// The hero's health goes to the HUD's ControllerHealthPlayer.
+	/// </summary>
+	private void ReportPlayerHealth()
+	{
+		if (CompareTag("Player"))
+		{
+			ControllerHealthPlayer.SetHealth(_currentHealth, _maxHealth);
+		}
+	}
+
+	void OnEnable()
+	{
+		_charls.Add(transform);
+	}
+
+	void OnDisable()
+	{
+		_charls.Remove(transform);
+	}
+
+	/// <summary>
+	/// Spends a life and restores full health.
+	/// </summary>
+	public void UseContinues()
+	{
+		if (_continues > 0)
+		{
+			_continues--;
+			currentHealth = _maxHealth;
+		}
+	}
+
+	/// <summary>
+	/// Takes the damage, scaled by _damageMultiplier, from the source.
+	/// </summary>
+	public void TakeDamage(float damage, GameObject source, float knockDownProbability, float knockDownTime)
+	{
+		float taken = damage * _damageMultiplier;
+		currentHealth -= taken;
+		if (NPCEventMaster.Instance)
+		{
+			NPCEventMaster.Instance.NPCDamaged(this, source, taken);
+		}
+		GTAThirdPersonCharacter character = GetComponent<GTAThirdPersonCharacter>();
+		if (character != null && character.IsFlying && OnDamagedFlying != null)
+		{
+			OnDamagedFlying();
+		}
+	}
+}

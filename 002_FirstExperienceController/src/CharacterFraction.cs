@@ -1,0 +1,9 @@
+/// <summary>
+/// The side a character belongs to.
+/// </summary>
+public enum CharacterFraction
+{
+	Player,
+	Enemy,
+	Civilian
+}

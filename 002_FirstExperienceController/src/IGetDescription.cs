@@ -1,0 +1,4 @@
+public interface IGetDescription
+{
+	string GetDescription();
+}

@@ -1,0 +1,4 @@
+public interface IGetGTAObjectType
+{
+	GTAObjectType GetGTAObjectType();
+}

@@ -1,0 +1,4 @@
+public interface IGetHistoryText
+{
+	string GetHistoryText();
+}

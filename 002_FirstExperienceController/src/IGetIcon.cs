@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IGetIcon
+{
+	Sprite GetIcon();
+}

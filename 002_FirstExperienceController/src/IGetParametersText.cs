@@ -1,0 +1,4 @@
+public interface IGetParametersText
+{
+	string GetParametersText();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IGetPosition
+{
+	Vector3 GetPosition();
+}

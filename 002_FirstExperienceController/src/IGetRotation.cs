@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IGetRotation
+{
+	Quaternion GetRotation();
+}

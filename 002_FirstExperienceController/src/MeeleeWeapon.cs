@@ -1,0 +1,6 @@
+/// <summary>
+/// A weapon for close combat.
+/// </summary>
+public class MeeleeWeapon : Weapon
+{
+}

@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using System.Linq;
+using FirstExperienceController;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MapTests
+{
+	private static Play Start()
+	{
+		Play play = new Play();
+		FirstExpirienceController.Instance.tutorialSettings[0].enabled = false;
+		play.Run("wait 0.5");
+		return play;
+	}
+
+	private static List<Color> MarkColors()
+	{
+		return Host.Find("HUD/MiniMap/Marks").GetComponentsInChildren<MiniMapMark>().Select(m => m.Img.color).ToList();
+	}
+
+	private static int Arrows()
+	{
+		return Object.FindObjectsOfType<ArrowAnimation>().Length;
+	}
+
+	[Fact]
+	public void MinimapAndMapShowTheIndicatedObjects()
+	{
+		using (Play play = Start())
+		{
+			Assert.Equal(new[] { Color.red, Color.red, Color.yellow }, MarkColors());
+			Assert.Equal(2, Arrows());
+
+			string shown = play.Run("tap HUD/MiniMap/MapImage", "show HUD/MapWindow");
+			Assert.Equal(4, Host.Find("HUD/MapWindow/Map").GetComponentsInChildren<Image>().Count(i => i.name == "MapIcon(Clone)"));
+			Assert.Equal(new[] { "Enemy", "Quest", "You" }, Host.Find("HUD/MapWindow/Legends").GetComponentsInChildren<Text>().Select(t => t.text));
+			Assert.Contains("[texture city_map", shown);
+			Assert.Same(Host.Find("HUD/MapWindow/Map/QuestPlaceMark").GetComponent<UniversalMapMarks>(), Host.Find("MapMarkFinder").GetComponent<FindMapMark>().Mark);
+
+			Host.Find("Enemies/Thug1").GetComponent<CharLife>().TakeDamage(1000f, null, 0f, 0f);
+			play.Run("wait 0.1");
+			Assert.Equal(new[] { Color.red, Color.yellow }, MarkColors());
+			Assert.Equal(1, Arrows());
+		}
+	}
+
+	[Fact]
+	public void GetAllFiltersByClassAndInterface()
+	{
+		GTAGameObjectsInfoManager.Add(-1, new GTAGameObjectInfoFakeObject("fake", Vector3.zero, GTAObjectType.enemie));
+		GTAGameObjectsInfoManager.Add(-2, new GTAGameObjectInfoMapTexture("map", null, Vector3.zero, 1000f, null, string.Empty));
+		GTAGameObjectsInfoManager.Add(-3, new GTAGameObjectInfoUniversalRotation("rotation", null, "", "", "", GTAObjectType.quest, null));
+		try
+		{
+			Assert.Equal(new[] { -1, -3 }, GTAGameObjectsInfoManager.GetAll<IGetPosition>().Keys.Where(k => k < 0));
+			Assert.Equal(new[] { -2, -3 }, GTAGameObjectsInfoManager.GetAll<IGetIcon>().Keys.Where(k => k < 0));
+			Assert.Equal(new[] { -3 }, GTAGameObjectsInfoManager.GetAll<GTAGameObjectInfoUniversal>().Keys.Where(k => k < 0));
+		}
+		finally
+		{
+			GTAGameObjectsInfoManager.Remove(-1);
+			GTAGameObjectsInfoManager.Remove(-2);
+			GTAGameObjectsInfoManager.Remove(-3);
+		}
+	}
+
+	[Fact]
+	public void ARemovedEntryTakesItsMarkAndArrowWithIt()
+	{
+		using (Play play = Start())
+		{
+			GameObject thug = Host.Find("Enemies/Thug1");
+			thug.GetComponent<IndicateObjOnMap>().enabled = false;
+			play.Run("wait 0.1");
+			Assert.False(GTAGameObjectsInfoManager.GetAll().ContainsKey(thug.GetInstanceID()));
+			Assert.Equal(new[] { Color.red, Color.yellow }, MarkColors());
+			Assert.Equal(1, Arrows());
+		}
+	}
+
+	[Fact]
+	public void WorldPositionMapsToMapPositionFromTheSnapshotOffset()
+	{
+		using (Play play = Start())
+		{
+			MiniMapSpriteController.inst.snapshotOffset = new Vector3(100f, 0f, 20f);
+			play.Run("tap HUD/MiniMap/MapImage");
+			Image icon = Host.Find("HUD/MapWindow/Map").GetComponentsInChildren<Image>().First(i => i.color == Color.yellow);
+			// The place of interest stands at (100, 0, -80).
+			Assert.Equal(new Vector3(0f, -100f, 0f), icon.transform.localPosition);
+			Assert.Equal(new Vector3(0f, -100f, 0f), Host.Find("HUD/MapWindow/Map/QuestPlaceMark").transform.localPosition);
+		}
+	}
+}

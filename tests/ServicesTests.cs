@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using FirstExperienceController;
+using Xunit;
+
+public class ServicesTests
+{
+	/// <summary>
+	/// Turns the tutorial off before the first frame, as it pauses the game.
+	/// </summary>
+	private static void NoTutorial()
+	{
+		FirstExpirienceController.Instance.tutorialSettings[0].enabled = false;
+	}
+
+	[Fact]
+	public void InterstitialEventReportsPlayTimeLessPausedSeconds()
+	{
+		using (Play play = new Play())
+		{
+			NoTutorial();
+			play.Run("wait 1.5");
+			AppInfo.Instance.Pause = true;
+			play.Run("wait 3.5");
+			AppInfo.Instance.Pause = false;
+			play.Run("wait 1.5");
+
+			TextWriter shown = Console.Out;
+			StringWriter printed = new StringWriter();
+			Console.SetOut(printed);
+			MediatorUnityAnalytics.ShowInterstitialAds();
+			Console.SetOut(shown);
+			Assert.Contains("[Analytics] show interstitial ads {time from start: 3}", printed.ToString());
+			Assert.Contains("[Firebase] show_interstitial_ads time_from_start=3", printed.ToString());
+		}
+	}
+
+	[Fact]
+	public void StartSoundDucksSoundAndMusicForItsLength()
+	{
+		using (Play play = new Play())
+		{
+			string shown = play.Run("wait 1", "show SoundPlayer");
+			Assert.Contains("Sound [playing ambience volume 0.5] [playing level_start once, volume 2]", shown);
+			Assert.Contains("Music [playing music volume 0.5]", shown);
+
+			shown = play.Run("wait 2.5", "show SoundPlayer");
+			Assert.Contains("Sound [playing ambience volume 1]\n", shown.Replace("\r", ""));
+			Assert.Contains("Music [playing music volume 1]", shown);
+		}
+	}
+
+	[Fact]
+	public void DuckingEndsAfterTheClipEvenWhilePaused()
+	{
+		using (Play play = new Play())
+		{
+			play.Run("wait 0.5");
+			AppInfo.Instance.Pause = true;
+			Assert.Equal(0.5f, MSound.volume);
+			play.Run("wait 3");
+			Assert.Equal(1f, MSound.volume);
+			Assert.Equal(1f, MMusic.volume);
+		}
+	}
+
+	[Fact]
+	public void ScreenFadesOutAndMapButtonSwitchesTheHudLayout()
+	{
+		using (Play play = new Play())
+		{
+			NoTutorial();
+			Assert.Contains("ScreenFade\n  Image [image]", play.Run("wait 2", "show ScreenFade").Replace("\r", ""));
+			Assert.Contains("Image [image alpha 0.5", play.Run("wait 1.5", "show ScreenFade"));
+			Assert.Contains("nothing active at ScreenFade", play.Run("wait 1", "show ScreenFade"));
+
+			string shown = play.Run("tap HUD/MapButton", "wait 1", "show HUD");
+			Assert.DoesNotContain("Joystick", shown);
+			Assert.DoesNotContain("MiniMap", shown);
+			Assert.Contains("Gold", shown);
+
+			shown = play.Run("wait 1", "show HUD");
+			Assert.Contains("Joystick", shown);
+			Assert.DoesNotContain("MiniMap", shown);
+
+			play.Run("tap HUD/SettingsButton", "tap HUD/SettingsWindow/AddPotionsButton", "tap HUD/SettingsWindow/CloseButton");
+			Assert.Equal(100, HeroesConsumables.HealthBig);
+			Assert.DoesNotContain("SettingsWindow", play.Run("show HUD"));
+		}
+	}
+
+	[Fact]
+	public void GoldAddedAndSpentIsSavedShownAndAnnounced()
+	{
+		using (Play play = new Play())
+		{
+			int changes = 0;
+			Action counted = () => changes++;
+			AchievementsManager.onGoldChanged += counted;
+			AchievementsManager.AddGold(300);
+			AchievementsManager.RemoveGold(120);
+			AchievementsManager.onGoldChanged -= counted;
+			Assert.Equal(2, changes);
+			Assert.Contains("Text \"180\"", play.Run("show HUD/Gold"));
+
+			play.Run("quit");
+			play.Start();
+			Assert.Equal(180, AchievementsManager.CurrentGold);
+			Assert.Contains("Gold\t180", File.ReadAllText(play.PrefsFile));
+		}
+	}
+
+	[Fact]
+	public void UnreadyRewardedVideoNeverCallsBack()
+	{
+		int rewards = 0;
+		AdsManager.Instance.ShowRewardedVideo(() => rewards++);
+		Assert.False(AdsManager.IsReadyRewardedVideoStatic());
+		Assert.Equal(0, rewards);
+
+		AdsManager.Instance.LoadRewardedVideo();
+		Assert.True(AdsManager.Instance.IsReadyRewardedVideo());
+		AdsManager.Instance.ShowRewardedVideo(() => rewards++);
+		AdsManager.Instance.ShowRewardedVideo(() => rewards++);
+		Assert.Equal(1, rewards);
+	}
+}
