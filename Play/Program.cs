@@ -18,6 +18,7 @@ public static class Program
 		{
 			new PromoServer(promoServer);
 		}
+		Engine.SceneLoader = GameScene.Build;
 		Engine.LoadScene(GameScene.Build);
 		bool echo = args.Length > 0 || Console.IsInputRedirected;
 		string line;

@@ -32,11 +32,16 @@ public class MapTests
 		{
 			Assert.Equal(new[] { Color.red, Color.red, Color.yellow }, MarkColors());
 			Assert.Equal(2, Arrows());
+			Assert.Contains("[texture city_map pivot 0.5 0.5]", play.Run("show HUD/MiniMap"));
+
+			// The camera rig, which is not in this code, keeps the camera behind the hero.
+			Camera.main.transform.position = new Vector3(100f, 2f, -5f);
+			Assert.Contains("[texture city_map pivot 0.6 0.5]", play.Run("wait 0.1", "show HUD/MiniMap"));
 
 			string shown = play.Run("tap HUD/MiniMap/MapImage", "show HUD/MapWindow");
 			Assert.Equal(4, Host.Find("HUD/MapWindow/Map").GetComponentsInChildren<Image>().Count(i => i.name == "MapIcon(Clone)"));
 			Assert.Equal(new[] { "Enemy", "Quest", "You" }, Host.Find("HUD/MapWindow/Legends").GetComponentsInChildren<Text>().Select(t => t.text));
-			Assert.Contains("[texture city_map", shown);
+			Assert.Contains("Map [texture city_map pivot 0.5 0.5]", shown);
 			Assert.Same(Host.Find("HUD/MapWindow/Map/QuestPlaceMark").GetComponent<UniversalMapMarks>(), Host.Find("MapMarkFinder").GetComponent<FindMapMark>().Mark);
 
 			Host.Find("Enemies/Thug1").GetComponent<CharLife>().TakeDamage(1000f, null, 0f, 0f);

@@ -135,4 +135,24 @@ public class MarketTests
 			}
 		}
 	}
+
+	[Fact]
+	public void BackClosesTheWindowOnTopAndRestartBuildsTheSceneAgain()
+	{
+		using (Play play = Start(0, 0))
+		{
+			play.Run("tap HUD/CharacterButton", "tap Menu/CharacterWindow/HealthPotion/MarketButton");
+			Assert.Equal(GameMenu.State.Market, GameMenu.Instance.state);
+			play.Run("tap Menu/MarketWindow/BackButton");
+			Assert.Null(Host.Find("Menu/MarketWindow"));
+			Assert.Equal(GameMenu.State.Character, GameMenu.Instance.state);
+
+			Hero().currentHealth = 10f;
+			GameMenu.Instance.OnRestart();
+			play.Run("wait 0.1");
+			Assert.Equal(100f, Hero().currentHealth);
+			Assert.Equal(GameMenu.State.Game, GameMenu.Instance.state);
+			Assert.Null(Host.Find("Menu/CharacterWindow"));
+		}
+	}
 }

@@ -33,6 +33,7 @@ public sealed class Play : IDisposable
 	public void Start()
 	{
 		Engine.Reset();
+		Engine.SceneLoader = GameScene.Build;
 		Engine.LoadScene(GameScene.Build);
 	}
 
