@@ -411,7 +411,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				return;
 			}
 			SitInCarController = gameObject.AddComponent<CharSitInCarController>();
-			SitInCarController.Vehicle = carRoot.GetComponentInChildren<GTAVehicleAdapter>();
+			SitInCarController.GetIn(carRoot);
 		}
 
 		/// <summary>
@@ -448,8 +448,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			{
 				picking = gameObject.AddComponent<CharPickingUpObject>();
 			}
-			picking.PickedObject = target;
-			picking.PickingUpState = CharPickingUpObject.PickingState.preparingToPickUp;
+			picking.PickUp(target);
 			return picking;
 		}
 	}

@@ -1,0 +1,100 @@
+using FirstExperienceController;
+using UnityEngine;
+using UnityStandardAssets.Characters.ThirdPerson;
+using Xunit;
+
+public class CarsTests
+{
+	/// <summary>
+	/// Turns the tutorial off before the first frame, as it pauses the game.
+	/// </summary>
+	private static void NoTutorial()
+	{
+		FirstExpirienceController.Instance.tutorialSettings[0].enabled = false;
+	}
+
+	private static CharSitInCarController Seat()
+	{
+		return Host.Find("Hero").GetComponent<GTAThirdPersonCharacter>().SitInCarController;
+	}
+
+	/// <summary>
+	/// Job 9: the hero carries the box through the gate, which plays its animation, drops it, gets
+	/// into the car, drives it and gets out; meanwhile the platform has carried its crate.
+	/// </summary>
+	[Fact]
+	public void HeroCarriesTheBoxAndDrivesTheCar()
+	{
+		using (Play play = new Play())
+		{
+			NoTutorial();
+			play.Run("press PickUpObject", "wait 1", "axis Horizontal -1", "wait 0.8", "axis Horizontal 0");
+			string shown = play.Run("show Box", "show Gate", "press PickUpObject", "wait 1", "show Box");
+			Assert.Contains("Box at (-4, 1, 0)", shown);
+			Assert.Contains("Gate at (-2, 1, 0) [animation playing]", shown);
+			Assert.Contains("Box at (-4, 0.2, 0)", shown);
+
+			shown = play.Run("press Submit", "wait 1.5", "show Car", "axis Vertical 1", "wait 1", "axis Vertical -1", "wait 0.5", "axis Vertical 0", "show Car");
+			Assert.Contains("Car at (-6, 0.5, 0) [engine running]\n  Seats [driver Hero]\n  HeadLights [visible]", shown.Replace("\r", ""));
+			Assert.Contains("Car at (-6, 0.5, 3.5) [engine running]", shown);
+			shown = play.Run("press Submit", "wait 0.5", "show Car", "show Hero");
+			Assert.Contains("Car at (-6, 0.5, 3.5)\n  Seats\n  HeadLights\n", shown.Replace("\r", ""));
+			Assert.Contains("Hero at (-7.9, 0, 3.7) [grounded]", shown);
+
+			Vector3 platform = Host.Find("Platform").transform.position;
+			Assert.True(platform.x > 14f);
+			Assert.Equal(platform.x, Host.Find("Crate").transform.position.x, 2);
+		}
+	}
+
+	/// <summary>
+	/// Walks the hero from the start to beside the car.
+	/// </summary>
+	private static void WalkToTheCar(Play play)
+	{
+		NoTutorial();
+		play.Run("axis Horizontal -1", "wait 1.5", "axis Horizontal 0");
+	}
+
+	[Fact]
+	public void CarMovingAtOneUnitASecondCannotBeEntered()
+	{
+		using (Play play = new Play())
+		{
+			WalkToTheCar(play);
+			Host.Find("Car").GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 1.5f);
+			play.Run("press Submit", "wait 1.5");
+			Assert.True(Seat() == null);
+
+			play.Run("wait 1", "press Submit", "wait 1.5");
+			Assert.Equal(CharSitInCarController.CharState.sitting, Seat().CurState);
+		}
+	}
+
+	[Fact]
+	public void MovingWhileEnteringCancelsIt()
+	{
+		using (Play play = new Play())
+		{
+			WalkToTheCar(play);
+			play.Run("press Submit", "wait 0.5");
+			Assert.Equal(CharSitInCarController.CharState.enteringTheCar, Seat().CurState);
+			play.Run("axis Vertical 1", "wait 0.1", "axis Vertical 0", "wait 1.5");
+			Assert.True(Seat() == null);
+			Assert.DoesNotContain("[engine running]", play.Run("show Car"));
+		}
+	}
+
+	[Fact]
+	public void CarFartherThanThreeAndAHalfUnitsIsNotFound()
+	{
+		using (Play play = new Play())
+		{
+			NoTutorial();
+			play.Run("wait 0.1");
+			Vector3 car = Host.Find("Car").transform.position;
+			Assert.True(RCC_CarControllerV3.CompareDistanceToCar(car + new Vector3(3.6f, 0f, 0f), 3.5f) == null);
+			Assert.Equal("Car", RCC_CarControllerV3.CompareDistanceToCar(car + new Vector3(3.4f, 0f, 0f), 3.5f).name);
+		}
+	}
+}
