@@ -23,7 +23,8 @@ public static partial class GameScene
 		GameObject head = new GameObject("Head");
 		head.transform.SetParent(hero.transform);
 		head.transform.localPosition = new Vector3(0f, 1.6f, 0f);
-		hero.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("HeroAnimator", ("TakeOff", new StartAnimationBehaviour()));
+		hero.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("HeroAnimator", ("TakeOff", new StartAnimationBehaviour()),
+			("FightingAttack", Inspector.Set(new FightingBehaviour(), ("animationsCount", 3))));
 		hero.AddComponent<Rigidbody>();
 		CapsuleCollider capsule = hero.AddComponent<CapsuleCollider>();
 		capsule.center = new Vector3(0f, 0.85f, 0f);

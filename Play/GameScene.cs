@@ -26,6 +26,7 @@ public static partial class GameScene
 		HudElement(hud, "Joystick", UIElement.joystick);
 		BuildServices(managers, hud);
 		BuildHero(hud);
+		BuildCombat(hud);
 		BuildCars();
 		BuildMap(hud);
 		BuildMarket(hud);

@@ -311,6 +311,26 @@ public class Host
 		{
 			seen.Add("[health " + Number(life.currentHealth) + "/" + Number(life.MaxHealth) + "]");
 		}
+		RCC_CarControllerV3 car = go.GetComponent<RCC_CarControllerV3>();
+		if (car != null && car.engineRunning)
+		{
+			seen.Add("[engine running]");
+		}
+		CarSeatsSystem seats = go.GetComponent<CarSeatsSystem>();
+		if (seats != null && seats.HumanDriver != null)
+		{
+			seen.Add("[driver " + seats.HumanDriver.name + "]");
+		}
+		MeshRenderer mesh = go.GetComponent<MeshRenderer>();
+		if (mesh != null && mesh.enabled)
+		{
+			seen.Add("[visible]");
+		}
+		Animation animation = go.GetComponent<Animation>();
+		if (animation != null && animation.isPlaying)
+		{
+			seen.Add("[animation playing]");
+		}
 		Text text = go.GetComponent<Text>();
 		if (text != null && text.enabled)
 		{

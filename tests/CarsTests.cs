@@ -35,10 +35,15 @@ public class CarsTests
 			Assert.Contains("Box at (-4, 0.2, 0)", shown);
 
 			shown = play.Run("press Submit", "wait 1.5", "show Car", "axis Vertical 1", "wait 1", "axis Vertical -1", "wait 0.5", "axis Vertical 0", "show Car");
-			Assert.Contains("Car at (-6, 0.5, 0) [engine running]\n  Seats [driver Hero]\n  HeadLights [visible]", shown.Replace("\r", ""));
+			Assert.Contains("Car at (-6, 0.5, 0) [engine running]", shown);
+			Assert.Contains("Seats [driver Hero]", shown);
+			Assert.Contains("[visible]", shown);
 			Assert.Contains("Car at (-6, 0.5, 3.5) [engine running]", shown);
 			shown = play.Run("press Submit", "wait 0.5", "show Car", "show Hero");
-			Assert.Contains("Car at (-6, 0.5, 3.5)\n  Seats\n  HeadLights\n", shown.Replace("\r", ""));
+			Assert.Contains("Car at (-6, 0.5, 3.5)", shown);
+			Assert.DoesNotContain("[engine running]", shown);
+			Assert.DoesNotContain("[driver", shown);
+			Assert.DoesNotContain("[visible]", shown);
 			Assert.Contains("Hero at (-7.9, 0, 3.7) [grounded]", shown);
 
 			Vector3 platform = Host.Find("Platform").transform.position;

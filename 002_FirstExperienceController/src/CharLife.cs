@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityStandardAssets.Characters.ThirdPerson;
@@ -118,6 +119,22 @@ public class CharLife : MonoBehaviour
 		if (character != null && character.IsFlying && OnDamagedFlying != null)
 		{
 			OnDamagedFlying();
+		}
+		// A knock-down, at its probability, lays a living character that stands on the ground down for
+		// knockDownTime.
+		if (character != null && _currentHealth > 0f && character.GetIsStandable() && !character.IsFlying && knockDownProbability > 0f && UnityEngine.Random.value <= knockDownProbability)
+		{
+			character.SetIsStandable(false);
+			StartCoroutine(StandUpAfter(character, knockDownTime));
+		}
+	}
+
+	private IEnumerator StandUpAfter(GTAThirdPersonCharacter character, float time)
+	{
+		yield return new WaitForSeconds(time);
+		if (_currentHealth > 0f && !character.GetIsStandable())
+		{
+			character.SetIsStandable(true);
 		}
 	}
 }

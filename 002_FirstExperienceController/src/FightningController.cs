@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityStandardAssets.Characters.ThirdPerson;
 
 /// <summary>
-/// The hero's melee lock-on: the enemies in the fight, the current one, and the combo.
+/// The hero's melee lock-on: the enemies in the fight, the current one, and the combo of hits that
+/// makes the super attack ready. Dead enemies leave the fight.
 /// </summary>
 public class FightningController : MonoBehaviour
 {
@@ -16,6 +18,23 @@ public class FightningController : MonoBehaviour
 	private GTAThirdPersonCharacter currentEnemy;
 
 	private int comboIndex;
+
+	private bool subscribed;
+
+	/// <summary>
+	/// Raised with the new current enemy's object (null when none is left).
+	/// </summary>
+	public event Action<GameObject> OnChangeCurrentEnemy;
+
+	/// <summary>
+	/// Raised with the combo index when it changes.
+	/// </summary>
+	public event Action<int> OnChangeComboIndex;
+
+	/// <summary>
+	/// Raised when the combo becomes full.
+	/// </summary>
+	public event Action OnSuperAttackReady;
 
 	public List<GTAThirdPersonCharacter> Enemies
 	{
@@ -42,32 +61,92 @@ public class FightningController : MonoBehaviour
 		Instance = this;
 	}
 
+	void OnDestroy()
+	{
+		if (subscribed && NPCEventMaster.Instance != null)
+		{
+			NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;
+		}
+	}
+
 	/// <summary>
-	/// Adds the enemy to the fight, as the current one when there is none; false if it was in already.
+	/// Subscribes to deaths once the event master exists, and lets destroyed enemies go.
+	/// </summary>
+	void Update()
+	{
+		if (!subscribed && NPCEventMaster.Instance != null)
+		{
+			subscribed = true;
+			NPCEventMaster.Instance.OnNPCDied += OnNPCDied;
+		}
+		for (int i = enemies.Count - 1; i >= 0; i--)
+		{
+			if (enemies[i] == null)
+			{
+				RemoveEnemy(enemies[i]);
+			}
+		}
+	}
+
+	private void OnNPCDied(GameObject source, CharLife dead)
+	{
+		RemoveEnemy(dead.GetComponent<GTAThirdPersonCharacter>());
+	}
+
+	/// <summary>
+	/// Takes the enemy into the fight, as the current one when there is none; false for a dead one.
 	/// </summary>
 	public bool AddEnemy(GTAThirdPersonCharacter enemy)
 	{
-		if (enemies.Contains(enemy))
+		if (enemy == null || IsDead(enemy))
 		{
 			return false;
 		}
-		enemies.Add(enemy);
+		if (!enemies.Contains(enemy))
+		{
+			enemies.Add(enemy);
+		}
 		if (currentEnemy == null)
 		{
-			currentEnemy = enemy;
+			SetCurrentEnemy(enemy);
 		}
 		return true;
 	}
 
 	/// <summary>
-	/// The enemy in the fight nearest to the hero, or null.
+	/// The enemy leaves the fight; the nearest one left becomes current if it was.
+	/// </summary>
+	private void RemoveEnemy(GTAThirdPersonCharacter enemy)
+	{
+		enemies.RemoveAll(e => e == enemy || e == null);
+		if (currentEnemy == enemy || currentEnemy == null)
+		{
+			SetCurrentEnemy(GetNearEnemy());
+		}
+	}
+
+	public void SetCurrentEnemy(GTAThirdPersonCharacter enemy)
+	{
+		if ((object)currentEnemy == (object)enemy)
+		{
+			return;
+		}
+		currentEnemy = enemy;
+		if (OnChangeCurrentEnemy != null)
+		{
+			OnChangeCurrentEnemy(enemy != null ? enemy.gameObject : null);
+		}
+	}
+
+	/// <summary>
+	/// The living enemy in the fight nearest to the hero, or null.
 	/// </summary>
 	public GTAThirdPersonCharacter GetNearEnemy()
 	{
 		GTAThirdPersonCharacter nearest = null;
 		foreach (GTAThirdPersonCharacter enemy in enemies)
 		{
-			if (enemy != null && (nearest == null || Vector3.Distance(transform.position, enemy.transform.position) < Vector3.Distance(transform.position, nearest.transform.position)))
+			if (enemy != null && !IsDead(enemy) && (nearest == null || Vector3.Distance(transform.position, enemy.transform.position) < Vector3.Distance(transform.position, nearest.transform.position)))
 			{
 				nearest = enemy;
 			}
@@ -75,8 +154,59 @@ public class FightningController : MonoBehaviour
 		return nearest;
 	}
 
+	/// <summary>
+	/// The nearest living enemy in the fight that is not the current one, or null.
+	/// </summary>
+	public GTAThirdPersonCharacter GetInactiveEnemy()
+	{
+		GTAThirdPersonCharacter inactive = null;
+		foreach (GTAThirdPersonCharacter enemy in enemies)
+		{
+			if (enemy != null && enemy != currentEnemy && !IsDead(enemy) && (inactive == null || Vector3.Distance(transform.position, enemy.transform.position) < Vector3.Distance(transform.position, inactive.transform.position)))
+			{
+				inactive = enemy;
+			}
+		}
+		return inactive;
+	}
+
+	/// <summary>
+	/// Counts a landed hit toward the combo, up to the full combo, which makes the super attack ready.
+	/// </summary>
+	public void AddComboIndex()
+	{
+		if (comboIndex >= maxComboIndex)
+		{
+			return;
+		}
+		SetComboIndex(comboIndex + 1);
+		if (comboIndex == maxComboIndex && OnSuperAttackReady != null)
+		{
+			OnSuperAttackReady();
+		}
+	}
+
 	public void ResetComboIndex()
 	{
-		comboIndex = 0;
+		SetComboIndex(0);
+	}
+
+	private void SetComboIndex(int index)
+	{
+		if (comboIndex == index)
+		{
+			return;
+		}
+		comboIndex = index;
+		if (OnChangeComboIndex != null)
+		{
+			OnChangeComboIndex(comboIndex);
+		}
+	}
+
+	private static bool IsDead(GTAThirdPersonCharacter enemy)
+	{
+		CharLife life = enemy.GetComponent<CharLife>();
+		return life != null && life.currentHealth <= 0f;
 	}
 }

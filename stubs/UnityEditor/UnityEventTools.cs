@@ -15,5 +15,15 @@ namespace UnityEditor.Events
 		{
 			unityEvent.persistent.Add(call);
 		}
+
+		public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument)
+		{
+			unityEvent.AddArgumentCall(call, argument);
+		}
+
+		public static void AddBoolPersistentListener(UnityEventBase unityEvent, UnityAction<bool> call, bool argument)
+		{
+			unityEvent.AddArgumentCall(call, argument);
+		}
 	}
 }

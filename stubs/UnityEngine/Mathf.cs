@@ -8,7 +8,7 @@ namespace UnityEngine
 		public const float NegativeInfinity = float.NegativeInfinity;
 
 		internal const float Deg2Rad = (float)(Math.PI / 180.0);
-		internal const float Rad2Deg = (float)(180.0 / Math.PI);
+		public const float Rad2Deg = (float)(180.0 / Math.PI);
 
 		public static float Abs(float f)
 		{

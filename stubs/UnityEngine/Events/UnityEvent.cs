@@ -34,10 +34,55 @@ namespace UnityEngine.Events
 			UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
 			foreach (Delegate call in persistent)
 			{
+				ArgumentCall argumentCall = call.Target as ArgumentCall;
+				if (argumentCall != null)
+				{
+					copy.persistent.Add(copy.Bind(argumentCall.Copy(repoint)));
+					continue;
+				}
 				Object target = call.Target as Object;
 				copy.persistent.Add(ReferenceEquals(target, null) ? call : Delegate.CreateDelegate(call.GetType(), repoint(target), call.Method));
 			}
 			return copy;
+		}
+
+		/// <summary>Adds a persistent listener with the argument the editor gave it.</summary>
+		internal void AddArgumentCall(Delegate call, object argument)
+		{
+			persistent.Add(Bind(new ArgumentCall(call, argument)));
+		}
+
+		internal abstract Delegate Bind(ArgumentCall call);
+
+		/// <summary>A persistent listener with a fixed argument: it gets that argument, whatever the event passes.</summary>
+		internal sealed class ArgumentCall
+		{
+			private readonly Delegate call;
+			private readonly object argument;
+
+			internal ArgumentCall(Delegate call, object argument)
+			{
+				this.call = call;
+				this.argument = argument;
+			}
+
+			internal void Invoke()
+			{
+				call.Method.Invoke(call.Target, new[] { argument });
+			}
+
+			internal void Invoke<T0>(T0 eventArgument)
+			{
+				Invoke();
+			}
+
+			internal ArgumentCall Copy(Func<Object, Object> repoint)
+			{
+				Object target = call.Target as Object;
+				Object objectArgument = argument as Object;
+				return new ArgumentCall(ReferenceEquals(target, null) ? call : Delegate.CreateDelegate(call.GetType(), repoint(target), call.Method),
+					ReferenceEquals(objectArgument, null) ? argument : repoint(objectArgument));
+			}
 		}
 	}
 
@@ -62,6 +107,11 @@ namespace UnityEngine.Events
 				((UnityAction)call)();
 			}
 		}
+
+		internal override Delegate Bind(ArgumentCall call)
+		{
+			return new UnityAction(call.Invoke);
+		}
 	}
 
 	[Serializable]
@@ -84,6 +134,11 @@ namespace UnityEngine.Events
 			{
 				((UnityAction<T0>)call)(arg0);
 			}
+		}
+
+		internal override Delegate Bind(ArgumentCall call)
+		{
+			return new UnityAction<T0>(call.Invoke<T0>);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace UnityStandardAssets.Characters.ThirdPerson
@@ -43,7 +44,15 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
 		public bool melleAttackInProgress;
 
+		/// <summary>
+		/// Scales the damage of this character's melee hits.
+		/// </summary>
 		public float strangthParam = 1f;
+
+		[SerializeField] private float m_MeleeDamage = 10f;
+		[SerializeField] private float m_MeleeReach = 2f;
+		[SerializeField] private float m_KnockDownTime = 1f;
+		private bool m_SuperAttack;
 
 		public Weapon currentWeapon;
 
@@ -374,10 +383,26 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		}
 
 		/// <summary>
-		/// Starts a melee attack of the given strength at the target (null: straight ahead).
+		/// Whether the melee attack in progress is a super attack.
+		/// </summary>
+		public bool IsSuperAttake
+		{
+			get { return melleAttackInProgress && m_SuperAttack; }
+		}
+
+		/// <summary>
+		/// Swings a melee attack of the given strength at the target, or with none at the nearest
+		/// character ahead (a super attack: at every other side's character around), unless a swing is
+		/// in progress or the character is down or held by a state. What is within reach is hit at once;
+		/// the hero's landed plain hits count toward its combo. The swing lasts until the animation's
+		/// end (OnEndAnimationAttack) or StopMeleeAttack.
 		/// </summary>
 		public void MeleeAttack(float strength, Transform target, bool super = false)
 		{
+			if (melleAttackInProgress || m_State != null || !m_IsStandable)
+			{
+				return;
+			}
 			if (target != null)
 			{
 				Vector3 toTarget = Vector3.Scale(target.position - transform.position, new Vector3(1, 0, 1));
@@ -387,13 +412,98 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				}
 			}
 			melleAttackInProgress = true;
+			m_SuperAttack = super;
 			m_Animator.SetBool("Attack", true);
+			m_Animator.SetBool("SuperAttack", super);
+
+			bool landed = false;
+			foreach (Transform hit in MeleeTargets(target, super))
+			{
+				AddDamageToTransform(hit, strength, super);
+				if (FightingFX.Instance != null)
+				{
+					if (super)
+					{
+						FightingFX.Instance.CreateSuperFX(hit.position);
+					}
+					else
+					{
+						FightingFX.Instance.CreateHitFX(hit.position + Vector3.up * 1.3f);
+					}
+				}
+				landed = true;
+			}
+			FightningController fightning = GetComponent<FightningController>();
+			if (landed && !super && fightning != null)
+			{
+				fightning.AddComboIndex();
+			}
+		}
+
+		/// <summary>
+		/// The living characters within melee reach that the swing hits.
+		/// </summary>
+		private List<Transform> MeleeTargets(Transform target, bool super)
+		{
+			List<Transform> hits = new List<Transform>();
+			foreach (Transform t in CharLife.charls)
+			{
+				if (t == transform || (target != null && t != target) || Vector3.Distance(transform.position, t.position) > m_MeleeReach)
+				{
+					continue;
+				}
+				CharLife life = t.GetComponent<CharLife>();
+				GTAThirdPersonCharacter other = t.GetComponent<GTAThirdPersonCharacter>();
+				if (life.currentHealth <= 0f || (target == null && other != null && other.characterFraction == characterFraction))
+				{
+					continue;
+				}
+				if (target == null && !super)
+				{
+					if (transform.InverseTransformPoint(t.position).z <= 0f)
+					{
+						continue;
+					}
+					if (hits.Count > 0 && Vector3.Distance(transform.position, t.position) >= Vector3.Distance(transform.position, hits[0].position))
+					{
+						continue;
+					}
+					hits.Clear();
+				}
+				hits.Add(t);
+			}
+			return hits;
+		}
+
+		/// <summary>
+		/// Damages the character at the transform by the melee damage (the held weapon's, if any) times
+		/// this character's strength and the multiplier; a super hit knocks it down.
+		/// </summary>
+		public void AddDamageToTransform(Transform target, float multiplier, bool super)
+		{
+			CharLife life = target.GetComponent<CharLife>();
+			if (life == null)
+			{
+				return;
+			}
+			float damage = (currentWeapon != null ? currentWeapon.damage : m_MeleeDamage) * strangthParam * multiplier;
+			life.TakeDamage(damage, gameObject, super ? 1f : 0f, m_KnockDownTime);
+		}
+
+		/// <summary>
+		/// The animation event at the end of an attack: the swing is over.
+		/// </summary>
+		public void OnEndAnimationAttack()
+		{
+			StopMeleeAttack();
 		}
 
 		public void StopMeleeAttack()
 		{
 			melleAttackInProgress = false;
+			m_SuperAttack = false;
 			m_Animator.SetBool("Attack", false);
+			m_Animator.SetBool("SuperAttack", false);
 		}
 
 		/// <summary>

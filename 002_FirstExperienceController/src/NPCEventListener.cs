@@ -1,0 +1,6 @@
+/// <summary>
+/// A listener of NPCEventMaster's events.
+/// </summary>
+public class NPCEventListener
+{
+}
