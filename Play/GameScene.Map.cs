@@ -7,8 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The map: the city map's texture, the minimap in the HUD's MiniMap element with its marks, the
 /// full map window with its icons, legends and a clickable mark, the arrows over objects in the
-/// scene, and what they show: two enemies in red (simple stand-ins until the NPCs come) and a place
-/// of interest in yellow.
+/// scene, and what they show: two enemy NPCs in red and a place of interest in yellow.
 /// </summary>
 public static partial class GameScene
 {
@@ -81,23 +80,14 @@ public static partial class GameScene
 	}
 
 	/// <summary>
-	/// An enemy that the map shows in red, until the NPCs of the AI issue take its place: its
-	/// CharLife's death (health down to 0) takes it out of the scene, as the NPCs' death does.
+	/// An enemy NPC that the map shows in red; its death (health down to 0) takes it out of the
+	/// scene.
 	/// </summary>
 	private static void MapEnemy(GameObject parent, string name, Vector3 position, Sprite icon, bool indicateOnScene)
 	{
-		GameObject enemy = new GameObject(name);
-		enemy.transform.SetParent(parent.transform);
-		enemy.transform.position = position;
-		enemy.AddComponent<CapsuleCollider>();
-		enemy.AddComponent<CharLife>().OnHealthChanged += (current, max) =>
-		{
-			if (current <= 0f)
-			{
-				Object.Destroy(enemy);
-			}
-		};
-		Inspector.Set(enemy.AddComponent<IndicateObjOnMap>(),
+		Transform enemy = Object.Instantiate(NpcPrefab(name, CharacterFraction.Enemy), position, Quaternion.identity, parent.transform);
+		enemy.name = name;
+		Inspector.Set(enemy.gameObject.AddComponent<IndicateObjOnMap>(),
 			("_color", Color.red), ("_icon", icon), ("_indicateOnScene", indicateOnScene));
 	}
 

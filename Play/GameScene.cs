@@ -27,9 +27,16 @@ public static partial class GameScene
 		BuildServices(managers, hud);
 		BuildHero(hud);
 		BuildCombat(hud);
+		BuildWeapons(hud);
 		BuildCars();
+		BuildNpcs();
 		BuildMap(hud);
 		BuildMarket(hud);
+		BuildLevels(hud);
+		BuildBoss(hud);
+		BuildAlerts(hud);
+		BuildQuests(hud);
+		BuildGuidance(hud);
 
 		BuildTutorialPanels();
 		new GameObject("TutorialActivator").AddComponent<TutorialActivator>();
@@ -50,7 +57,8 @@ public static partial class GameScene
 	/// straight to the timer step, whose skip (incorrect1) opens the side step; the side step's
 	/// Continue ends it with none, back to the timer step, whose end leads on to the panel steps
 	/// (PanelSteps). A skip of the panel steps (incorrect1) opens the skip panel, step 8, whose visit
-	/// is reported when the tutorial ends.
+	/// is reported when the tutorial ends. The side step's Guide button (additional1) opens the guidance
+	/// tour (GuidanceSteps), which leads on to the mascot.
 	/// </summary>
 	private static Tutorial BuildTutorial()
 	{
@@ -74,6 +82,7 @@ public static partial class GameScene
 
 		List<TutorialStep> steps = new List<TutorialStep> { tapAnywhere, timer, side };
 		steps.AddRange(PanelSteps(tutorial));
+		steps.AddRange(GuidanceSteps(tutorial, side));
 		Inspector.Set(tutorial, ("tutorialSteps", steps), ("analyticsSearchStep", 8));
 		return tutorial;
 	}

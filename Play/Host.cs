@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +12,7 @@ using UnityStandardAssets.CrossPlatformInput;
 /// <summary>
 /// The player's part: each command stands for the player's touches or the passing of time, and
 /// runs the frames that follow. The commands: wait S, tap [PATH], key NAME, axis NAME VALUE, press NAME,
-/// release NAME, send PATH METHOD [ARG], state PATH enter|exit [STATE], show [PATH], quit.
+/// release NAME, send PATH METHOD [ARG], state PATH enter|exit [STATE [LAYER]], show [PATH], quit.
 /// </summary>
 public class Host
 {
@@ -116,8 +117,8 @@ public class Host
 	}
 
 	/// <summary>
-	/// An engine message with an optional argument (a number or a word) to the object at the path, as
-	/// the animation system sends animation events; a frame runs.
+	/// An engine message with an optional argument (a number, a word, or the path of an object of the
+	/// scene) to the object at the path, as the animation system sends animation events; a frame runs.
 	/// </summary>
 	private void Send(string argument)
 	{
@@ -131,13 +132,34 @@ public class Host
 		float number;
 		object value = words.Length < 3 ? null
 			: float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? number : words[2];
-		target.SendMessage(words[1], value, SendMessageOptions.DontRequireReceiver);
+		GameObject sceneObject = value is string ? Find((string)value) : null;
+		if (sceneObject != null)
+		{
+			// A message whose argument is an object of the scene: a receiver that takes a component
+			// gets that object's component of its type.
+			foreach (MonoBehaviour behaviour in target.GetComponents<MonoBehaviour>())
+			{
+				foreach (MethodInfo method in behaviour.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					Type type = method.GetParameters().Length == 1 ? method.GetParameters()[0].ParameterType : null;
+					if (method.Name == words[1] && type != null && typeof(Component).IsAssignableFrom(type) && sceneObject.GetComponent(type) != null)
+					{
+						method.Invoke(behaviour, new object[] { sceneObject.GetComponent(type) });
+					}
+				}
+			}
+		}
+		else
+		{
+			target.SendMessage(words[1], value, SendMessageOptions.DontRequireReceiver);
+		}
 		Engine.Frame(FrameTime);
 	}
 
 	/// <summary>
-	/// Enters a state of the animator at the path (by default its first state with behaviours), or
-	/// exits the entered one, with the callbacks of the state's behaviours; a frame runs.
+	/// Enters a state of the animator at the path (by default its first state with behaviours; on
+	/// layer 0 unless a layer is given), or exits the entered one, with the callbacks of the state's
+	/// behaviours; a frame runs.
 	/// </summary>
 	private void State(string argument)
 	{
@@ -146,7 +168,7 @@ public class Host
 		Animator animator = target != null ? target.GetComponent<Animator>() : null;
 		if (animator == null || (words[1] != "enter" && words[1] != "exit"))
 		{
-			output.WriteLine(words.Length < 2 ? "usage: state PATH enter|exit [STATE]" : "no animator active at " + words[0]);
+			output.WriteLine(words.Length < 2 ? "usage: state PATH enter|exit [STATE [LAYER]]" : "no animator active at " + words[0]);
 			return;
 		}
 		if (words[1] == "exit")
@@ -162,7 +184,7 @@ public class Host
 				output.WriteLine(words[0] + "'s animator has no state with behaviours");
 				return;
 			}
-			AnimatorStates.Enter(animator, state);
+			AnimatorStates.Enter(animator, state, words.Length > 3 ? int.Parse(words[3], CultureInfo.InvariantCulture) : 0);
 		}
 		Engine.Frame(FrameTime);
 	}
@@ -305,6 +327,28 @@ public class Host
 			FlyState fly = character.TPCState as FlyState;
 			seen.Add(fly != null && fly.CurrentState is StartFlyState ? "[taking off]" : character.IsFlying ? "[flying]"
 				: character.M_IsGrounded ? "[grounded]" : "[in the air]");
+			if (!character.GetIsStandable())
+			{
+				seen.Add("[knocked down]");
+			}
+			if (character.TPCState is StunState)
+			{
+				seen.Add("[stunned]");
+			}
+			if (go.GetComponent<BombDeminingSwitchAnimatorControler>() != null)
+			{
+				// The bomb's kneel animations play while their switcher holds the animator.
+				seen.Add("[kneeling]");
+			}
+		}
+		FightningController fightning = go.GetComponent<FightningController>();
+		if (fightning != null)
+		{
+			seen.Add("[combo " + fightning.ComboIndex + "/" + fightning.MaxComboIndex + "]");
+			if (fightning.CurrentEnemy != null)
+			{
+				seen.Add("[fighting " + fightning.CurrentEnemy.name + " of " + fightning.Enemies.Count + "]");
+			}
 		}
 		CharLife life = go.GetComponent<CharLife>();
 		if (life != null)
@@ -331,6 +375,12 @@ public class Host
 		{
 			seen.Add("[animation playing]");
 		}
+		LineRenderer line = go.GetComponent<LineRenderer>();
+		if (line != null && line.enabled && line.GetPosition(0) != line.GetPosition(1))
+		{
+			Vector3 a = line.GetPosition(0), b = line.GetPosition(1);
+			seen.Add("[line (" + Rounded(a.x) + ", " + Rounded(a.y) + ", " + Rounded(a.z) + ") to (" + Rounded(b.x) + ", " + Rounded(b.y) + ", " + Rounded(b.z) + ")]");
+		}
 		Text text = go.GetComponent<Text>();
 		if (text != null && text.enabled)
 		{
@@ -342,6 +392,10 @@ public class Host
 			// A placeholder sprite is shown by its name, such as the mascot's mood.
 			string sprite = image.sprite != null && image.sprite.name != string.Empty ? " " + image.sprite.name : string.Empty;
 			sprite += Hue(image.color);
+			if (image.fillAmount < 1f)
+			{
+				sprite += " filled " + Number(image.fillAmount);
+			}
 			seen.Add(image.color.a < 1f ? "[image" + sprite + " alpha " + Number(image.color.a) + "]" : "[image" + sprite + "]");
 		}
 		RawImage rawImage = go.GetComponent<RawImage>();
@@ -377,6 +431,21 @@ public class Host
 		if (button != null && button.enabled && button.IsInteractable() && (image == null || image.raycastTarget))
 		{
 			seen.Add("[button]");
+		}
+		Outline outline = go.GetComponent<Outline>();
+		if (outline != null)
+		{
+			seen.Add("[outline" + Hue(outline.effectColor) + "]");
+		}
+		if (canvas != null && canvas.sortingOrder != 0)
+		{
+			seen.Add("[order " + canvas.sortingOrder + "]");
+		}
+		RectTransform rect = go.transform as RectTransform;
+		if (rect != null && go.GetComponent<Collider>() == null && go.GetComponent<Renderer>() == null && (rect.position.x != 0f || rect.position.y != 0f))
+		{
+			// Where a UI element is on the screen, when it is away from the screen's origin.
+			seen.Add("[at " + Rounded(rect.position.x) + ", " + Rounded(rect.position.y) + "]");
 		}
 		output.WriteLine(new string(' ', depth * 2) + string.Join(" ", seen));
 		for (int i = 0; i < go.transform.childCount; i++)

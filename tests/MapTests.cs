@@ -44,7 +44,7 @@ public class MapTests
 			Assert.Contains("Map [texture city_map pivot 0.5 0.5]", shown);
 			Assert.Same(Host.Find("HUD/MapWindow/Map/QuestPlaceMark").GetComponent<UniversalMapMarks>(), Host.Find("MapMarkFinder").GetComponent<FindMapMark>().Mark);
 
-			Host.Find("Enemies/Thug1").GetComponent<CharLife>().TakeDamage(1000f, null, 0f, 0f);
+			Host.Find("Enemies/Thug1").GetComponent<CharLife>().TakeDamage(1000f, Host.Find("Hero"), 0f, 0f);
 			play.Run("wait 0.1");
 			Assert.Equal(new[] { Color.red, Color.yellow }, MarkColors());
 			Assert.Equal(1, Arrows());

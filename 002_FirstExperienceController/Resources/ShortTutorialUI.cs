@@ -8,7 +8,7 @@ namespace Prefabs
 	/// <summary>
 	/// The ShortTutorialUI prefab: the tutorial's overlay canvas, with the fade (its image off until a
 	/// step dims the screen; the steps' panels go on it), the text bar, the layer for allotted HUD
-	/// elements above the fade, the tap-anywhere button and the skip button. Its helpers build the
+	/// elements above the fade, the progress bar, the tap-anywhere button and the skip button. Its helpers build the
 	/// other panels' prefabs too.
 	/// </summary>
 	public static class ShortTutorialUI
@@ -23,13 +23,16 @@ namespace Prefabs
 			GameObject textBar = Child(root, "TextBar", false);
 			textBar.AddComponent<Image>();
 			Text message = Child(textBar, "Message", true).AddComponent<Text>();
+			GameObject progressBar = Child(root, "ProgressBar", false);
+			ProgressPanelSlider progress = Inspector.Set(progressBar.AddComponent<ProgressPanelSlider>(), ("slider", progressBar.AddComponent<Slider>()));
 			Button skipStepButton = ButtonChild(root, "SkipStepButton");
 			Button skipButton = ButtonChild(root, "SkipButton");
 			Child(skipButton.gameObject, "Text", true).AddComponent<Text>().text = "Skip";
 
 			Inspector.Set(root.AddComponent<TutorialUI>(),
 				("fade", fade), ("textBar", textBar), ("messageText", message),
-				("skipButton", skipButton), ("skipStepButton", skipStepButton), ("allotLayer", allotLayer.transform));
+				("skipButton", skipButton), ("skipStepButton", skipStepButton), ("allotLayer", allotLayer.transform),
+				("progressBar", progress));
 			return root;
 		}
 

@@ -635,9 +635,9 @@ public class AICharacterBoss : MonoBehaviour
     }
 
 
-    void OnCollision(Collision collision)
+    void OnCollisionEnter(Collision collision)
     {
-        if (collision.transform.parent.gameObject.name.Contains(nameWall))
+        if (collision.transform.parent && collision.transform.parent.gameObject.name.Contains(nameWall))
         {
             print("onCollisionWall");
             onCollisionWall = true;

@@ -21,7 +21,7 @@ public class BossPushes : MonoBehaviour
 
     public bool IsRunning()
     {
-        return _gtaThirdPersonCharacter.IsRunning();
+        return _aiCharacterBoss.IsRunning();
     }
 
     /// <summary>

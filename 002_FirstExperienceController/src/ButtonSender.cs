@@ -18,7 +18,7 @@ public class ButtonSender : MonoBehaviour
         GetComponent<Button>().onClick.AddListener(() => { onCLick.Invoke(transform); });
     }
 
-    private void Destroy()
+    private void OnDestroy()
     {
         GetComponent<Button>().onClick.RemoveAllListeners();
     }

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityStandardAssets.Characters.ThirdPerson;
 
 /// <summary>
-/// A character's health and lives. Damage is announced through NPCEventMaster.
+/// A character's health and lives. Damage and death are announced through NPCEventMaster.
 /// </summary>
 public class CharLife : MonoBehaviour
 {
@@ -65,6 +65,14 @@ public class CharLife : MonoBehaviour
 		set { _continues = value; }
 	}
 
+	/// <summary>
+	/// The lives shown on the HUD: the life being played, while the health lasts, and the continues.
+	/// </summary>
+	public int Up
+	{
+		get { return _currentHealth > 0f ? _continues + 1 : _continues; }
+	}
+
 	void Awake()
 	{
 		_currentHealth = _maxHealth;
@@ -109,11 +117,19 @@ public class CharLife : MonoBehaviour
 	/// </summary>
 	public void TakeDamage(float damage, GameObject source, float knockDownProbability, float knockDownTime)
 	{
+		if (_currentHealth <= 0f)
+		{
+			return;
+		}
 		float taken = damage * _damageMultiplier;
 		currentHealth -= taken;
 		if (NPCEventMaster.Instance)
 		{
 			NPCEventMaster.Instance.NPCDamaged(this, source, taken);
+		}
+		if (_currentHealth <= 0f)
+		{
+			Die(source);
 		}
 		GTAThirdPersonCharacter character = GetComponent<GTAThirdPersonCharacter>();
 		if (character != null && character.IsFlying && OnDamagedFlying != null)
@@ -126,6 +142,22 @@ public class CharLife : MonoBehaviour
 		{
 			character.SetIsStandable(false);
 			StartCoroutine(StandUpAfter(character, knockDownTime));
+		}
+	}
+
+	/// <summary>
+	/// Health down to 0: the death is announced through NPCEventMaster, and a dead NPC leaves the
+	/// scene.
+	/// </summary>
+	private void Die(GameObject source)
+	{
+		if (NPCEventMaster.Instance)
+		{
+			NPCEventMaster.Instance.NPCDied(source, this);
+		}
+		if (GetComponent<AICharacter>())
+		{
+			Destroy(gameObject);
 		}
 	}
 

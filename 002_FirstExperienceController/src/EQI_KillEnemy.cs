@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using System.Collections.Generic;
-using ClearSky.UI;
 
 /// <summary>
 /// Spawns the listed enemies once the player comes within 100 units. By default the step succeeds

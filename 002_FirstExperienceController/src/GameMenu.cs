@@ -26,6 +26,12 @@ public class GameMenu : MonoBehaviour
 	/// </summary>
 	public GameObject userPanel;
 
+	[SerializeField] private GameObject levelsWindow;
+
+	[SerializeField] private GameObject continuesWindow;
+
+	[SerializeField] private GameObject endGameWindow;
+
 	private readonly List<GameObject> windows = new List<GameObject>();
 
 	private readonly List<State> states = new List<State>();
@@ -41,6 +47,44 @@ public class GameMenu : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+	}
+
+	void Start()
+	{
+		if (NPCEventMaster.Instance)
+		{
+			NPCEventMaster.Instance.OnNPCDied += OnNPCDied;
+		}
+	}
+
+	void OnDestroy()
+	{
+		if (NPCEventMaster.Instance)
+		{
+			NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;
+		}
+	}
+
+	/// <summary>
+	/// The hero's death opens the continues window while he has continues left, and the end of the
+	/// game when he has none.
+	/// </summary>
+	private void OnNPCDied(GameObject source, CharLife dead)
+	{
+		if (dead.CompareTag("Player"))
+		{
+			Open(dead.Continues > 0 ? continuesWindow : endGameWindow, State.Game);
+		}
+	}
+
+	public void OpenLevels()
+	{
+		Open(levelsWindow, State.Levels);
+	}
+
+	public void OpenEndGame()
+	{
+		Open(endGameWindow, State.Game);
 	}
 
 	/// <summary>

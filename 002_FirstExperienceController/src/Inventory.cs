@@ -54,7 +54,7 @@ public class Inventory : MonoBehaviour
 		{
 			given.gameObject.SetActive(true);
 		}
-		_given = given != null ? id : WeaponID.noWeapon;
+		_given = _weapons.Contains(id) ? id : WeaponID.noWeapon;
 		return given;
 	}
 

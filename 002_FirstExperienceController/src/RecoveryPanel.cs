@@ -52,6 +52,7 @@ public class RecoveryPanel : MonoBehaviour
 	public void Close()
 	{
 		AppInfo.Instance.Pause = false;
+		enabled = false;
 		Object.Destroy(_instance.gameObject);
 	}
 }

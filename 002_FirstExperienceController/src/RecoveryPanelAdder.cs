@@ -4,10 +4,12 @@ public class RecoveryPanelAdder : MonoBehaviour
 {
 	private void Start()
 	{
+		EventQuestSystem.Instance.OnCureQuestEnd += InstanceOnOnCureQuestEnd;
 	}
 
 	private void OnDestroy()
 	{
+		EventQuestSystem.Instance.OnCureQuestEnd -= InstanceOnOnCureQuestEnd;
 	}
 
 	private void InstanceOnOnCureQuestEnd(bool result)

@@ -147,7 +147,7 @@ public class SimonGame : MonoBehaviour
         Time.timeScale = 0;
     }
 
-    private void Destroy()
+    private void OnDestroy()
     {
         if (_lastButtons != null)
         {

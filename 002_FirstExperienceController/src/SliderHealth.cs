@@ -37,7 +37,7 @@ public class SliderHealth : MonoBehaviour
             }
             if (_charLife)
             {
-                _sliderHealth.value = _charLife.CurrentHealth;
+                _sliderHealth.value = _charLife.currentHealth;
                 // Value is written before maxValue, so for one pass a value above the old maximum
                 // is clamped by the slider.
                 _sliderHealth.maxValue = _charLife.MaxHealth;

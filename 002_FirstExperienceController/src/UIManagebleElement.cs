@@ -6,4 +6,6 @@ using UnityEngine;
 public class UIManagebleElement : MonoBehaviour
 {
 	public UIElement element;
+
+	public UIManagebleElementType type;
 }

@@ -357,16 +357,28 @@ namespace StandIn
 			GameObject go = obj as GameObject;
 			if (go == null)
 			{
-				DestroyComponent((Component)obj);
+				// An asset or a plain object made with new, such as a ScriptableObject, is only marked.
+				if (obj is Component)
+				{
+					DestroyComponent((Component)obj);
+				}
+				obj.destroyed = true;
 				return;
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 			{
 				DestroyNow(child.gameObject);
 			}
-			foreach (Component c in go.components.ToArray())
+			// As in Unity, a component's OnDestroy still finds its siblings; they go once all have had theirs.
+			Component[] components = go.components.ToArray();
+			foreach (Component c in components)
 			{
-				DestroyComponent(c);
+				DestroyComponent(c, false);
+			}
+			foreach (Component c in components)
+			{
+				c.destroyed = true;
+				go.components.Remove(c);
 			}
 			go.destroyed = true;
 			if (go.transform.parent != null)
@@ -376,7 +388,7 @@ namespace StandIn
 			roots.Remove(go);
 		}
 
-		private static void DestroyComponent(Component c)
+		private static void DestroyComponent(Component c, bool detach = true)
 		{
 			Behaviour b = c as Behaviour;
 			if (b != null)
@@ -394,8 +406,11 @@ namespace StandIn
 				StopCoroutines(co => ReferenceEquals(co.owner, b));
 				invocations.RemoveAll(i => ReferenceEquals(i.owner, b));
 			}
-			c.destroyed = true;
-			c.gameObject.components.Remove(c);
+			if (detach)
+			{
+				c.destroyed = true;
+				c.gameObject.components.Remove(c);
+			}
 		}
 
 		/// <summary>

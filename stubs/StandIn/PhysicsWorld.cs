@@ -114,7 +114,12 @@ namespace StandIn
 			}
 		}
 
-		/// <summary>Whether the shapes overlap or touch: alternate projections onto the two convex shapes meet.</summary>
+		/// <summary>
+		/// Whether the shapes overlap or touch: alternate projections onto the two convex cores (a box
+		/// itself, a sphere's or capsule's segment) come within the radii around them. Projecting onto
+		/// the cores, not the round shapes, settles quickly on a tangent contact, such as a body pushed
+		/// out against a wall.
+		/// </summary>
 		private static bool Touch(Collider a, Collider b)
 		{
 			Vector3 aMin, aMax, bMin, bMax;
@@ -125,22 +130,33 @@ namespace StandIn
 			{
 				return false;
 			}
-			Vector3 p = a.ClosestPoint(b.transform.position);
-			for (int i = 0; i < 64; i++)
+			float ra, rb;
+			Vector3 p = Core(a, b.transform.position, out ra);
+			Vector3 q = Core(b, p, out rb);
+			for (int i = 0; i < 64 && (q - p).magnitude > ra + rb + skin; i++)
 			{
-				Vector3 q = b.ClosestPoint(p);
-				if ((q - p).magnitude <= skin)
+				Vector3 next = Core(a, q, out ra);
+				if ((next - p).magnitude < 1e-6f)
 				{
-					return true;
-				}
-				Vector3 next = a.ClosestPoint(q);
-				if ((next - p).magnitude < skin * 1e-2f)
-				{
-					return (next - q).magnitude <= skin;
+					break;
 				}
 				p = next;
+				q = Core(b, p, out rb);
 			}
-			return false;
+			return (q - p).magnitude <= ra + rb + skin;
+		}
+
+		/// <summary>The point of the collider's core nearest to the point, and the radius around the core.</summary>
+		private static Vector3 Core(Collider c, Vector3 point, out float radius)
+		{
+			if (c is BoxCollider)
+			{
+				radius = 0f;
+				return c.ClosestPoint(point);
+			}
+			Vector3 s0, s1;
+			c.GetSegment(out s0, out s1, out radius);
+			return OnSegment(point, s0, s1);
 		}
 
 		/// <summary>The distance along the ray to the collider's surface by sphere tracing, if within maxDistance.</summary>

@@ -25,5 +25,10 @@ namespace UnityEditor.Events
 		{
 			unityEvent.AddArgumentCall(call, argument);
 		}
+
+		public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : UnityEngine.Object
+		{
+			unityEvent.AddArgumentCall(call, argument);
+		}
 	}
 }

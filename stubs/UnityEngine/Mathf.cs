@@ -67,6 +67,11 @@ namespace UnityEngine
 			return (int)Math.Round(f);
 		}
 
+		public static int CeilToInt(float f)
+		{
+			return (int)Math.Ceiling(f);
+		}
+
 		public static float Cos(float f)
 		{
 			return (float)Math.Cos(f);

@@ -49,6 +49,11 @@ namespace UnityEngine
 		{
 			m_Positions[index] = position;
 		}
+
+		public Vector3 GetPosition(int index)
+		{
+			return m_Positions[index];
+		}
 	}
 
 	public class Material : Object

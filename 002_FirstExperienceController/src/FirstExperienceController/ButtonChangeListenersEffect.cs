@@ -118,7 +118,7 @@ namespace FirstExperienceController
 
 					// Only elements typed Button are touched; a Button component is tried first
 					// and an EventTrigger only if there is none.
-					if(currentManagebleElement != null && currentManagebleElement.type == InterfaceElementType.Button)
+					if(currentManagebleElement != null && currentManagebleElement.type == UIManagebleElementType.Button)
 					{
 						Button button = currentManagebleElement.GetComponent<Button>();		
 
@@ -192,7 +192,7 @@ namespace FirstExperienceController
 				if(!changed[i])
 				{
 					UIManagebleElement currentManagebleElement = tutorialUI.GetExternalElement(elementsToChangeListners[i]);
-					if(currentManagebleElement != null && currentManagebleElement.type == InterfaceElementType.Button)
+					if(currentManagebleElement != null && currentManagebleElement.type == UIManagebleElementType.Button)
 					{
 						Button button = currentManagebleElement.GetComponent<Button>();		
 						

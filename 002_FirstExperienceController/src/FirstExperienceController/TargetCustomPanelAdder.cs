@@ -18,6 +18,7 @@ namespace FirstExperienceController
         {
             base.InitEffect();
             InitReferences();
+            SpawnPanel();
         }
 
         public override void FinishEffect()

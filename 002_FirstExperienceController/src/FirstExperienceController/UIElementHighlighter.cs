@@ -9,6 +9,7 @@ namespace FirstExperienceController
         TutorialUI tutorialUI;
 
         UIManagebleElement[] highlightedElements;
+        UIManagebleElement[] allottedElements;
 
         [SerializeField] bool allot = false;
         [SerializeField] UIElement[] uiElementsToHighLight = new UIElement[] { };
@@ -44,6 +45,7 @@ namespace FirstExperienceController
             // the configured element list.
             added = new bool[uiElementsToHighLight.Length];
             highlightedElements = new UIManagebleElement[uiElementsToHighLight.Length];
+            allottedElements = new UIManagebleElement[uiElementsToHighLight.Length];
         }
 
         void Update()
@@ -67,7 +69,7 @@ namespace FirstExperienceController
                         tutorialUI.HighlightUIElement(element, color, outlineOffset, frequency);
                         if(allot)
                         {
-                            tutorialUI.AllotUIElement(uiElementsToHighLight[i]);
+                            allottedElements[i] = tutorialUI.AllotUIElement(uiElementsToHighLight[i]);
                         }
                         highlightedElements[i] = element;
                         added[i] = true;
@@ -85,7 +87,7 @@ namespace FirstExperienceController
                 tutorialUI.ClearHighLight(highlightedElements[i]);
                 if (allot)
                 {
-                    tutorialUI.ClearAllot(highlightedElements[i]);
+                    tutorialUI.ClearAllot(allottedElements[i]);
                 }
             }
         }        

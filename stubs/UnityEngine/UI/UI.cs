@@ -42,6 +42,33 @@ namespace UnityEngine.UI
 		}
 	}
 
+	/// <summary>A shadow of its graphic, in its colour, offset by its distance.</summary>
+	public class Shadow : MonoBehaviour
+	{
+		[SerializeField]
+		private Color m_EffectColor = new Color(0f, 0f, 0f, 0.5f);
+
+		[SerializeField]
+		private Vector2 m_EffectDistance = new Vector2(1f, -1f);
+
+		public Color effectColor
+		{
+			get { return m_EffectColor; }
+			set { m_EffectColor = value; }
+		}
+
+		public Vector2 effectDistance
+		{
+			get { return m_EffectDistance; }
+			set { m_EffectDistance = value; }
+		}
+	}
+
+	/// <summary>An outline around its graphic: the shadow on every side.</summary>
+	public class Outline : Shadow
+	{
+	}
+
 	public class RawImage : Graphic
 	{
 		[SerializeField]

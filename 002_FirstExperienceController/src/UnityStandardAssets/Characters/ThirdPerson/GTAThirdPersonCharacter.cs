@@ -50,8 +50,9 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		public float strangthParam = 1f;
 
 		[SerializeField] private float m_MeleeDamage = 10f;
-		[SerializeField] private float m_MeleeReach = 2f;
+		[SerializeField] private float m_MeleeReach = 4f;
 		[SerializeField] private float m_KnockDownTime = 1f;
+		[SerializeField] private float m_BossHitMultiplier = 2f;
 		private bool m_SuperAttack;
 
 		public Weapon currentWeapon;
@@ -90,6 +91,11 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		/// Raised when the character falls down limp.
 		/// </summary>
 		public event Action OnRagdolled;
+
+		/// <summary>
+		/// Raised at the end of each LateUpdate, after the character's pose is final.
+		/// </summary>
+		public event Action charManualLateUpdateEvent;
 
 		/// <summary>
 		/// The character's energy, a share of the full energy; the hero's goes to the HUD's
@@ -195,6 +201,10 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			if (m_State != null)
 			{
 				m_State.LateUpdate();
+			}
+			if (charManualLateUpdateEvent != null)
+			{
+				charManualLateUpdateEvent();
 			}
 		}
 
@@ -359,27 +369,58 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		}
 
 		/// <summary>
-		/// Takes the weapon in hand; noWeapon puts the held one away.
+		/// Takes the weapon from the inventory in hand; noWeapon puts the held one away.
 		/// </summary>
 		public void TakeWeapon(WeaponID id)
 		{
-			if (id == WeaponID.noWeapon && currentWeapon != null)
+			Inventory inventory = GetComponent<Inventory>();
+			if (inventory != null)
 			{
-				currentWeapon.StopAttack();
-				currentWeapon.gameObject.SetActive(false);
-				currentWeapon = null;
+				SetCurrentWeapon(inventory.GiveWeapon(id));
+			}
+			else if (id == WeaponID.noWeapon)
+			{
+				SetCurrentWeapon(null);
 			}
 		}
 
 		/// <summary>
-		/// Takes the next weapon.
+		/// Holds the weapon (null: the empty hand); the one held before stops and is put away.
+		/// </summary>
+		public void SetCurrentWeapon(Weapon weapon)
+		{
+			if (currentWeapon != null && currentWeapon != weapon)
+			{
+				currentWeapon.StopAttack();
+				currentWeapon.gameObject.SetActive(false);
+			}
+			currentWeapon = weapon;
+		}
+
+		/// <summary>
+		/// Takes the next weapon of the inventory, the empty hand after the last.
 		/// </summary>
 		public void TakeGun()
 		{
+			Inventory inventory = GetComponent<Inventory>();
+			if (inventory != null)
+			{
+				TakeWeapon(inventory.NextWeapon());
+			}
 		}
 
+		/// <summary>
+		/// Throws the shield at the current enemy (with none, straight ahead); it comes back by itself.
+		/// </summary>
 		public void ThrowShield()
 		{
+			ShieldController shield = GetComponentInChildren<ShieldController>();
+			if (shield == null || m_State != null)
+			{
+				return;
+			}
+			FightningController fightning = GetComponent<FightningController>();
+			shield.Throw(fightning != null && fightning.CurrentEnemy != null ? fightning.CurrentEnemy.transform : null);
 		}
 
 		/// <summary>
@@ -488,6 +529,23 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			}
 			float damage = (currentWeapon != null ? currentWeapon.damage : m_MeleeDamage) * strangthParam * multiplier;
 			life.TakeDamage(damage, gameObject, super ? 1f : 0f, m_KnockDownTime);
+		}
+
+		/// <summary>
+		/// The boss fight's heavy blow at the target (the boss's hand kick, the hero's counter): unless
+		/// this character is down, a super hit at m_BossHitMultiplier that knocks the target down.
+		/// </summary>
+		public void MakeHitBoss(Transform target)
+		{
+			if (target == null || !m_IsStandable)
+			{
+				return;
+			}
+			AddDamageToTransform(target, m_BossHitMultiplier, true);
+			if (FightingFX.Instance != null)
+			{
+				FightingFX.Instance.CreateSuperFX(target.position);
+			}
 		}
 
 		/// <summary>

@@ -1,0 +1,13 @@
+namespace CharacterAIBehaviour.OnFixedUpdate
+{
+	/// <summary>
+	/// Follows as FollowTargetAIBehaviour does, running.
+	/// </summary>
+	public class FollowTargetAIBehaviourRunning : FollowTargetAIBehaviour
+	{
+		public FollowTargetAIBehaviourRunning(AICharacter character) : base(character)
+		{
+			character.CurrentSpeed = character.runSpeed;
+		}
+	}
+}
