@@ -17,8 +17,12 @@ public static partial class GameScene
 		managers.AddComponent<AppInfo>();
 		managers.AddComponent<TestPause>();
 		FirstExpirienceController tutorials = managers.AddComponent<FirstExpirienceController>();
-		Inspector.Set(tutorials, ("tutorials", new List<Tutorial> { Engine.BuildAsset(BuildTutorial) }));
-		tutorials.tutorialSettings = new[] { new FirstExpirienceController.TutorialActivationSettings { name = "tutorial" } };
+		Inspector.Set(tutorials, ("tutorials", new List<Tutorial> { Engine.BuildAsset(BuildTutorial), Engine.BuildAsset(BuildProgressTutorial) }));
+		tutorials.tutorialSettings = new[]
+		{
+			new FirstExpirienceController.TutorialActivationSettings { name = "tutorial" },
+			new FirstExpirienceController.TutorialActivationSettings { name = "controlsTutorial", type = TutorialType.controlsTutorial }
+		};
 
 		GameObject hud = new GameObject("HUD", typeof(RectTransform));
 		hud.AddComponent<GTAUIManager>();
@@ -40,6 +44,7 @@ public static partial class GameScene
 
 		BuildTutorialPanels();
 		new GameObject("TutorialActivator").AddComponent<TutorialActivator>();
+		BuildProgressTutorialActivator(hud);
 		BuildCrossPromo();
 	}
 

@@ -93,12 +93,13 @@ public class Host
 	{
 		string[] words = (argument ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		float value;
-		if (words.Length != 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+		if (words.Length < 2 || !float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
 		{
 			output.WriteLine("usage: axis NAME VALUE");
 			return;
 		}
-		CrossPlatformInputManager.SetAxis(words[0], value);
+		// A name may hold spaces, such as Mouse X.
+		CrossPlatformInputManager.SetAxis(string.Join(" ", words, 0, words.Length - 1), value);
 	}
 
 	/// <summary>

@@ -7,12 +7,14 @@ public class AlertsTests
 	private const string Recovery = "HUD/RecoveryPanel(Clone)";
 
 	/// <summary>
-	/// A start after the tutorial, whose pause would hold the game.
+	/// A start after the tutorials: the first one's pause would hold the game, and the second would
+	/// start with the kill quest.
 	/// </summary>
 	private static Play Returning()
 	{
 		Play play = new Play();
 		PlayerPrefs.SetInt("TutorialNumber0", 1);
+		PlayerPrefs.SetInt("TutorialNumber1", 1);
 		PlayerPrefs.Save();
 		play.Start();
 		play.Run("wait 0.5");

@@ -39,12 +39,13 @@ public class CarsTests
 			Assert.Contains("Seats [driver Hero]", shown);
 			Assert.Contains("[visible]", shown);
 			Assert.Contains("Car at (-6, 0.5, 3.5) [engine running]", shown);
-			shown = play.Run("press Submit", "wait 0.5", "show Car", "show Hero");
+			shown = play.Run("press Submit", "wait 0.5", "show Car");
 			Assert.Contains("Car at (-6, 0.5, 3.5)", shown);
 			Assert.DoesNotContain("[engine running]", shown);
 			Assert.DoesNotContain("[driver", shown);
+			// The headlights are off; the hero's shield, beside the car, stays shown.
 			Assert.DoesNotContain("[visible]", shown);
-			Assert.Contains("Hero at (-7.9, 0, 3.7) [grounded]", shown);
+			Assert.Contains("Hero at (-7.9, 0, 3.7) [grounded]", play.Run("show Hero"));
 
 			Vector3 platform = Host.Find("Platform").transform.position;
 			Assert.True(platform.x > 14f);

@@ -59,8 +59,9 @@ public class MapTests
 		GTAGameObjectsInfoManager.Add(-3, new GTAGameObjectInfoUniversalRotation("rotation", null, "", "", "", GTAObjectType.quest, null));
 		try
 		{
-			Assert.Equal(new[] { -1, -3 }, GTAGameObjectsInfoManager.GetAll<IGetPosition>().Keys.Where(k => k < 0));
-			Assert.Equal(new[] { -2, -3 }, GTAGameObjectsInfoManager.GetAll<IGetIcon>().Keys.Where(k => k < 0));
+			// A dictionary's order is not its adding order once other tests' entries were removed.
+			Assert.Equal(new[] { -1, -3 }, GTAGameObjectsInfoManager.GetAll<IGetPosition>().Keys.Where(k => k < 0).OrderByDescending(k => k));
+			Assert.Equal(new[] { -2, -3 }, GTAGameObjectsInfoManager.GetAll<IGetIcon>().Keys.Where(k => k < 0).OrderByDescending(k => k));
 			Assert.Equal(new[] { -3 }, GTAGameObjectsInfoManager.GetAll<GTAGameObjectInfoUniversal>().Keys.Where(k => k < 0));
 		}
 		finally

@@ -6,12 +6,14 @@ using Xunit;
 public class QuestsTests
 {
 	/// <summary>
-	/// A start of a player who has finished the tutorial, whose pause would hold the story.
+	/// A start of a player who has finished the tutorials: the first one's pause would hold the story,
+	/// and the second would start with the kill quest.
 	/// </summary>
 	private static Play Returning()
 	{
 		Play play = new Play();
 		PlayerPrefs.SetInt("TutorialNumber0", 1);
+		PlayerPrefs.SetInt("TutorialNumber1", 1);
 		PlayerPrefs.Save();
 		play.Start();
 		return play;

@@ -4,5 +4,6 @@
 /// </summary>
 public enum TutorialType
 {
-	tutorial
+	tutorial,
+	controlsTutorial
 }
