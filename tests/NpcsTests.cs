@@ -14,6 +14,9 @@ public class NpcsTests
 		Play play = new Play();
 		PlayerPrefs.SetInt("TutorialNumber0", 1);
 		PlayerPrefs.Save();
+		// The thug beside the hero holds a weapon chosen at random; seeded, it holds one for close
+		// combat, not the trumpet that would hurt the hero from afar before anyone comes close.
+		Random.InitState(0);
 		play.Start();
 		play.Run("wait 0.2");
 		return play;

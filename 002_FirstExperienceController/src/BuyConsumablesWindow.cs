@@ -29,20 +29,31 @@ public class BuyConsumablesWindow : MonoBehaviour
 
 	void Awake()
 	{
-		instance = this;
+		Register();
 		confirmButton.onClick.AddListener(Confirm);
 		closeButton.onClick.AddListener(Close);
 	}
 
+	/// <summary>Makes this popup the one that its class's Show opens.</summary>
+	protected virtual void Register()
+	{
+		instance = this;
+	}
+
 	public static void Show(Sprite icon, string name, string description, int price, Action onConfirm, Action onClose)
 	{
-		instance.icon.sprite = icon;
-		instance.nameText.text = name;
-		instance.descriptionText.text = description;
-		instance.priceText.text = price.ToString();
-		instance.onConfirm = onConfirm;
-		instance.onClose = onClose;
-		instance.window.SetActive(true);
+		Open(instance, icon, name, description, price, onConfirm, onClose);
+	}
+
+	protected static void Open(BuyConsumablesWindow popup, Sprite icon, string name, string description, int price, Action onConfirm, Action onClose)
+	{
+		popup.icon.sprite = icon;
+		popup.nameText.text = name;
+		popup.descriptionText.text = description;
+		popup.priceText.text = price.ToString();
+		popup.onConfirm = onConfirm;
+		popup.onClose = onClose;
+		popup.window.SetActive(true);
 	}
 
 	private void Confirm()
@@ -52,7 +63,7 @@ public class BuyConsumablesWindow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// onClose runs only when the player closes the popup without buying.
+	/// onClose runs only when the player closes the popup without buying (or watching).
 	/// </summary>
 	private void Close()
 	{

@@ -1,63 +1,21 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The popup that offers a potion for a rewarded video instead of gold: Confirm shows the video,
 /// Close gives up.
 /// </summary>
-public class BuyConsumablesWindowAds : MonoBehaviour
+public class BuyConsumablesWindowAds : BuyConsumablesWindow
 {
 	private static BuyConsumablesWindowAds instance;
 
-	[SerializeField] private GameObject window;
-
-	[SerializeField] private Image icon;
-
-	[SerializeField] private Text nameText;
-
-	[SerializeField] private Text descriptionText;
-
-	[SerializeField] private Text priceText;
-
-	[SerializeField] private Button confirmButton;
-
-	[SerializeField] private Button closeButton;
-
-	private Action onConfirm;
-
-	private Action onClose;
-
-	void Awake()
+	protected override void Register()
 	{
 		instance = this;
-		confirmButton.onClick.AddListener(Confirm);
-		closeButton.onClick.AddListener(Close);
 	}
 
-	public static void Show(Sprite icon, string name, string description, int price, Action onConfirm, Action onClose)
+	public static new void Show(Sprite icon, string name, string description, int price, Action onConfirm, Action onClose)
 	{
-		instance.icon.sprite = icon;
-		instance.nameText.text = name;
-		instance.descriptionText.text = description;
-		instance.priceText.text = price.ToString();
-		instance.onConfirm = onConfirm;
-		instance.onClose = onClose;
-		instance.window.SetActive(true);
-	}
-
-	private void Confirm()
-	{
-		window.SetActive(false);
-		onConfirm();
-	}
-
-	/// <summary>
-	/// onClose runs only when the player closes the popup without watching.
-	/// </summary>
-	private void Close()
-	{
-		window.SetActive(false);
-		onClose();
+		Open(instance, icon, name, description, price, onConfirm, onClose);
 	}
 }
