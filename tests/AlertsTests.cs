@@ -12,11 +12,7 @@ public class AlertsTests
 	/// </summary>
 	private static Play Returning()
 	{
-		Play play = new Play();
-		PlayerPrefs.SetInt("TutorialNumber0", 1);
-		PlayerPrefs.SetInt("TutorialNumber1", 1);
-		PlayerPrefs.Save();
-		play.Start();
+		Play play = Play.Returning(("TutorialNumber1", 1));
 		play.Run("wait 0.5");
 		return play;
 	}

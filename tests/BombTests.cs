@@ -13,11 +13,7 @@ public class BombTests
 	/// </summary>
 	private static Play AtTheBomb()
 	{
-		Play play = new Play();
-		PlayerPrefs.SetInt("TutorialNumber0", 1);
-		PlayerPrefs.SetInt("StoryEpisode", 2);
-		PlayerPrefs.Save();
-		play.Start();
+		Play play = Play.Returning(("StoryEpisode", 2));
 		play.Run("wait 2", "tap StoryQuestPanel(Clone)/AcceptButton", "wait 0.1");
 		return play;
 	}

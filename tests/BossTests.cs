@@ -13,11 +13,7 @@ public class BossTests
 	/// </summary>
 	private static Play AtTheBoss()
 	{
-		Play play = new Play();
-		PlayerPrefs.SetInt("TutorialNumber0", 1);
-		PlayerPrefs.SetInt("StoryEpisode", 99);
-		PlayerPrefs.Save();
-		play.Start();
+		Play play = Play.Returning(("StoryEpisode", 99));
 		play.Run("wait 0.5", "tap HUD/LevelsButton", "tap Menu/WindowSelectLevel/Buttons/Level1", "wait 0.5");
 		KillMinions();
 		Hero().transform.position = new Vector3(-40f, 0f, 48f);

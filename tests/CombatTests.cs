@@ -11,11 +11,7 @@ public class CombatTests
 	/// </summary>
 	private static Play Returning()
 	{
-		Play play = new Play();
-		PlayerPrefs.SetInt("TutorialNumber0", 1);
-		PlayerPrefs.SetInt("Player_Strength", 2);
-		PlayerPrefs.Save();
-		play.Start();
+		Play play = Play.Returning(("Player_Strength", 2));
 		Hero().transform.position = new Vector3(40f, 0f, -40f);
 		return play;
 	}

@@ -35,11 +35,7 @@ public class CrossPromoTests
 	/// </summary>
 	private static Play Returning(int useCrossPromo = 1)
 	{
-		Play play = new Play();
-		PlayerPrefs.SetInt("TutorialNumber0", 1);
-		PlayerPrefs.SetInt("UseCrossPromo", useCrossPromo);
-		PlayerPrefs.Save();
-		play.Start();
+		Play play = Play.Returning(("UseCrossPromo", useCrossPromo));
 		return play;
 	}
 

@@ -9,10 +9,7 @@ public class HeroTests
 	/// </summary>
 	private static Play Returning()
 	{
-		Play play = new Play();
-		PlayerPrefs.SetInt("TutorialNumber0", 1);
-		PlayerPrefs.Save();
-		play.Start();
+		Play play = Play.Returning();
 		return play;
 	}
 

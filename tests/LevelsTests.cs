@@ -11,10 +11,7 @@ public class LevelsTests
 	/// </summary>
 	private static Play Returning()
 	{
-		Play play = new Play();
-		PlayerPrefs.SetInt("TutorialNumber0", 1);
-		PlayerPrefs.Save();
-		play.Start();
+		Play play = Play.Returning();
 		return play;
 	}
 

@@ -12,12 +12,7 @@ public class MarketTests
 	/// </summary>
 	private static Play Start(int gold, int potions)
 	{
-		Play play = new Play();
-		PlayerPrefs.SetInt("TutorialNumber0", 1);
-		PlayerPrefs.SetInt("Gold", gold);
-		PlayerPrefs.SetInt("HealthSmall", potions);
-		PlayerPrefs.Save();
-		play.Start();
+		Play play = Play.Returning(("Gold", gold), ("HealthSmall", potions));
 		play.Run("wait 0.5");
 		return play;
 	}

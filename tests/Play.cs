@@ -28,6 +28,23 @@ public sealed class Play : IDisposable
 	}
 
 	/// <summary>
+	/// A start of a player who has finished the tutorial, whose pause would hold the game, with
+	/// these other saved values.
+	/// </summary>
+	public static Play Returning(params (string key, int value)[] prefs)
+	{
+		Play play = new Play();
+		PlayerPrefs.SetInt("TutorialNumber0", 1);
+		foreach ((string key, int value) in prefs)
+		{
+			PlayerPrefs.SetInt(key, value);
+		}
+		PlayerPrefs.Save();
+		play.Start();
+		return play;
+	}
+
+	/// <summary>
 	/// Starts the game again, as a new run with the same PlayerPrefs file.
 	/// </summary>
 	public void Start()

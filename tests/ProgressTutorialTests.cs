@@ -11,10 +11,7 @@ public class ProgressTutorialTests
 	/// </summary>
 	private static Play AtTheKillQuest(params string[] beforeAccept)
 	{
-		Play play = new Play();
-		PlayerPrefs.SetInt("TutorialNumber0", 1);
-		PlayerPrefs.Save();
-		play.Start();
+		Play play = Play.Returning();
 		play.Run("axis Vertical -1", "wait 4", "axis Vertical 0", "wait 4.7");
 		play.Run(beforeAccept);
 		play.Run("tap StoryQuestPanel(Clone)/AcceptButton", "wait 0.2");

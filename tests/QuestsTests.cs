@@ -11,11 +11,7 @@ public class QuestsTests
 	/// </summary>
 	private static Play Returning()
 	{
-		Play play = new Play();
-		PlayerPrefs.SetInt("TutorialNumber0", 1);
-		PlayerPrefs.SetInt("TutorialNumber1", 1);
-		PlayerPrefs.Save();
-		play.Start();
+		Play play = Play.Returning(("TutorialNumber1", 1));
 		return play;
 	}
 
