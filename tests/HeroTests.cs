@@ -4,15 +4,6 @@ using Xunit;
 
 public class HeroTests
 {
-	/// <summary>
-	/// A start of a player who has finished the tutorial, whose pause would stop the hero.
-	/// </summary>
-	private static Play Returning()
-	{
-		Play play = Play.Returning();
-		return play;
-	}
-
 	private static GTAThirdPersonCharacter Hero()
 	{
 		return Host.Find("Hero").GetComponent<GTAThirdPersonCharacter>();
@@ -21,7 +12,7 @@ public class HeroTests
 	[Fact]
 	public void HeroWalksFliesUpAndDownAndLands()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			GTAThirdPersonCharacter hero = Hero();
 			play.Run("wait 0.5", "axis Vertical 1", "wait 2");
@@ -52,7 +43,7 @@ public class HeroTests
 	[Fact]
 	public void TPCStateEndsTheOldStateStartsTheNewAndSurvivesAStateThatEndsAtOnce()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			GTAThirdPersonCharacter hero = Hero();
 			RecordingState first = new RecordingState(hero);
@@ -74,7 +65,7 @@ public class HeroTests
 	[Fact]
 	public void WalkingStopsAtZeroInput()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			GTAThirdPersonCharacter hero = Hero();
 			play.Run("wait 0.5", "axis Vertical 1", "wait 1", "axis Vertical 0", "wait 0.1");
@@ -89,7 +80,7 @@ public class HeroTests
 	[Fact]
 	public void StunHoldsTheHeroForItsTimeThenEnds()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			GTAThirdPersonCharacter hero = Hero();
 			play.Run("wait 0.5");

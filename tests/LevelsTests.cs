@@ -6,15 +6,6 @@ using Xunit;
 
 public class LevelsTests
 {
-	/// <summary>
-	/// A start of a player who has finished the tutorial, whose pause would stop the game.
-	/// </summary>
-	private static Play Returning()
-	{
-		Play play = Play.Returning();
-		return play;
-	}
-
 	private static GameObject Hero()
 	{
 		return GameObject.FindGameObjectWithTag("Player");
@@ -51,7 +42,7 @@ public class LevelsTests
 	[Fact]
 	public void SelectedLevelSpawnsItsStageAndKillsScoreAndOpenTheWay()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			play.Run("wait 0.5", "tap HUD/LevelsButton", "tap Menu/WindowSelectLevel/Buttons/Level1", "wait 1");
 			Assert.Null(Host.Find("Menu/WindowSelectLevel"));
@@ -76,7 +67,7 @@ public class LevelsTests
 	[Fact]
 	public void StageEndsOnlyWhenAllItsEnemiesAreDead()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			play.Run("wait 0.5", "tap HUD/LevelsButton", "tap Menu/WindowSelectLevel/Buttons/Level1", "wait 1");
 			List<CharLife> enemies = Enemies(StagePosition(0, 0));
@@ -92,7 +83,7 @@ public class LevelsTests
 	[Fact]
 	public void FinishedLevelIsSavedAndOfferedOnANewStart()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			play.Run("wait 0.5", "tap HUD/LevelsButton");
 			Assert.False(Host.Find("Menu/WindowSelectLevel/Buttons/Level2").GetComponent<Button>().interactable);
@@ -115,7 +106,7 @@ public class LevelsTests
 	[Fact]
 	public void ContinueRevivesWithFullHealthAndOneFewerContinue()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			play.Run("wait 0.5");
 			CharLife hero = Hero().GetComponent<CharLife>();
@@ -135,7 +126,7 @@ public class LevelsTests
 	[Fact]
 	public void DeathWithNoContinueLeftEndsTheGame()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			play.Run("wait 0.5");
 			CharLife hero = Hero().GetComponent<CharLife>();

@@ -5,15 +5,6 @@ using Xunit;
 
 public class WeaponsTests
 {
-	/// <summary>
-	/// A start after the tutorial, whose pause would stop the hero.
-	/// </summary>
-	private static Play Returning()
-	{
-		Play play = Play.Returning();
-		return play;
-	}
-
 	private static GTAThirdPersonCharacter Hero()
 	{
 		return Host.Find("Hero").GetComponent<GTAThirdPersonCharacter>();
@@ -22,7 +13,7 @@ public class WeaponsTests
 	[Fact]
 	public void PickupArmsTheHeroNextWeaponSwitchesAndTheFireButtonFollows()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			GTAThirdPersonCharacter hero = Hero();
 			Assert.Contains("icon_fist", play.Run("show HUD/FireButton"));
@@ -42,7 +33,7 @@ public class WeaponsTests
 	[Fact]
 	public void TheMagesBallFliesToTheHeroAndHurtsHim()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			play.Run("wait 0.3", "state Mage enter CastBothHands 2", "send Mage OnCreateMagicBall", "wait 0.3", "send Mage OnThrowMagicBall Hero", "wait 1.8");
 			Assert.Equal(90f, Hero().GetComponent<CharLife>().currentHealth);
@@ -52,7 +43,7 @@ public class WeaponsTests
 	[Fact]
 	public void ARangedWeaponAimsAtTheNearestTargetTheLineFollowsAndShotsHurtIt()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			GTAThirdPersonCharacter hero = Hero();
 			play.Run("wait 0.2");
@@ -76,7 +67,7 @@ public class WeaponsTests
 	[Fact]
 	public void NextWeaponCyclesThroughTheInventoryAndTheEmptyHand()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			GTAThirdPersonCharacter hero = Hero();
 			Inventory inventory = hero.GetComponent<Inventory>();
@@ -100,7 +91,7 @@ public class WeaponsTests
 	[InlineData(false, false)]
 	public void AKilledEnemyDropsWhatItsSpawnPointAllowsAndTheAidKitHeals(bool aidKit, bool weapon)
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			play.Run("wait 0.5");
 			Object.Destroy(Host.Find("Thugs"));
@@ -129,7 +120,7 @@ public class WeaponsTests
 	[Fact]
 	public void ExplosionDamageOnlyReachesWhatIsInItsRadius()
 	{
-		using (Play play = Returning())
+		using (Play play = Play.Returning())
 		{
 			play.Run("wait 0.5");
 			CharLife thug = Host.Find("Thug(Clone)").GetComponent<CharLife>();
