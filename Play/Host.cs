@@ -23,6 +23,12 @@ public class Host
 	public Host(TextWriter output)
 	{
 		this.output = output;
+		// Unless WWW_HOSTS says otherwise, the promotion server's host is its replacement's place on
+		// this machine, so that no run asks outside for it.
+		if (Environment.GetEnvironmentVariable("WWW_HOSTS") == null)
+		{
+			Environment.SetEnvironmentVariable("WWW_HOSTS", "promo-service.example=" + (Environment.GetEnvironmentVariable("PROMO_SERVER") ?? "127.0.0.1:8765"));
+		}
 	}
 
 	/// <summary>
