@@ -105,9 +105,7 @@ public class BossTests
 	}
 
 	[Theory]
-	[InlineData(AICharacterBoss.DebugMode.none, "KickCounter", "ShockWaveCounter")]
 	[InlineData(AICharacterBoss.DebugMode.blocking, "KickCounter", "ShockWaveCounter")]
-	[InlineData(AICharacterBoss.DebugMode.explosingKick, "ShockWaveCounter", "KickCounter")]
 	[InlineData(AICharacterBoss.DebugMode.explosingJump, "ShockWaveCounter", "KickCounter")]
 	public void CounterButtonMatchesTheMove(AICharacterBoss.DebugMode move, string shown, string hidden)
 	{

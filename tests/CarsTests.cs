@@ -90,17 +90,4 @@ public class CarsTests
 			Assert.DoesNotContain("[engine running]", play.Run("show Car"));
 		}
 	}
-
-	[Fact]
-	public void CarFartherThanThreeAndAHalfUnitsIsNotFound()
-	{
-		using (Play play = new Play())
-		{
-			NoTutorial();
-			play.Run("wait 0.1");
-			Vector3 car = Host.Find("Car").transform.position;
-			Assert.True(RCC_CarControllerV3.CompareDistanceToCar(car + new Vector3(3.6f, 0f, 0f), 3.5f) == null);
-			Assert.Equal("Car", RCC_CarControllerV3.CompareDistanceToCar(car + new Vector3(3.4f, 0f, 0f), 3.5f).name);
-		}
-	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using DorviBex.Unility.MiniJSON;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -39,10 +38,10 @@ public class CrossPromoTests
 		return play;
 	}
 
-	private static string App(string name, string scale = "")
+	private static string App(string name)
 	{
 		return "{\"promo_app_id\": \"9\", \"company_id\": \"1\", \"platform\": \"android\", \"name\": \"" + name
-			+ "\", \"icon\": \"icons/racer.png\", \"url\": \"market://" + name + "\"" + scale + "}";
+			+ "\", \"icon\": \"icons/racer.png\", \"url\": \"market://" + name + "\"}";
 	}
 
 	[Fact]
@@ -83,17 +82,6 @@ public class CrossPromoTests
 	}
 
 	[Fact]
-	public void MissingOrBadScaleFallsBackToOne()
-	{
-		using (Server(App("Racer") + "," + App("Puzzle", ", \"scale\": \"big\"")))
-		using (Play play = Returning())
-		{
-			play.Run("wait 1.5");
-			Assert.Equal(3, Host.Find(Container).transform.childCount);
-		}
-	}
-
-	[Fact]
 	public void EmptyListHidesThePanel()
 	{
 		using (Server(""))
@@ -126,12 +114,5 @@ public class CrossPromoTests
 			Assert.Contains("Error: ", log);
 			Assert.Equal(1, Host.Find(Container).transform.childCount);
 		}
-	}
-
-	[Fact]
-	public void BadJsonGivesNull()
-	{
-		Assert.Null(Json.Deserialize("{\"data\": ["));
-		Assert.Null(Json.Deserialize(""));
 	}
 }

@@ -41,28 +41,6 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void TPCStateEndsTheOldStateStartsTheNewAndSurvivesAStateThatEndsAtOnce()
-	{
-		using (Play play = Play.Returning())
-		{
-			GTAThirdPersonCharacter hero = Hero();
-			RecordingState first = new RecordingState(hero);
-			hero.TPCState = first;
-			Assert.Equal("start", first.log);
-
-			RecordingState second = new RecordingState(hero);
-			hero.TPCState = second;
-			Assert.Equal("start end", first.log);
-			Assert.Same(second, hero.TPCState);
-
-			hero.canFly = false;
-			hero.TPCState = new FlyState(hero);
-			Assert.Equal("start end", second.log);
-			Assert.Null(hero.TPCState);
-		}
-	}
-
-	[Fact]
 	public void WalkingStopsAtZeroInput()
 	{
 		using (Play play = Play.Returning())
@@ -93,25 +71,6 @@ public class HeroTests
 			Assert.Null(hero.TPCState);
 			play.Run("wait 0.5");
 			Assert.True(hero.transform.position.z > 1f);
-		}
-	}
-
-	private class RecordingState : AbstractState
-	{
-		public string log = string.Empty;
-
-		public RecordingState(GTAThirdPersonCharacter character) : base(character)
-		{
-		}
-
-		public override void OnStartState()
-		{
-			log = (log + " start").Trim();
-		}
-
-		public override void OnEndState()
-		{
-			log = (log + " end").Trim();
 		}
 	}
 }

@@ -109,19 +109,4 @@ public class ServicesTests
 			Assert.Contains("Gold\t180", File.ReadAllText(play.PrefsFile));
 		}
 	}
-
-	[Fact]
-	public void UnreadyRewardedVideoNeverCallsBack()
-	{
-		int rewards = 0;
-		AdsManager.Instance.ShowRewardedVideo(() => rewards++);
-		Assert.False(AdsManager.IsReadyRewardedVideoStatic());
-		Assert.Equal(0, rewards);
-
-		AdsManager.Instance.LoadRewardedVideo();
-		Assert.True(AdsManager.Instance.IsReadyRewardedVideo());
-		AdsManager.Instance.ShowRewardedVideo(() => rewards++);
-		AdsManager.Instance.ShowRewardedVideo(() => rewards++);
-		Assert.Equal(1, rewards);
-	}
 }

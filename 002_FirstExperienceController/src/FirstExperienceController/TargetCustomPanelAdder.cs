@@ -55,7 +55,6 @@ namespace FirstExperienceController
 
         void RemovePanel()
         {
-            // addedPanel is null unless SpawnPanel has run.
             tutorialUI.RemoveCustomPanel(addedPanel);
         }
     }

@@ -9,7 +9,6 @@ namespace FirstExperienceController
         TutorialUI tutorialUI;
 
         UIManagebleElement[] highlightedElements;
-        UIManagebleElement[] allottedElements;
 
         [SerializeField] bool allot = false;
         [SerializeField] UIElement[] uiElementsToHighLight = new UIElement[] { };
@@ -45,7 +44,6 @@ namespace FirstExperienceController
             // the configured element list.
             added = new bool[uiElementsToHighLight.Length];
             highlightedElements = new UIManagebleElement[uiElementsToHighLight.Length];
-            allottedElements = new UIManagebleElement[uiElementsToHighLight.Length];
         }
 
         void Update()
@@ -69,7 +67,7 @@ namespace FirstExperienceController
                         tutorialUI.HighlightUIElement(element, color, outlineOffset, frequency);
                         if(allot)
                         {
-                            allottedElements[i] = tutorialUI.AllotUIElement(uiElementsToHighLight[i]);
+                            tutorialUI.AllotUIElement(uiElementsToHighLight[i]);
                         }
                         highlightedElements[i] = element;
                         added[i] = true;
@@ -87,7 +85,7 @@ namespace FirstExperienceController
                 tutorialUI.ClearHighLight(highlightedElements[i]);
                 if (allot)
                 {
-                    tutorialUI.ClearAllot(allottedElements[i]);
+                    tutorialUI.ClearAllot(highlightedElements[i]);
                 }
             }
         }        
