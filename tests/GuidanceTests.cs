@@ -38,6 +38,7 @@ public class GuidanceTests
 			string shown = ToGuidance(play).Replace("\r", "");
 			Assert.Contains("T_comp_Tutorial_st_2_do_1", shown);
 			Assert.Contains("Text \"Your\ngold\" [at 0, -200]", shown);
+			Assert.Contains("Arrow [image] [at 0, -100]", shown);
 			Assert.Contains("AllotLayer\n    CharAvatar(Clone) [image] [button] [outline yellow]", shown);
 			Assert.Contains(TutorialUI + " [order 4]", shown);
 			Assert.DoesNotContain("MiniMap", shown);

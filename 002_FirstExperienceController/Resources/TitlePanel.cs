@@ -14,7 +14,7 @@ namespace Prefabs
 			GameObject root = new GameObject("TitlePanel", typeof(RectTransform), typeof(ContentSizeFitter), typeof(HorizontalLayoutGroup));
 			Image panel = Child(root, "Panel").AddComponent<Image>();
 			Text text = Child(panel.gameObject, "Text").AddComponent<Text>();
-			GameObject arrow = Child(root, "Arrow");
+			GameObject arrow = Child(panel.gameObject, "Arrow");
 			arrow.AddComponent<Image>();
 			Inspector.Set(root.AddComponent<global::TitlePanel>(),
 				("panelImage", panel), ("titleText", text), ("arrow", arrow.GetComponent<RectTransform>()));

@@ -17,7 +17,7 @@ namespace Prefabs
 			Text text = Child(panel.gameObject, "Text").AddComponent<Text>();
 			Text nameText = Child(panel.gameObject, "Name").AddComponent<Text>();
 			Text price = Child(panel.gameObject, "Price").AddComponent<Text>();
-			GameObject arrow = Child(root, "Arrow");
+			GameObject arrow = Child(panel.gameObject, "Arrow");
 			arrow.AddComponent<Image>();
 			Inspector.Set(root.AddComponent<global::TitlePanelCharacterPanel>(),
 				("panelImage", panel), ("titleText", text), ("arrow", arrow.GetComponent<RectTransform>()),

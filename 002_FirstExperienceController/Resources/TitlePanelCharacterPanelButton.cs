@@ -19,7 +19,7 @@ namespace Prefabs
 			Text price = Child(panel.gameObject, "Price").AddComponent<Text>();
 			GameObject actionButton = Child(panel.gameObject, "ActionButton");
 			actionButton.AddComponent<Image>();
-			GameObject arrow = Child(root, "Arrow");
+			GameObject arrow = Child(panel.gameObject, "Arrow");
 			arrow.AddComponent<Image>();
 			Inspector.Set(root.AddComponent<global::TitlePanelCharacterPanelButton>(),
 				("panelImage", panel), ("titleText", text), ("arrow", arrow.GetComponent<RectTransform>()),
