@@ -46,7 +46,7 @@ public static partial class GameScene
 		mapImage.AddComponent<MiniMapSpriteController>();
 		Button openMap = mapImage.AddComponent<Button>();
 		Inspector.Set(MapChild(miniMap, "Marks", new Vector2(200f, 200f)).AddComponent<MiniMapMarksController>(),
-			("_baseMiniMapMark", Engine.BuildAsset(() => MapImageObject(null, "MiniMapMark", new Vector2(20f, 20f), null).AddComponent<MiniMapMark>().transform)));
+			("_baseMiniMapMark", Engine.BuildAsset(() => MapImageObject(null, "MiniMapMark", new Vector2(20f, 20f), enemyIcon).AddComponent<MiniMapMark>().transform)));
 
 		GameObject window = MapChild(hud, "MapWindow", new Vector2(800f, 600f));
 		window.AddComponent<Image>();

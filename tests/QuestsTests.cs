@@ -47,6 +47,9 @@ public class QuestsTests
 			Assert.Contains("\"Clear the square\"", shown);
 			Assert.Contains("Timer \"00 : 5", shown);
 			Assert.Contains("[visible]", shown);
+			shown = play.Run("tap HUD/MiniMap/MapImage", "show HUD/MapWindow", "tap HUD/MapWindow/CloseButton");
+			Assert.Contains("Icon [image icon_camera blue]", shown);
+			Assert.DoesNotContain("icon_camera red", shown);
 
 			KillTargets();
 			shown = play.Run("wait 2", "show StoryQuestVictoryPanel(Clone)", "tap StoryQuestVictoryPanel(Clone)/CollectButton");
