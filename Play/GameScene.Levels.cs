@@ -111,8 +111,9 @@ public static partial class GameScene
 
 		Inspector.Set(menu, ("levelsWindow", selectLevel), ("continuesWindow", continuesWindow), ("endGameWindow", endGame));
 
+		// The end of the game's point, and the city's traffic, which it switches on.
 		GameObject endGamePoint = new GameObject("EndGamePoint");
-		Inspector.Set(new GameObject("EndGameController").AddComponent<EndGameController>(), ("endGamePoint", endGamePoint));
+		Inspector.Set(new GameObject("EndGameController").AddComponent<EndGameController>(), ("endGamePoint", endGamePoint), ("Traffic", new GameObject("Traffic")));
 	}
 
 	/// <summary>

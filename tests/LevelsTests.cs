@@ -124,6 +124,29 @@ public class LevelsTests
 	}
 
 	[Fact]
+	public void EndGameShowsItsPointSavedWhenAskedAndSwitchesTheTrafficOn()
+	{
+		using (Play play = Play.Returning())
+		{
+			play.Run("wait 0.1");
+			EndGameController.SetActivateEndGame(false);
+			Assert.Null(Host.Find("EndGamePoint"));
+			Assert.Null(Host.Find("Traffic"));
+
+			EndGameController.SetActivateEndGame(true);
+			EndGameController.SetActivateTraffic();
+			Assert.NotNull(Host.Find("EndGamePoint"));
+			Assert.NotNull(Host.Find("Traffic"));
+
+			play.Run("quit");
+			play.Start();
+			play.Run("wait 0.1");
+			Assert.NotNull(Host.Find("EndGamePoint"));
+			Assert.NotNull(Host.Find("Traffic"));
+		}
+	}
+
+	[Fact]
 	public void DeathWithNoContinueLeftEndsTheGame()
 	{
 		using (Play play = Play.Returning())

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using FirstExperienceController;
+using UnityEngine;
 using Xunit;
 
 public class ServicesTests
@@ -86,6 +87,34 @@ public class ServicesTests
 			play.Run("tap HUD/SettingsButton", "tap HUD/SettingsWindow/AddPotionsButton", "tap HUD/SettingsWindow/CloseButton");
 			Assert.Equal(100, HeroesConsumables.HealthBig);
 			Assert.DoesNotContain("SettingsWindow", play.Run("show HUD"));
+		}
+	}
+
+	[Fact]
+	public void CharacterTitlePanelStandsByItsTargetWithTheTextInTwoLinesTheNameAndThePrice()
+	{
+		using (Play play = Play.Returning())
+		{
+			play.Run("tap HUD/CharacterButton");
+			TitlePanelCharacterPanel.SetTitled((RectTransform)Host.Find("Menu/CharacterWindow").transform,
+				(RectTransform)Host.Find("Menu/CharacterWindow/HealthPotion").transform, "damage_flying_text", TitlePosition.upper, "Health potion", "100");
+			string shown = play.Run("wait 0.1", "show Menu/CharacterWindow/TitlePanelCharacterPanel(Clone)").Replace("\r", "");
+			Assert.Contains("Panel [image] [at 0, 200]\n    Text \"Enemies can hurt you while you\nfly. Land to fight back.", shown);
+			Assert.Contains("Name \"Health potion\" [at 0, 200]\n    Price \"100\" [at 0, 200]\n    Arrow [image] [at 0, 100]", shown);
+		}
+	}
+
+	[Fact]
+	public void CharacterTitlePanelButtonRunsItsActionOnAClick()
+	{
+		using (Play play = Play.Returning())
+		{
+			int clicks = 0;
+			play.Run("tap HUD/CharacterButton");
+			TitlePanelCharacterPanelButton.SetTitled((RectTransform)Host.Find("Menu/CharacterWindow").transform,
+				(RectTransform)Host.Find("Menu/CharacterWindow/HealthPotion").transform, "damage_flying_text", TitlePosition.upper, "Health potion", "100", () => clicks++);
+			play.Run("wait 0.1", "tap Menu/CharacterWindow/TitlePanelCharacterPanelButton(Clone)/Panel/ActionButton");
+			Assert.Equal(1, clicks);
 		}
 	}
 
