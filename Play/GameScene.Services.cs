@@ -67,7 +67,9 @@ public static partial class GameScene
 		settings.AddComponent<Accordion>();
 		GameObject scrollbar = Child(settings, "Scrollbar");
 		scrollbar.AddComponent<Image>();
-		scrollbar.AddComponent<ScrollBarAutoHide>();
+		ScrollBarAutoHide autoHide = scrollbar.AddComponent<ScrollBarAutoHide>();
+		// The list scrolls; its scroll view's value change shows the scrollbar, as the inspector wires it.
+		UnityEventTools.AddPersistentListener(settings.AddComponent<ScrollRect>().onValueChanged, position => autoHide.OnValueChange());
 		Button addPotions = ButtonChild(settings, "AddPotionsButton");
 		UnityEventTools.AddPersistentListener(addPotions.onClick, addPotions.gameObject.AddComponent<AddProb>().AddProbirk);
 		UnityEventTools.AddPersistentListener(ButtonChild(settings, "CloseButton").onClick, () => settings.SetActive(false));

@@ -12,7 +12,7 @@ using UnityStandardAssets.CrossPlatformInput;
 /// <summary>
 /// The player's part: each command stands for the player's touches or the passing of time, and
 /// runs the frames that follow. The commands: wait S, tap [PATH], key NAME, axis NAME VALUE, press NAME,
-/// release NAME, send PATH METHOD [ARG], state PATH enter|exit [STATE [LAYER]], show [PATH], quit.
+/// release NAME, send PATH METHOD [ARG], state PATH enter|exit [STATE [LAYER]], scroll PATH VALUE, show [PATH], quit.
 /// </summary>
 public class Host
 {
@@ -77,6 +77,9 @@ public class Host
 				break;
 			case "state":
 				State(argument);
+				break;
+			case "scroll":
+				Scroll(argument);
 				break;
 			case "show":
 				Show(argument);
@@ -193,6 +196,24 @@ public class Host
 			}
 			AnimatorStates.Enter(animator, state, words.Length > 3 ? int.Parse(words[3], CultureInfo.InvariantCulture) : 0);
 		}
+		Engine.Frame(FrameTime);
+	}
+
+	/// <summary>
+	/// A swipe on the scroll view at the path, to a position from 0 (its bottom) to 1 (its top); a
+	/// frame runs.
+	/// </summary>
+	private void Scroll(string argument)
+	{
+		string[] words = (argument ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		GameObject target = words.Length == 2 ? Find(words[0]) : null;
+		ScrollRect view = target != null ? target.GetComponent<ScrollRect>() : null;
+		if (view == null)
+		{
+			output.WriteLine(words.Length != 2 ? "usage: scroll PATH VALUE" : "no scroll view active at " + words[0]);
+			return;
+		}
+		view.verticalNormalizedPosition = float.Parse(words[1], CultureInfo.InvariantCulture);
 		Engine.Frame(FrameTime);
 	}
 

@@ -84,7 +84,10 @@ public class ServicesTests
 			Assert.Contains("Joystick", shown);
 			Assert.DoesNotContain("MiniMap", shown);
 
-			play.Run("tap HUD/SettingsButton", "tap HUD/SettingsWindow/AddPotionsButton", "tap HUD/SettingsWindow/CloseButton");
+			play.Run("tap HUD/SettingsButton");
+			Assert.Contains("Scrollbar [image]\n", play.Run("scroll HUD/SettingsWindow 0.5", "wait 0.35", "show HUD/SettingsWindow/Scrollbar").Replace("\r", ""));
+			Assert.Contains("Scrollbar [image alpha 0]", play.Run("wait 0.5", "show HUD/SettingsWindow/Scrollbar"));
+			play.Run("tap HUD/SettingsWindow/AddPotionsButton", "tap HUD/SettingsWindow/CloseButton");
 			Assert.Equal(100, HeroesConsumables.HealthBig);
 			Assert.DoesNotContain("SettingsWindow", play.Run("show HUD"));
 		}

@@ -141,6 +141,38 @@ namespace UnityEngine.UI
 		}
 	}
 
+	/// <summary>A scroll view: scrolling it moves its position and raises onValueChanged with it.</summary>
+	public class ScrollRect : MonoBehaviour
+	{
+		[Serializable]
+		public class ScrollRectEvent : UnityEvent<Vector2> { }
+
+		[SerializeField]
+		private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
+
+		private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
+
+		public ScrollRectEvent onValueChanged
+		{
+			get { return m_OnValueChanged; }
+			set { m_OnValueChanged = value; }
+		}
+
+		/// <summary>From 0 at the bottom to 1 at the top, where it starts; a change raises onValueChanged.</summary>
+		public float verticalNormalizedPosition
+		{
+			get { return m_NormalizedPosition.y; }
+			set
+			{
+				if (value != m_NormalizedPosition.y)
+				{
+					m_NormalizedPosition.y = value;
+					m_OnValueChanged.Invoke(m_NormalizedPosition);
+				}
+			}
+		}
+	}
+
 	public class ContentSizeFitter : MonoBehaviour
 	{
 	}
