@@ -475,6 +475,12 @@ public class Host
 			// Where a UI element is on the screen, when it is away from the screen's origin.
 			seen.Add("[at " + Rounded(rect.position.x) + ", " + Rounded(rect.position.y) + "]");
 		}
+		Animator animator = go.GetComponent<Animator>();
+		if (animator != null && go.transform is RectTransform && AnimatorStates.Playing(animator) != null)
+		{
+			// A UI element's animation, and how far it has played; a character's state shows in words.
+			seen.Add("[animation " + AnimatorStates.Playing(animator) + "]");
+		}
 		output.WriteLine(new string(' ', depth * 2) + string.Join(" ", seen));
 		for (int i = 0; i < go.transform.childCount; i++)
 		{

@@ -47,6 +47,13 @@ namespace StandIn
 			return states;
 		}
 
+		/// <summary>The layer's current state and how far it has played, such as "DoneAnimation 0.5"; null when it has none.</summary>
+		public static string Playing(Animator animator, int layer = 0)
+		{
+			AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(layer);
+			return info.name == null ? null : info.name + " " + System.Math.Round(info.normalizedTime, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
+		}
+
 		private static void Call(Animator animator, AnimatorStateInfo info, int layer, bool enter)
 		{
 			foreach (KeyValuePair<string, StateMachineBehaviour> b in animator.Behaviours.ToArray())

@@ -108,7 +108,7 @@ namespace UnityEngine
 			states[Math.Max(layer, 0)] = new AnimatorStateInfo(stateName, normalizedTime);
 		}
 
-		/// <summary>The layer's current state; its time doesn't run, as there is no clip.</summary>
+		/// <summary>The layer's current state; its time runs as if each clip lasted a second.</summary>
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			AnimatorStateInfo info;
@@ -175,9 +175,13 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The animator's update, which the engine runs each frame: OnStateUpdate for the entered states; IK goals last one frame.</summary>
+		/// <summary>The animator's update, which the engine runs each frame: the states' time runs; OnStateUpdate for the entered states; IK goals last one frame.</summary>
 		private void Update()
 		{
+			foreach (int layer in new List<int>(states.Keys))
+			{
+				states[layer] = new AnimatorStateInfo(states[layer].name, states[layer].normalizedTime + Time.deltaTime * speed);
+			}
 			foreach (int layer in new List<int>(entered))
 			{
 				AnimatorStateInfo info = GetCurrentAnimatorStateInfo(layer);
@@ -191,6 +195,12 @@ namespace UnityEngine
 			}
 			ikPositions.Clear();
 			ikWeights.Clear();
+		}
+
+		/// <summary>As in Unity, an animator whose object is switched off starts again from its default state (none here).</summary>
+		private void OnDisable()
+		{
+			states.Clear();
 		}
 
 		private static Transform FindBone(Transform t, string name)
