@@ -72,6 +72,8 @@ public static partial class GameScene
 			("_sendMessegeOnInitComplite", legends.transform));
 		GameObject placeMark = MapImageObject(map, "QuestPlaceMark", new Vector2(40f, 40f), questIcon);
 		placeMark.AddComponent<Button>();
+		// The mark's animation goes on from where it was each time the map opens again.
+		placeMark.AddComponent<AnimationForceToNotResetAfterDisabling>();
 		Inspector.Set(placeMark.AddComponent<UniversalMapMarks>(), ("_target", place));
 		window.SetActive(false);
 

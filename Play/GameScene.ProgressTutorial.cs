@@ -38,7 +38,7 @@ public static partial class GameScene
 		List<TutorialStep> steps = new List<TutorialStep>
 		{
 			ProgressStep<MoveJoystickProcessChanger>(tutorial, "JoystickStep", 0, "controls_move"),
-			ProgressStep<MoveCameraProcessChanger>(tutorial, "CameraStep", 1, "controls_camera"),
+			SwipeHint(ProgressStep<MoveCameraProcessChanger>(tutorial, "CameraStep", 1, "controls_camera")),
 			ConditionStep<PlayerIsFlyingCondition>(tutorial, "TakeOffStep", 2, "controls_take_off"),
 			ProgressStep<MoveUpAndDownProgressChanger>(tutorial, "UpAndDownStep", 3, "controls_up_down"),
 			ProgressStep<FlyAllDirectionsProgressChanger>(tutorial, "FlyAroundStep", 4, "controls_fly_around"),
@@ -64,6 +64,33 @@ public static partial class GameScene
 		ProcessTutorialStep step = Step<ProcessTutorialStep>(tutorial, name, index, message);
 		step.gameObject.AddComponent<T>();
 		return Inspector.Set(step, ("pauseNeeded", false), ("endTime", 0.5f), ("progressBarPosition", new Vector2(0.5f, 0.8f)));
+	}
+
+	/// <summary>
+	/// Shows the swipe hint on the step: a finger gliding from left to right, over and over, with a
+	/// trail of three fading points behind it.
+	/// </summary>
+	private static ProcessTutorialStep SwipeHint(ProcessTutorialStep step)
+	{
+		AnimationAdder hint = step.gameObject.AddComponent<AnimationAdder>();
+		hint.animationToAddPrefabs = new[] { Engine.BuildAsset(() =>
+		{
+			GameObject root = MapChild(null, "SwipeHint", new Vector2(200f, 100f));
+			Transform from = MapChild(root, "From", Vector2.zero).transform, to = MapChild(root, "To", Vector2.zero).transform;
+			from.localPosition = new Vector3(-100f, 0f, 0f);
+			to.localPosition = new Vector3(100f, 0f, 0f);
+			RectTransform finger = GuideImage("Finger", "finger");
+			finger.SetParent(root.transform);
+			Inspector.Set(finger.gameObject.AddComponent<UIMoveEffect>(), ("moveTime", 1f), ("movePoints", new Transform[] { from, to }));
+			// A point of the trail shows while it is wholly inside the hint's area.
+			UITrackPoint point = Engine.BuildAsset(() => MapImageObject(null, "TrackPoint", new Vector2(40f, 40f), MapSprite("trail")).AddComponent<UITrackPoint>());
+			Inspector.Set(point, ("timeToMove", 0.1f)).gameObject.AddComponent<HideImageByParentRect>();
+			Inspector.Set(finger.gameObject.AddComponent<UITrackEffect>(),
+				("trackPrefab", point), ("trackPointAmount", 3), ("fingerTouch", finger), ("trackParent", root.transform));
+			return root.GetComponent<RectTransform>();
+		}) };
+		hint.animationSettings = new[] { new AnimationAdder.PositionSettings { xPresentOfScreen = 0.5f, yPresentOfScreen = 0.4f } };
+		return step;
 	}
 
 	/// <summary>

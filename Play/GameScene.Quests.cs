@@ -95,6 +95,8 @@ public static partial class GameScene
 		Inspector.Set(storyStart.AddComponent<SphereCollider>(), ("m_IsTrigger", true), ("m_Radius", 1.5f));
 		OnTriggerEnterSender sender = Inspector.Set(storyStart.AddComponent<OnTriggerEnterSender>(), ("_countSender", 1f));
 		UnityEventTools.AddPersistentListener(sender.onEnter, hero => story.StartStoryQuest());
+		// The first episode's start takes the story's start away.
+		Inspector.Set(episode1.gameObject.AddComponent<DestroyGameObjectEffect>(), ("objectToDestroy", storyStart));
 	}
 
 	/// <summary>

@@ -23,6 +23,11 @@ public static partial class GameScene
 		intro.transform.SetParent(cutscenes.transform);
 		intro.SetActive(false);
 		Cutscene introCutscene = Inspector.Set(intro.AddComponent<Cutscene>(), ("duration", 3f));
+		// Its actor, a thug ahead of the hero, there while it plays; the log follows its switching on and off.
+		Transform actor = NpcPrefab("IntroThug", CharacterFraction.Enemy);
+		actor.position = new Vector3(0f, 0f, 8f);
+		Inspector.Set(intro.AddComponent<SpawnGameObject>(), ("gameObjectToSpawn", actor));
+		intro.AddComponent<DebugViewDisable>();
 		Inspector.Set(cutscenes.AddComponent<CutsceneController>(), ("cutscenes", new[] { introCutscene }));
 	}
 
