@@ -46,7 +46,7 @@ public static partial class GameScene
 		mapImage.AddComponent<MiniMapSpriteController>();
 		Button openMap = mapImage.AddComponent<Button>();
 		Inspector.Set(MapChild(miniMap, "Marks", new Vector2(200f, 200f)).AddComponent<MiniMapMarksController>(),
-			("_baseMiniMapMark", Engine.BuildAsset(() => MapImageObject(null, "MiniMapMark", new Vector2(20f, 20f), null).AddComponent<MiniMapMark>().transform)));
+			("_baseMiniMapMark", Engine.BuildAsset(() => MapImageObject(null, "MiniMapMark", new Vector2(20f, 20f), enemyIcon).AddComponent<MiniMapMark>().transform)));
 
 		GameObject window = MapChild(hud, "MapWindow", new Vector2(800f, 600f));
 		window.AddComponent<Image>();
@@ -72,6 +72,8 @@ public static partial class GameScene
 			("_sendMessegeOnInitComplite", legends.transform));
 		GameObject placeMark = MapImageObject(map, "QuestPlaceMark", new Vector2(40f, 40f), questIcon);
 		placeMark.AddComponent<Button>();
+		// The mark's animation goes on from where it was each time the map opens again.
+		placeMark.AddComponent<AnimationForceToNotResetAfterDisabling>();
 		Inspector.Set(placeMark.AddComponent<UniversalMapMarks>(), ("_target", place));
 		window.SetActive(false);
 
