@@ -160,6 +160,11 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				{
 					old.OnEndState();
 				}
+				if (old is FlyState)
+				{
+					// The flight hid the shield; it is back once the flight is over.
+					HideShield(false);
+				}
 				m_State = value;
 				if (value != null)
 				{
