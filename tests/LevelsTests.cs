@@ -104,6 +104,20 @@ public class LevelsTests
 	}
 
 	[Fact]
+	public void AKillByTheBarrelsExplosionScoresNothingAndTheDeathGoesOn()
+	{
+		using (Play play = Play.Returning())
+		{
+			play.Run("wait 0.5");
+			Hero().transform.position = new Vector3(3.2f, 0f, 0f);
+			play.Run("send Thug(Clone) set_currentHealth 5", "send Hero set_currentHealth 5", "send ExplosiveBarrel Start", "wait 0.5");
+			Assert.Null(Host.Find("Thug(Clone)"));
+			Assert.NotNull(Host.Find("Menu/WindowContinues"));
+			Assert.Contains("Score: 0", play.Run("show HUD/Score"));
+		}
+	}
+
+	[Fact]
 	public void ContinueRevivesWithFullHealthAndOneFewerContinue()
 	{
 		using (Play play = Play.Returning())

@@ -245,9 +245,8 @@ namespace ManagerGameProgress
         /// </summary>
         public void OnNPCDied(GameObject damageSource, CharLife npcDead)
         {
-            // damageSource must carry a CharLife, or charLife is null and CompareTag throws.
             var charLife = damageSource.GetComponent<CharLife>();
-            if (charLife.CompareTag("Player"))
+            if (charLife != null && charLife.CompareTag("Player"))
             {
                 _lastScore = PlayerPrefs.GetInt("Lost score", 0);
                 _lastScore +=10;
