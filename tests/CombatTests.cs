@@ -129,6 +129,21 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void ThePunchHitsTheEnemyHeFacesNotAFarOneThatJoinedFirst()
+	{
+		using (Play play = Returning())
+		{
+			AICharacter far = Enemy("Far", 100f, 0f, 15f);
+			CharLife near = Enemy("Near", 100f, 0f, 1.5f).GetComponent<CharLife>();
+			play.Run("wait 0.2");
+			far.Attack(Hero().transform);
+			Hit(play);
+			Assert.Equal(90f, near.currentHealth);
+			Assert.Contains("[fighting Near of", play.Run("show Hero"));
+		}
+	}
+
+	[Fact]
 	public void ADeadEnemyIsNoLongerTheNearest()
 	{
 		using (Play play = Returning())

@@ -94,7 +94,8 @@ public class FightningController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes the enemy into the fight, as the current one when there is none; false for a dead one.
+	/// Takes the enemy into the fight, as the current one when there is none or when the hero faces it
+	/// nearer than the current one; false for a dead one.
 	/// </summary>
 	public bool AddEnemy(GTAThirdPersonCharacter enemy)
 	{
@@ -106,11 +107,21 @@ public class FightningController : MonoBehaviour
 		{
 			enemies.Add(enemy);
 		}
-		if (currentEnemy == null)
+		if (currentEnemy == null || FacingDistance(enemy) < FacingDistance(currentEnemy))
 		{
 			SetCurrentEnemy(enemy);
 		}
 		return true;
+	}
+
+	/// <summary>
+	/// The enemy's distance when it is in front of the hero within reach, as his own target search
+	/// looks; infinity otherwise.
+	/// </summary>
+	private float FacingDistance(GTAThirdPersonCharacter enemy)
+	{
+		float distance = Vector3.Distance(transform.position, enemy.transform.position);
+		return distance < 4f && transform.InverseTransformPoint(enemy.transform.position).z > 0f ? distance : float.PositiveInfinity;
 	}
 
 	/// <summary>
