@@ -21,7 +21,8 @@ public static partial class GameScene
 		ManagerCharacters characters = new GameObject("ManagerCharacters").AddComponent<ManagerCharacters>();
 		Inspector.Set(characters, ("_characters", new[]
 		{
-			new ManagerCharacters.DataCharacter { characterType = CharacterType.enemy, spawnPoint = LevelEnemySpawnPoint() }
+			new ManagerCharacters.DataCharacter { characterType = CharacterType.enemy, spawnPoint = LevelEnemySpawnPoint() },
+			new ManagerCharacters.DataCharacter { characterType = CharacterType.boss, spawnPoint = BossSpawnPoint() }
 		}));
 
 		GameObject levels = new GameObject("Levels");

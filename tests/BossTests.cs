@@ -4,11 +4,11 @@ using Xunit;
 
 public class BossTests
 {
-	private const string BossPath = "Levels/Level1/Stage2/Boss";
+	private const string BossPath = "Boss(Clone)";
 
 	/// <summary>
 	/// A start after the tutorial and the story (whose briefings pause the game), on the first
-	/// level's last stage, with the stages' other enemies dead: the hero enters it 11 units from
+	/// level's last stage, with the stages' other enemies dead: the hero enters it 8 to 10 units from
 	/// the boss.
 	/// </summary>
 	private static Play AtTheBoss()
@@ -94,8 +94,10 @@ public class BossTests
 			Assert.Equal(70f, hero.currentHealth);
 			Assert.Null(Host.Find("HUD/BossMoves/KickCounter"));
 
-			play.Run("wait 1.5", "press Fire1", "release Fire1", "send Hero OnEndAnimationAttack");
-			Assert.True(boss.currentHealth < 80f);
+			play.Run("wait 1.5");
+			Hero().transform.LookAt(Boss().transform);
+			play.Run("press Fire1", "release Fire1", "send Hero OnEndAnimationAttack");
+			Assert.True(boss.currentHealth < 80f, play.Run("show Hero", "show Boss(Clone)"));
 
 			boss.TakeDamage(boss.MaxHealth, Hero(), 0f, 0f);
 			play.Run("wait 3.5");
@@ -139,15 +141,17 @@ public class BossTests
 	}
 
 	[Fact]
-	public void OnlyTheBossDeathOpensTheEndOfLevelWindow()
+	public void OnlyTheBossDeathOpensTheWayOnAndTheEndOfLevelWindow()
 	{
 		using (Play play = AtTheBoss())
 		{
 			// The stages' other enemies died as the hero came.
 			play.Run("wait 3.5");
 			Assert.Null(Host.Find("HUD/WindowEndLevel/Window"));
+			Assert.Null(Host.Find("Levels/Level1/Stage2/PointNextStage"));
 
 			Boss().GetComponent<CharLife>().TakeDamage(1000f, Hero(), 0f, 0f);
+			Assert.NotNull(Host.Find("Levels/Level1/Stage2/PointNextStage"));
 			play.Run("wait 3.5");
 			Assert.NotNull(Host.Find("HUD/WindowEndLevel/Window"));
 		}
@@ -159,8 +163,8 @@ public class BossTests
 		using (Play play = AtTheBoss())
 		{
 			GameObject wall = new GameObject("Wall");
-			wall.transform.SetParent(Boss().transform.parent);
-			wall.transform.position = new Vector3(-40f, 0f, 54f);
+			wall.transform.SetParent(Host.Find("Levels/Level1/Stage2").transform);
+			wall.transform.position = new Vector3(Boss().transform.position.x, 0f, 54f);
 			Inspector.Set(wall.AddComponent<BoxCollider>(), ("m_Center", new Vector3(0f, 1f, 0f)), ("m_Size", new Vector3(6f, 2f, 0.5f)));
 			AICharacterBoss boss = Boss().GetComponent<AICharacterBoss>();
 			play.Run("wait 0.2");

@@ -6,5 +6,6 @@ using System;
 [Serializable]
 public enum CharacterType
 {
-	enemy
+	enemy,
+	boss
 }
