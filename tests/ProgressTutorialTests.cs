@@ -116,6 +116,23 @@ public class ProgressTutorialTests
 	}
 
 	[Fact]
+	public void TheSuperAttackStepEndsAtOnceWhenTheComboIsFullAsItStarts()
+	{
+		using (Play play = AtTheKillQuest())
+		{
+			Tutorial tutorial = FirstExpirienceController.Instance.tutorialExecuted;
+			for (int i = 0; i < 10; i++)
+			{
+				tutorial.transform.GetChild(i).GetComponent<TutorialStep>().FinishStep(TutorialStepEndingMark.straight);
+				FightningController.Instance.AddComboIndex();
+			}
+			Assert.Equal(10, Step());
+			Assert.Contains("T_comp_ProgressTutorial_st_10_do_1", play.Run("wait 0.2"));
+			Assert.Equal(11, Step());
+		}
+	}
+
+	[Fact]
 	public void TheBattleStepsEndWhenItStartsAndWhenTheLastEnemyIsDead()
 	{
 		using (Play play = AtTheKillQuest())

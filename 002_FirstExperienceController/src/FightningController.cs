@@ -31,10 +31,23 @@ public class FightningController : MonoBehaviour
 	/// </summary>
 	public event Action<int> OnChangeComboIndex;
 
+	private Action onSuperAttackReady;
+
 	/// <summary>
-	/// Raised when the combo becomes full.
+	/// Raised when the combo becomes full; a listener added while it is full hears it at once.
 	/// </summary>
-	public event Action OnSuperAttackReady;
+	public event Action OnSuperAttackReady
+	{
+		add
+		{
+			onSuperAttackReady += value;
+			if (comboIndex >= maxComboIndex)
+			{
+				value();
+			}
+		}
+		remove { onSuperAttackReady -= value; }
+	}
 
 	public List<GTAThirdPersonCharacter> Enemies
 	{
@@ -191,9 +204,9 @@ public class FightningController : MonoBehaviour
 			return;
 		}
 		SetComboIndex(comboIndex + 1);
-		if (comboIndex == maxComboIndex && OnSuperAttackReady != null)
+		if (comboIndex == maxComboIndex && onSuperAttackReady != null)
 		{
-			OnSuperAttackReady();
+			onSuperAttackReady();
 		}
 	}
 
