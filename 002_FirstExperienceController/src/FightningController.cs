@@ -31,10 +31,23 @@ public class FightningController : MonoBehaviour
 	/// </summary>
 	public event Action<int> OnChangeComboIndex;
 
+	private Action onSuperAttackReady;
+
 	/// <summary>
-	/// Raised when the combo becomes full.
+	/// Raised when the combo becomes full; a listener added while it is full hears it at once.
 	/// </summary>
-	public event Action OnSuperAttackReady;
+	public event Action OnSuperAttackReady
+	{
+		add
+		{
+			onSuperAttackReady += value;
+			if (comboIndex >= maxComboIndex)
+			{
+				value();
+			}
+		}
+		remove { onSuperAttackReady -= value; }
+	}
 
 	public List<GTAThirdPersonCharacter> Enemies
 	{
@@ -94,7 +107,8 @@ public class FightningController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes the enemy into the fight, as the current one when there is none; false for a dead one.
+	/// Takes the enemy into the fight, as the current one when there is none or when the hero faces it
+	/// nearer than the current one; false for a dead one.
 	/// </summary>
 	public bool AddEnemy(GTAThirdPersonCharacter enemy)
 	{
@@ -106,11 +120,21 @@ public class FightningController : MonoBehaviour
 		{
 			enemies.Add(enemy);
 		}
-		if (currentEnemy == null)
+		if (currentEnemy == null || FacingDistance(enemy) < FacingDistance(currentEnemy))
 		{
 			SetCurrentEnemy(enemy);
 		}
 		return true;
+	}
+
+	/// <summary>
+	/// The enemy's distance when it is in front of the hero within reach, as his own target search
+	/// looks; infinity otherwise.
+	/// </summary>
+	private float FacingDistance(GTAThirdPersonCharacter enemy)
+	{
+		float distance = Vector3.Distance(transform.position, enemy.transform.position);
+		return distance < 4f && transform.InverseTransformPoint(enemy.transform.position).z > 0f ? distance : float.PositiveInfinity;
 	}
 
 	/// <summary>
@@ -180,9 +204,9 @@ public class FightningController : MonoBehaviour
 			return;
 		}
 		SetComboIndex(comboIndex + 1);
-		if (comboIndex == maxComboIndex && OnSuperAttackReady != null)
+		if (comboIndex == maxComboIndex && onSuperAttackReady != null)
 		{
-			OnSuperAttackReady();
+			onSuperAttackReady();
 		}
 	}
 
