@@ -476,10 +476,11 @@ public class Host
 			seen.Add("[at " + Rounded(rect.position.x) + ", " + Rounded(rect.position.y) + "]");
 		}
 		Animator animator = go.GetComponent<Animator>();
-		if (animator != null && go.transform is RectTransform && AnimatorStates.Playing(animator) != null)
+		string playing = animator != null && go.transform is RectTransform ? AnimatorStates.Playing(animator) : null;
+		if (playing != null)
 		{
 			// A UI element's animation, and how far it has played; a character's state shows in words.
-			seen.Add("[animation " + AnimatorStates.Playing(animator) + "]");
+			seen.Add("[animation " + playing + "]");
 		}
 		output.WriteLine(new string(' ', depth * 2) + string.Join(" ", seen));
 		for (int i = 0; i < go.transform.childCount; i++)

@@ -97,7 +97,7 @@ public class BossTests
 			play.Run("wait 1.5");
 			Hero().transform.LookAt(Boss().transform);
 			play.Run("press Fire1", "release Fire1", "send Hero OnEndAnimationAttack");
-			Assert.True(boss.currentHealth < 80f, play.Run("show Hero", "show Boss(Clone)"));
+			Assert.True(boss.currentHealth < 80f);
 
 			boss.TakeDamage(boss.MaxHealth, Hero(), 0f, 0f);
 			play.Run("wait 3.5");
