@@ -81,6 +81,18 @@ public class GuidanceTests
 	}
 
 	[Fact]
+	public void AOneWordTitleInsideItsTargetKeepsItsLettersAndShowsNoBackground()
+	{
+		using (Play play = Play.Returning())
+		{
+			TitlePanel.SetTitled((RectTransform)Host.Find("HUD").transform, (RectTransform)Host.Find("HUD/Gold").transform, "gremlin_name", TitlePosition.inside);
+			string shown = play.Run("wait 0.1", "show HUD/TitlePanel(Clone)").Replace("\r", "");
+			Assert.Contains("Panel [image alpha 0]", shown);
+			Assert.Contains("Text \"Chiiwii\"", shown);
+		}
+	}
+
+	[Fact]
 	public void EveryEffectUndoesItselfWhenItsStepEnds()
 	{
 		using (Play play = new Play())

@@ -19,6 +19,7 @@ public class TitlePanel : MonoBehaviour {
     RectTransform titleTarget;
     TitlePosition titlePositioning;
     Vector3 titleLocalPosition = Vector3.zero;
+    float offset = -1;
 
     /// <summary>
     /// Loads the prefab named by titlePanelName from a Resources folder; the returned rect is the
@@ -51,9 +52,9 @@ public class TitlePanel : MonoBehaviour {
     /// Repositioning every frame keeps the panel attached to a target that moves or resizes.
     /// </summary>
     void Update(){
+        SetAlpha(1);
         SetTitlePosition(titleTarget, titlePositioning);
         UpdateArrowAndPanelColor(titlePositioning);
-        SetAlpha(1);
     }
 
     void SetAlpha(float alpha)
@@ -126,7 +127,7 @@ public class TitlePanel : MonoBehaviour {
 
     /// <summary>
     /// Splits a message into two lines at the space nearest its middle. A message of one character
-    /// or less is returned unchanged.
+    /// or less, or with no space, is returned unchanged.
     /// </summary>
     string DevideText(string message)
     {
@@ -144,9 +145,11 @@ public class TitlePanel : MonoBehaviour {
 			// the distance forward to the first space.
 			int upperDistance = upperLine.Length - upperLine.LastIndexOf(separator);
 			int lowerDistance = lowerLine.IndexOf(separator);
+			if (upperSeparatorIndex < 0 && lowerDistance < 0)
+				return finalMessage;
 
 			// Breaks at whichever space is closer to the middle; the space itself is dropped.
-			if (upperDistance < lowerDistance)
+			if (lowerDistance < 0 || upperDistance < lowerDistance)
 			{
 				upperLine = message.Substring(0, upperSeparatorIndex);
 				lowerLine = message.Substring(upperSeparatorIndex + 1, message.Length - upperSeparatorIndex - 1);
@@ -168,9 +171,11 @@ public class TitlePanel : MonoBehaviour {
         var arrowRectTransform = arrow.GetComponent<RectTransform>();
         var panelRectTransform = panelImage.GetComponent<RectTransform>();
 
-        // Gap between the arrow and the panel edge, taken from the arrow's current x and reused
-        // along either axis.
-        float offset = Mathf.Abs(Mathf.Abs(arrow.localPosition.x) - panelRectTransform.rect.width / 2);
+        // Gap between the arrow and the panel edge, taken on the first pass from the arrow's x as
+        // the prefab places it (the upper and lower cases then set x to 0) and reused along either
+        // axis.
+        if (offset < 0)
+            offset = Mathf.Abs(Mathf.Abs(arrow.localPosition.x) - panelRectTransform.rect.width / 2);
 
         switch (titlePosition)
         {

@@ -24,6 +24,7 @@ public class TitlePanelCharacterPanel : MonoBehaviour
     private RectTransform titleTarget;
 	private TitlePosition titlePositioning;
 	private Vector3 titleLocalPosition = Vector3.zero;
+	private float arrowSideOffset = -1f;
 
 	/// <summary>
 	/// Loads the prefab named by titlePanelName from Resources, parents it under titleContainer and
@@ -60,11 +61,11 @@ public class TitlePanelCharacterPanel : MonoBehaviour
     /// </summary>
     private void Update()
 	{ 
-		SetTitlePosition(titleTarget, titlePositioning);
-		UpdateArrowAndPanelColor(titlePositioning);
 		// Sets full alpha on every child Image and Text, which wipes any alpha set in the prefab;
 		// the inside case then sets the panel image back to 0 alpha.
 		SetAlpha(1f);
+		SetTitlePosition(titleTarget, titlePositioning);
+		UpdateArrowAndPanelColor(titlePositioning);
     }
 
     private void SetAlpha(float alpha)
@@ -136,7 +137,7 @@ public class TitlePanelCharacterPanel : MonoBehaviour
 
     /// <summary>
     /// Pads the text to at least 60 characters, then breaks it into two lines at the space nearest
-    /// the middle.
+    /// the middle; a text with no space stays on one line.
     /// </summary>
     private string DevideText(string message)
 {
@@ -162,15 +163,15 @@ public class TitlePanelCharacterPanel : MonoBehaviour
         // then falls after the middle.
         int firstDist = firstString.Length - firstString.LastIndexOf(spliter);
         int secondDist = secondString.IndexOf(spliter);
-        if (firstDist < secondDist)
+        if (firstIndex < 0 && secondDist < 0)
+            return output;
+        if (secondDist < 0 || firstDist < secondDist)
         {
             firstString = message.Substring(0, firstIndex);
             secondString = message.Substring(firstIndex + 1, message.Length - firstIndex - 1);
         }
         else
         {
-            // If secondString has no space, secondDist is -1 and the cut falls one character
-            // before the middle.
             firstString = message.Substring(0, message.Length / 2 + secondDist);
             secondString = message.Substring(message.Length / 2 + secondDist + 1, message.Length - message.Length / 2 - secondDist - 1);
         }
@@ -182,9 +183,11 @@ public class TitlePanelCharacterPanel : MonoBehaviour
 	{
 		var arrowTransform = arrow.GetComponent<RectTransform>();
 		var spriteTransform = panelImage.GetComponent<RectTransform>();
-		// The gap between the arrow and the panel edge, taken from the arrow's current x position
-		// and half the panel width.
-		var arrowSideOffset = Mathf.Abs(Mathf.Abs(arrow.transform.localPosition.x) - spriteTransform.rect.width / 2);
+		// The gap between the arrow and the panel edge, taken on the first pass from the arrow's x
+		// position as the prefab places it (the upper and lower cases then set x to 0) and half the
+		// panel width.
+		if (arrowSideOffset < 0f)
+			arrowSideOffset = Mathf.Abs(Mathf.Abs(arrow.transform.localPosition.x) - spriteTransform.rect.width / 2);
 switch (titlePosition)
 		{
 		case TitlePosition.inside:
@@ -196,9 +199,8 @@ switch (titlePosition)
 		case TitlePosition.left:
     		arrow.gameObject.SetActive(true);
 			panelImage.color = new Color(panelImage.color.r, panelImage.color.g, panelImage.color.b, 1f);
-            // The left case keeps the arrow's rotation from the previous side; the other cases set
-            // it explicitly.
             arrowTransform.transform.localPosition = new Vector3(spriteTransform.rect.width / 2 + arrowSideOffset, 0f, 0f);
+			arrowTransform.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 180));
 			panelImage.transform.localPosition = titleLocalPosition - new Vector3(arrowSideOffset + arrowTransform.rect.width / 2, 0f, 0f);
 			break;
 		case TitlePosition.lower:

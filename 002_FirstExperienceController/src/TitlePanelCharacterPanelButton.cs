@@ -22,6 +22,7 @@ public class TitlePanelCharacterPanelButton : MonoBehaviour
     private RectTransform titleTarget;
 	private TitlePosition titlePositioning;
 	private Vector3 titleLocalPosition = Vector3.zero;
+	private float arrowSideOffset = -1f;
 
 	/// <summary>
 	/// Same as TitlePanelCharacterPanel.SetTitled, but also wires ClickButton to the action button;
@@ -52,11 +53,11 @@ public class TitlePanelCharacterPanelButton : MonoBehaviour
 
     private void Update()
 	{ 
-		SetTitlePosition(titleTarget, titlePositioning);
-		UpdateArrowAndPanelColor(titlePositioning);
 		// Sets full alpha on every child Image and Text; the inside case then sets the panel image
 		// back to 0 alpha.
 		SetAlpha(1f);
+		SetTitlePosition(titleTarget, titlePositioning);
+		UpdateArrowAndPanelColor(titlePositioning);
     }
 
     private void SetAlpha(float alpha)
@@ -123,8 +124,8 @@ public class TitlePanelCharacterPanelButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Pads to 60 characters, then splits into two lines at the space nearest the middle; behaves
-    /// the same as in TitlePanelCharacterPanel.
+    /// Pads to 60 characters, then splits into two lines at the space nearest the middle (a text
+    /// with no space stays on one line); behaves the same as in TitlePanelCharacterPanel.
     /// </summary>
     private string DevideText(string message)
 {
@@ -146,15 +147,15 @@ public class TitlePanelCharacterPanelButton : MonoBehaviour
         // With no space, LastIndexOf gives -1, so firstDist becomes length + 1.
         int firstDist = firstString.Length - firstString.LastIndexOf(spliter);
         int secondDist = secondString.IndexOf(spliter);
-        if (firstDist < secondDist)
+        if (firstIndex < 0 && secondDist < 0)
+            return output;
+        if (secondDist < 0 || firstDist < secondDist)
         {
             firstString = message.Substring(0, firstIndex);
             secondString = message.Substring(firstIndex + 1, message.Length - firstIndex - 1);
         }
         else
         {
-            // A missing space in secondString gives secondDist = -1, which moves the cut one
-            // character before the middle.
             firstString = message.Substring(0, message.Length / 2 + secondDist);
             secondString = message.Substring(message.Length / 2 + secondDist + 1, message.Length - message.Length / 2 - secondDist - 1);
         }
@@ -166,9 +167,10 @@ public class TitlePanelCharacterPanelButton : MonoBehaviour
 	{
 		var arrowTransform = arrow.GetComponent<RectTransform>();
 		var spriteTransform = panelImage.GetComponent<RectTransform>();
-		// The gap between the arrow and the panel edge, derived from the arrow's current x
-		// position.
-		var arrowSideOffset = Mathf.Abs(Mathf.Abs(arrow.transform.localPosition.x) - spriteTransform.rect.width / 2);
+		// The gap between the arrow and the panel edge, derived on the first pass from the arrow's x
+		// position as the prefab places it (the upper and lower cases then set x to 0).
+		if (arrowSideOffset < 0f)
+			arrowSideOffset = Mathf.Abs(Mathf.Abs(arrow.transform.localPosition.x) - spriteTransform.rect.width / 2);
 switch (titlePosition)
 		{
 		case TitlePosition.inside:
@@ -179,8 +181,8 @@ switch (titlePosition)
 		case TitlePosition.left:
     		arrow.gameObject.SetActive(true);
 			panelImage.color = new Color(panelImage.color.r, panelImage.color.g, panelImage.color.b, 1f);
-            // The left case keeps whatever rotation the arrow already has.
             arrowTransform.transform.localPosition = new Vector3(spriteTransform.rect.width / 2 + arrowSideOffset, 0f, 0f);
+			arrowTransform.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 180));
 			panelImage.transform.localPosition = titleLocalPosition - new Vector3(arrowSideOffset + arrowTransform.rect.width / 2, 0f, 0f);
 			break;
 		case TitlePosition.lower:
