@@ -107,4 +107,20 @@ public class AlertsTests
 			Assert.Null(Host.Find(Recovery));
 		}
 	}
+
+	[Fact]
+	public void TheDamageAlertShowsAfterItsSubscriberIsDisabledAndEnabledAgain()
+	{
+		using (Play play = Returning())
+		{
+			DamageTakenAllertSubscriber alert = Host.Find("HUD").GetComponent<DamageTakenAllertSubscriber>();
+			alert.enabled = false;
+			play.Run("wait 0.1");
+			alert.enabled = true;
+			TakeOff(play);
+			HeroLife().TakeDamage(5f, Host.Find("Lookout(Clone)"), 0f, 0f);
+			play.Run("wait 0.1");
+			Assert.NotNull(Host.Find(Replay));
+		}
+	}
 }

@@ -1,4 +1,5 @@
 using FirstExperienceController;
+using StandIn;
 using UnityEngine;
 using UnityStandardAssets.Characters.ThirdPerson;
 using Xunit;
@@ -88,6 +89,18 @@ public class CarsTests
 			play.Run("axis Vertical 1", "wait 0.1", "axis Vertical 0", "wait 1.5");
 			Assert.True(Seat() == null);
 			Assert.DoesNotContain("[engine running]", play.Run("show Car"));
+		}
+	}
+
+	[Fact]
+	public void ABodyWithTwoCollidersRidesThePlatform()
+	{
+		using (Play play = new Play())
+		{
+			NoTutorial();
+			Inspector.Set(Host.Find("Crate").AddComponent<BoxCollider>(), ("m_Size", new Vector3(0.4f, 0.4f, 0.4f)));
+			Assert.DoesNotContain("Exception", play.Run("wait 1"));
+			Assert.Equal(Host.Find("Platform").transform.position.x, Host.Find("Crate").transform.position.x, 2);
 		}
 	}
 }

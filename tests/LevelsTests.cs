@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -173,6 +174,67 @@ public class LevelsTests
 			Assert.Null(Host.Find("Menu/WindowContinues"));
 			Assert.NotNull(Host.Find("Menu/WindowEndGame"));
 			Assert.Equal(0f, Time.timeScale);
+		}
+	}
+
+	[Fact]
+	public void AStageLeftBeforeItAddedItsPrefabsAddsThemWhenEnteredAgain()
+	{
+		using (Play play = Play.Returning())
+		{
+			ManagerGameProgress.Stage stage = Host.Find("Levels").GetComponentsInChildren<ManagerGameProgress.Stage>(true)[0];
+			Inspector.Set(stage, ("prefabs", new[] { Engine.BuildAsset(() => new GameObject("Prop")) }));
+			play.Run("wait 0.5", "tap HUD/LevelsButton", "tap Menu/WindowSelectLevel/Buttons/Level1", "wait 1", "send Levels NextStage");
+			play.Run("tap HUD/LevelsButton", "tap Menu/WindowSelectLevel/Buttons/Level1", "wait 3.5");
+			Assert.NotNull(Host.Find("Levels/Level1/Stage1/Prop(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void NpcDeathsScoreAgainAfterTheProgressIsReenabledBeforeANewEventHub()
+	{
+		using (Play play = Play.Returning())
+		{
+			play.Run("wait 0.1");
+			ManagerGameProgress.ManagerGameProgress progress = Host.Find("Levels").GetComponent<ManagerGameProgress.ManagerGameProgress>();
+			progress.enabled = false;
+			Object.Destroy(Host.Find("NPCEventMaster"));
+			play.Run("wait 0.1");
+			progress.enabled = true;
+			new GameObject("NPCEventMaster").AddComponent<NPCEventMaster>();
+			play.Run("wait 0.1");
+			Kill(Enemy().GetComponent<CharLife>());
+			Assert.Contains("Score: 10", play.Run("wait 0.1", "show HUD/Score"));
+		}
+	}
+
+	[Fact]
+	public void AnEndOfLevelWindowEnabledAfterTheEventHubOpensNotOnceDisabled()
+	{
+		using (Play play = Play.Returning(("StoryEpisode", 99)))
+		{
+			play.Run("wait 0.5", "tap HUD/LevelsButton", "tap Menu/WindowSelectLevel/Buttons/Level1", "wait 0.5", "send Levels NextStage");
+			GameObject panel = new GameObject("Panel");
+			panel.SetActive(false);
+			WindowEndLevel window = Inspector.Set(new GameObject("WindowEndLevel").AddComponent<WindowEndLevel>(), ("_goWindow", panel));
+			play.Run("wait 0.5");
+			window.enabled = false;
+			Kill(Host.Find("Boss(Clone)").GetComponent<CharLife>());
+			play.Run("wait 3.5");
+			Assert.False(panel.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void ASecondEndGameControllerSpawnsNoNpc()
+	{
+		using (Play play = Play.Returning(("end_game_plus", 1)))
+		{
+			play.Run("wait 0.1");
+			int npcs = Object.FindObjectsOfType<CharLife>().Length;
+			new GameObject("EndGameController").AddComponent<EndGameController>().spawnPoint = Host.Find("Thugs/ThugPoint").GetComponent<SpawnPointNPCAsset>();
+			play.Run("wait 0.1");
+			Assert.Equal(npcs, Object.FindObjectsOfType<CharLife>().Length);
 		}
 	}
 }

@@ -99,4 +99,20 @@ public class MapTests
 			Assert.Equal(new Vector3(0f, -100f, 0f), Host.Find("HUD/MapWindow/Map/QuestPlaceMark").transform.localPosition);
 		}
 	}
+
+	[Fact]
+	public void AMarkStandsAtItsTargetsPlaceOnTheGroundHoweverHighTheCamera()
+	{
+		using (Play play = Start())
+		{
+			Transform thug = Host.Find("Enemies/Thug1").transform;
+			MiniMapMark mark = Host.Find("HUD/MiniMap/Marks").GetComponentsInChildren<MiniMapMark>().First(m => m.Target == thug);
+			// 430 metres away on the minimap's scale of 0.2 is 86, inside its radius of 90.
+			Camera.main.transform.position = thug.position + new Vector3(-430f, 200f, 0f);
+			play.Run("wait 0.1");
+			Vector2 at = mark.GetComponent<RectTransform>().anchoredPosition;
+			Assert.Equal(86f, at.x, 1);
+			Assert.Equal(0f, at.y, 1);
+		}
+	}
 }

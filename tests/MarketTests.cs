@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class MarketTests
@@ -65,6 +66,17 @@ public class MarketTests
 	}
 
 	[Fact]
+	public void APotionBoughtForGoldThatTheHeroIsTooHealthyToDrinkStaysInStock()
+	{
+		using (Play play = Start(100, 0))
+		{
+			play.Run("tap " + Slot + "/BuyButton", "tap Menu/BuyConsumablesWindow/Window/ConfirmButton");
+			Assert.Equal(0, AchievementsManager.CurrentGold);
+			Assert.Equal(1, HeroesConsumables.HealthSmall);
+		}
+	}
+
+	[Fact]
 	public void ClosingTheBuyPopupBuysNothing()
 	{
 		using (Play play = Start(100, 0))
@@ -117,6 +129,10 @@ public class MarketTests
 				Hero().currentHealth = 5f;
 				Assert.Equal((1, 0), (low, restored));
 				Assert.Contains("alpha", play.Run("wait 0.3", "show " + Slot + "/Icon"));
+				// One flash takes 2π/4.5 seconds, about 1.4.
+				float alpha = Host.Find(Slot + "/Icon").GetComponent<Image>().color.a;
+				play.Run("wait 1.4");
+				Assert.Equal(alpha, Host.Find(Slot + "/Icon").GetComponent<Image>().color.a, 0.02f);
 
 				Hero().currentHealth = 17.5f;
 				Hero().currentHealth = 60f;

@@ -205,6 +205,12 @@ public class ControllerItemHotSlots : MonoBehaviour
                         return;
                     }
                     AchievementsManager.RemoveGold(this.currentItem.Price);
+                    // A health potion is drunk from the stock, so one bought while the hero is too
+                    // healthy to drink it stays there.
+                    if (this.currentItem.CurrentTypeAction == ItemInventory.TypeAction.Health || this.currentItem.CurrentTypeAction == ItemInventory.TypeAction.BigHealth)
+                    {
+                        this.AddItemCharacter();
+                    }
                     this.ActionItem(this.currentItem);
                 }, delegate
                 {
@@ -379,9 +385,9 @@ public class ControllerItemHotSlots : MonoBehaviour
                 this._addImage.color = Color.white;
                 this.CountItem.color = this.SpriteItem.color;
             }
-            // The flash phase advances by the fixed step per rendered frame, so the pulse speed
-            // depends on frame rate.
-            this._time += Time.fixedDeltaTime;
+            // The flash phase advances by real time, so the pulse keeps its speed at any frame rate
+            // and while paused.
+            this._time += Time.unscaledDeltaTime;
         }
         else
         {
@@ -401,7 +407,7 @@ public class ControllerItemHotSlots : MonoBehaviour
                 this._addImage.color = Color.white;
                 this.CountItem.color = this.SpriteItem.color;
             }
-            this._time += Time.fixedDeltaTime;
+            this._time += Time.unscaledDeltaTime;
         }
     }
 

@@ -100,6 +100,8 @@ public class CrossPromoSystem : MonoBehaviour
                 // Downloads finish separately and fetches may overlap, so an app whose name
                 // matches an existing button, ignoring case, is skipped.
                 if (listCrossPromoButtons.FindIndex(but=>string.Equals(but.appName.text,appName,System.StringComparison.CurrentCultureIgnoreCase)) != -1){
+                    Destroy(mySprite);
+                    Destroy(tex);
                     return;
                 }
 

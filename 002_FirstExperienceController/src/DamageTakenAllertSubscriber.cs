@@ -53,6 +53,7 @@ public class DamageTakenAllertSubscriber : MonoBehaviour
 		}
 		else
 		{
+			subscribed = false;
 			playerLife = FindPlayerLife();
 		}
 	}
@@ -71,6 +72,7 @@ public class DamageTakenAllertSubscriber : MonoBehaviour
 		if (subscribed)
 		{
 			playerLife.OnDamagedFlying -= ShowAllert;
+			subscribed = false;
 		}
 	}
 

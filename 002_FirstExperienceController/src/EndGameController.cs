@@ -27,7 +27,7 @@ public class EndGameController : MonoBehaviour
     private void Start()
     {
         // The first instance becomes the one the static methods use. Any later one destroys its
-        // own GameObject.
+        // own GameObject and does nothing more.
         if (Instance == null)
         {
             Instance = this;
@@ -35,6 +35,7 @@ public class EndGameController : MonoBehaviour
         else
         {
             Destroy(gameObject);
+            return;
         }
 
         if (spawnPoint)

@@ -154,6 +154,7 @@ public class MiniMapMark : MonoBehaviour
             // the rim. For example, at a scale of 2 a target 60 m away lands at 120 and is clamped
             // to 90.
             Vector3 v = (target.position - mainCamTransform.position) * scaleMiniMap;
+            v.y = 0f;
 
             if (v.magnitude > radius)
             {

@@ -19,10 +19,14 @@ public class ShowMoney : MonoBehaviour
     private void Awake()
     {
         this._moneyText.text = AchievementsManager.CurrentGold.ToString();
-        // Subscribed in Awake with no matching unsubscribe, so the static event keeps this
-        // instance referenced after destruction; the null check in the handler guards the
-        // destroyed Text.
+        // Subscribed in Awake and unsubscribed in OnDestroy, so the static event lets a destroyed
+        // label go.
         AchievementsManager.onGoldChanged += new Action(this.OnGoldChangeEvent);
+    }
+
+    private void OnDestroy()
+    {
+        AchievementsManager.onGoldChanged -= new Action(this.OnGoldChangeEvent);
     }
 
     private void OnEnable()

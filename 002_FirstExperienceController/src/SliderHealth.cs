@@ -37,10 +37,10 @@ public class SliderHealth : MonoBehaviour
             }
             if (_charLife)
             {
-                _sliderHealth.value = _charLife.currentHealth;
-                // Value is written before maxValue, so for one pass a value above the old maximum
-                // is clamped by the slider.
+                // maxValue is written before value, so a value above the old maximum is not clamped
+                // to it.
                 _sliderHealth.maxValue = _charLife.MaxHealth;
+                _sliderHealth.value = _charLife.currentHealth;
             }
         }
     }

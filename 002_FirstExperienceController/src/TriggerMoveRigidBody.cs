@@ -18,9 +18,8 @@ public class TriggerMoveRigidBody : MonoBehaviour
 	void OnTriggerEnter(Collider c){	
 
 		if( (bool)c.GetComponent<Rigidbody>() ){
-			// Add throws if the same body enters again without leaving, as with a second collider
-			// on that body.
-			_bodys.Add(c.GetComponent<Rigidbody>(),c);
+			// A body entering again without leaving, as with a second collider on it, keeps one entry.
+			_bodys[c.GetComponent<Rigidbody>()] = c;
 		}
 	}
 	void OnTriggerExit(Collider c){
@@ -35,9 +34,10 @@ public class TriggerMoveRigidBody : MonoBehaviour
 			Collider c;
 			if( _bodys.TryGetValue(r, out c) )
 			{
-				// Bodies whose collider was disabled are dropped. Removal waits until after the
-				// loop, because changing a dictionary while it is enumerated throws.
-				if(!c.enabled){
+				// Bodies destroyed, or whose collider was destroyed or disabled, are dropped. Removal
+				// waits until after the loop, because changing a dictionary while it is enumerated
+				// throws.
+				if(!r || !c || !c.enabled){
 					dict.Add(r);
 					continue;
 				}

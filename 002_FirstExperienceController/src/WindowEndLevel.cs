@@ -13,7 +13,7 @@ public class WindowEndLevel : MonoBehaviour {
     [SerializeField] GameObject _goWindow = null;
 
     /// <summary>
-    /// Set once a subscription attempt has been made, so Update stops retrying.
+    /// Set while subscribed to the hub, so Update does not subscribe again.
     /// </summary>
     bool subscribe = false;
 
@@ -22,6 +22,7 @@ public class WindowEndLevel : MonoBehaviour {
     {
         if(NPCEventMaster.Instance)
         {
+            subscribe = true;
             NPCEventMaster.Instance.OnNPCDied += OnNPCDied;
         }
     }
@@ -30,7 +31,7 @@ public class WindowEndLevel : MonoBehaviour {
     {
         if(NPCEventMaster.Instance)
         {
-            subscribe = true;
+            subscribe = false;
             NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;
         }
     }

@@ -27,8 +27,8 @@ namespace Character
         }
        
         /// <summary>
-        /// Reads the saved value first so the label is right before any score event fires; no
-        /// listener is ever removed, so each re-enable adds another.
+        /// Reads the saved value first so the label is right before any score event fires; OnDisable
+        /// removes the listener.
         /// </summary>
         private void OnEnable()
         {
@@ -48,6 +48,15 @@ namespace Character
                 manager.OnChangeTopScore.AddListener(OnChangeTopScore);
             }
 
+        }
+        private void OnDisable()
+        {
+            var manager = FindObjectOfType<ManagerGameProgress.ManagerGameProgress>();
+            if (manager != null)
+            {
+                manager.OnChangeLastScore.RemoveListener(OnChangeLastScore);
+                manager.OnChangeTopScore.RemoveListener(OnChangeTopScore);
+            }
         }
         public void OnChangeLastScore(int lastScore)
         {

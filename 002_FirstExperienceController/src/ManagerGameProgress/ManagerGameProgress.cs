@@ -194,7 +194,7 @@ namespace ManagerGameProgress
             {
                 NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;
             }
-
+            subscribe = false;
         }
         bool subscribe;
         void OnEnable()

@@ -32,6 +32,7 @@ namespace ManagerGameProgress
         GameObject[] prefabs;
         CustomYieldInstruction _waitFor_1Seconds;
         Coroutine coroutine;
+        bool prefabsAdded;
         GameObject _goArrow;
         [SerializeField]
         string _canvasArrowPrefab = "CanvasArrow";
@@ -132,8 +133,8 @@ namespace ManagerGameProgress
         bool subscribe;
         void OnEnable()
         {
-            // The coroutine is started once per component lifetime, so prefabs are not
-            // instantiated again on re-enable.
+            // The coroutine is started again only when a disable stopped it before it added the
+            // prefabs, so they are not instantiated again on re-enable.
             if (coroutine == null)
             {
                 coroutine = StartCoroutine(InitProcess());
@@ -151,6 +152,12 @@ namespace ManagerGameProgress
             {
                 NPCEventMaster.Instance.OnNPCSpawned -= OnNPCSpawned;
                 NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;               
+            }
+            subscribe = false;
+            if (!prefabsAdded)
+            {
+                StopCoroutine(coroutine);
+                coroutine = null;
             }
             if (_goArrow)
             {
@@ -221,6 +228,7 @@ namespace ManagerGameProgress
             foreach (var prefab in prefabs) {
                 Instantiate(prefab, transform);
             }
+            prefabsAdded = true;
 
         }
         bool CheckAllSpawned() {
