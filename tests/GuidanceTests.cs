@@ -61,6 +61,7 @@ public class GuidanceTests
 
 			shown = play.Run(TapOn, "send Hero set_currentHealth 20", "show " + TutorialUI);
 			Assert.Contains("Message \"Your health is low! Drink a potion.\" [at 0, 40]", shown);
+			Assert.Contains("Message \"Keep an eye on your health. Tap to go on.\"", play.Run("send Hero set_currentHealth 50", "show " + TutorialUI));
 
 			shown = play.Run(TapOn, "tap HUD/CharAvatar", "show");
 			Assert.Contains("T_comp_Tutorial_st_15_do_1", shown);

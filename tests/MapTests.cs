@@ -52,6 +52,21 @@ public class MapTests
 	}
 
 	[Fact]
+	public void AFinderEnabledAgainWhileWaitingReportsItsMarkOnce()
+	{
+		using (Play play = Start())
+		{
+			GameObject finder = Host.Find("MapMarkFinder");
+			int found = 0;
+			finder.GetComponent<FindMapMark>().OnMarkFound += () => found++;
+			finder.SetActive(false);
+			finder.SetActive(true);
+			play.Run("tap HUD/MiniMap/MapImage");
+			Assert.Equal(1, found);
+		}
+	}
+
+	[Fact]
 	public void GetAllFiltersByClassAndInterface()
 	{
 		GTAGameObjectsInfoManager.Add(-1, new GTAGameObjectInfoFakeObject("fake", Vector3.zero, GTAObjectType.enemie));

@@ -44,6 +44,20 @@ public class ProgressTutorialTests
 	}
 
 	[Fact]
+	public void TheSwipeHintsTrailComesBackWhenItsFingerShowsAgain()
+	{
+		using (Play play = AtTheKillQuest())
+		{
+			play.Run("axis Vertical 1", "wait 3.5", "axis Vertical 0", "wait 0.6");
+			GameObject hint = Host.Find("ShortTutorialUI(Clone)/Fade/SwipeHint(Clone)");
+			hint.transform.Find("Finger").gameObject.SetActive(false);
+			hint.transform.Find("Finger").gameObject.SetActive(true);
+			play.Run("wait 0.1");
+			Assert.Equal(3, hint.GetComponentsInChildren<UITrackPoint>(true).Length);
+		}
+	}
+
+	[Fact]
 	public void AProgressStepEndsOnlyWhenItsBarIsFull()
 	{
 		using (Play play = AtTheKillQuest())

@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 public class TutorialPanelsTests
@@ -73,6 +74,9 @@ public class TutorialPanelsTests
 			Assert.Contains("GremlinCustomPanel(Clone)", shown);
 			Assert.DoesNotContain("SkipTutorialPanel", shown);
 
+			// A canvas already off stays off once the skip-done panel is collected.
+			Canvas comix = Host.Find("ComixCanvas").GetComponent<Canvas>();
+			comix.enabled = false;
 			shown = play.Run("tap " + Gremlin + "/SkipButton", "tap " + SkipPanel + "/SkipButton", "show " + SkipDonePanel);
 			Assert.Contains("\"2 pcs.\"", shown);
 			Assert.Contains("CollectButton [image] [button]", shown);
@@ -86,6 +90,7 @@ public class TutorialPanelsTests
 			Assert.DoesNotContain("ShortTutorialUI", shown);
 			Assert.Equal(300, AchievementsManager.CurrentGold);
 			Assert.Equal(0, HeroesConsumables.EnergySmall);
+			Assert.False(comix.enabled);
 			Assert.Contains("TutorialNumber0\t1", File.ReadAllText(play.PrefsFile));
 		}
 	}
@@ -99,6 +104,11 @@ public class TutorialPanelsTests
 			play.Run("tap " + Gremlin + "/StartButton", "wait 1");
 			string shown = play.Run("tap ShortTutorialUI(Clone)/SkipButton", "tap " + SkipPanel + "/CancelButton", "show");
 			Assert.Contains("Get ready for the story.", shown);
+			Assert.Contains("ComplimentMiniPanel(Clone)", shown);
+
+			// Once it has gone, a skip cancelled again shows it for its whole time again.
+			play.Run("wait 2.2");
+			shown = play.Run("tap ShortTutorialUI(Clone)/SkipButton", "tap " + SkipPanel + "/CancelButton", "wait 0.2", "show");
 			Assert.Contains("ComplimentMiniPanel(Clone)", shown);
 		}
 	}

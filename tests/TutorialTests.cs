@@ -1,5 +1,6 @@
 using System.IO;
 using FirstExperienceController;
+using StandIn;
 using Xunit;
 
 public class TutorialTests
@@ -15,6 +16,8 @@ public class TutorialTests
 		using (Play play = new Play())
 		{
 			string shown = play.Run("wait 1", "show");
+			// The start step, searched for, has no steps before it.
+			Inspector.Set(FirstExpirienceController.Instance.tutorialExecuted, ("analyticsSearchStep", 0));
 			Assert.Contains("Tap anywhere to begin.", shown);
 			Assert.Contains("AllotLayer\n    Joystick(Clone) [image]", shown.Replace("\r", ""));
 
@@ -37,6 +40,7 @@ public class TutorialTests
 			shown = play.Run("wait 4", "tap " + GremlinSkipButton, "tap SkipTutorialPanel(Clone)/SkipButton", "tap SkipTutorialDonePanel(Clone)/CollectButton", "show", "quit");
 			Assert.Contains("T_comp_Tutorial_st_1_do_1", shown);
 			Assert.Contains("[Analytics] T_comp_all_Tutorial_st_9", shown);
+			Assert.Contains("T_sk_Tutorial_st__-1_-1_0", shown);
 			Assert.DoesNotContain("ShortTutorialUI", shown);
 			Assert.Contains("TutorialNumber0\t1", File.ReadAllText(play.PrefsFile));
 
@@ -55,6 +59,11 @@ public class TutorialTests
 			string shown = play.Run("tap " + SkipStepButton, "show");
 			Assert.Contains("T_comp_Tutorial_st_1_do_1", shown);
 			Assert.Contains("GremlinCustomPanel(Clone)", shown);
+
+			// A skip whose mark the table leads nowhere leaves the mascot's step going on.
+			Inspector.Set(FirstExpirienceController.Instance.tutorialExecuted.GetComponentInChildren<GremlinPanelAdder>(), ("skipButtonEndingMark", TutorialStepEndingMark.incorrect2));
+			shown = play.Run("tap " + GremlinSkipButton, "wait 0.1", "tap ShortTutorialUI(Clone)/Fade/GremlinCustomPanel(Clone)/StartButton", "show");
+			Assert.Contains("T_comp_Tutorial_st_3_do_1", shown);
 		}
 	}
 

@@ -77,7 +77,7 @@ public class FindMapMark : MonoBehaviour
 		}
 
 		//Subscribe if mark is not initialized
-		if(Mark == null)
+		if(Mark == null && !subscribed)
 		{
 			GTAGameObjectsInfoManager.OnAdd += OnAddInfo;
 			subscribed = true;
@@ -100,7 +100,7 @@ public class FindMapMark : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Unsubscribes only on destroy, so disabling and re-enabling while still waiting adds a second
+	/// Unsubscribes only on destroy; disabling and re-enabling while still waiting keeps the one
 	/// subscription.
 	/// </summary>
 	private void OnDestroy()

@@ -146,7 +146,7 @@ public class SkipTutorialDonePanel : MonoBehaviour
 		instane._canvas = instane.GetComponentInChildren<Canvas>();
 		// The list includes the panel's own canvas; re-enabling it on collect is harmless because
 		// it was never disabled.
-		instane._activeCanvases = FindObjectsOfType<Canvas>();
+		instane._activeCanvases = Array.FindAll(FindObjectsOfType<Canvas>(), canvas => canvas.enabled);
 		foreach (Canvas canvas in instane._activeCanvases)
 		{
 			if (canvas != instane._canvas)

@@ -39,11 +39,21 @@ public class UITrackEffect : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Enabled again after OnDisable destroyed the points, makes them again.
+	/// </summary>
+	void OnEnable ()
+	{
+		if (trackPoints.Length > 0) {
+			Start ();
+		}
+	}
+
+	/// <summary>
 	/// Trail points live under trackParent, so they are destroyed here explicitly.
 	/// </summary>
 	void OnDisable () 
 	{
-		for (int i = 0; i < trackPointAmount; i++) {
+		for (int i = 0; i < trackPoints.Length; i++) {
 			Destroy (trackPoints [i].gameObject);
 		}
 	}

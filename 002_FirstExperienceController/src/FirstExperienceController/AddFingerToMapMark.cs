@@ -40,6 +40,7 @@ namespace FirstExperienceController
 		public override void FinishEffect()
 		{
 			base.FinishEffect();
+			markFinder.OnMarkFound -= OnMarkFound;
 			RemoveListner();
 			RemoveFinger();
 		}

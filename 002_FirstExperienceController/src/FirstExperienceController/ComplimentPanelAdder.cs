@@ -16,8 +16,7 @@ namespace FirstExperienceController
         private Vector2 complimentBarPosition = Vector2.zero;
 
         /// <summary>
-        /// Never reset, so a second InitEffect on the same component starts with the time already
-        /// counted.
+        /// Reset each time the compliment is shown.
         /// </summary>
         private float currentComplimentTime;
 
@@ -61,6 +60,7 @@ namespace FirstExperienceController
             tutorialUI.AddCustomPanel(complimentPanel, complimentBarPosition.x, complimentBarPosition.y);
             // Arms the timer in Update; cleared again on flush so removal happens only once per
             // showing.
+            currentComplimentTime = 0f;
             complimentUsed = true;
         }
 

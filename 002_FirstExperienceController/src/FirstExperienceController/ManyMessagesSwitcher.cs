@@ -15,7 +15,8 @@ namespace FirstExperienceController
 		[SerializeField]
 		private string[] additionalMessages = new string[0];
 		/// <summary>
-		/// Starts at -1 and never changes here, so the check in SetNeededMessage always passes.
+		/// The message of additionalMessages shown, -1 for none; set back to -1 when the effect
+		/// finishes or pauses.
 		/// </summary>
 		private int currentMessageIndex = -1;
 
@@ -38,6 +39,7 @@ namespace FirstExperienceController
 		public override void FinishEffect()
 		{
 			tutorialUI.ClearMessage();
+			currentMessageIndex = -1;
 			base.FinishEffect();
 		}
 
@@ -74,8 +76,8 @@ namespace FirstExperienceController
 		}
 
 		/// <summary>
-		/// Needs at least two messages, since index 1 is read. Assumes the player was found at
-		/// init; otherwise the health read fails.
+		/// Needs at least two messages: index 1 while health is low, index 0 once it is fine again.
+		/// Assumes the player was found at init; otherwise the health read fails.
 		/// </summary>
 		private void SetNeededMessage()
 		{
@@ -83,8 +85,13 @@ namespace FirstExperienceController
 			bool healthLow = playersLife.currentHealth / playersLife.MaxHealth < healthPersentageToShow;
 			if (healthLow && (currentMessageIndex != 1))
 			{
-				// The message is set again every frame while health stays below the threshold.
 				tutorialUI.SetMessage(additionalMessages[1]);
+				currentMessageIndex = 1;
+			}
+			else if (!healthLow && (currentMessageIndex == 1))
+			{
+				tutorialUI.SetMessage(additionalMessages[0]);
+				currentMessageIndex = 0;
 			}
 		}
 	}

@@ -186,7 +186,7 @@ namespace FirstExperienceController {
 			case TutorialStepEndingMark.incorrect3:
 			case TutorialStepEndingMark.incorrect4:
 				// Incorrect marks keep the current step paused under a side step. If the FSM gives
-				// no target, the current step becomes null and the tutorial stalls.
+				// no target, the paused step goes on.
 				incompletedSteps.Push(currentTutorialStep);
 				currentTutorialStep.PauseStep();
 				currentTutorialStep = FSM.NextState(currentTutorialStep.FSMStateIndex, (int)transition) as TutorialStep;
@@ -195,6 +195,8 @@ namespace FirstExperienceController {
 				}
 				else {
 					Debug.Log("There was no incorrect transition from " + incompletedSteps.Peek().name);
+					currentTutorialStep = incompletedSteps.Pop();
+					currentTutorialStep.ResumeStep();
 				}
 				break;
 			}
@@ -223,16 +225,15 @@ namespace FirstExperienceController {
 
 		/// <summary>
 		/// Walks the path back to the latest visit of analyticsSearchStep and reports it with the
-		/// two steps before it, for example "_12_40_61". With fewer than two earlier entries, Pop
-		/// throws.
+		/// two steps before it, for example "_12_40_61". A step missing before it is reported as -1.
 		/// </summary>
 		private void SearchForSkip() {
 			while (doneTutorialPath.Count > 0) {
 				int stepIndex = doneTutorialPath.Pop();
 				if (stepIndex == analyticsSearchStep) {
 					int[] path = new int[2];
-					path[1] = doneTutorialPath.Pop();
-					path[0] = doneTutorialPath.Pop();
+					path[1] = doneTutorialPath.Count > 0 ? doneTutorialPath.Pop() : -1;
+					path[0] = doneTutorialPath.Count > 0 ? doneTutorialPath.Pop() : -1;
 
 					string stringPath = string.Empty;
 					stringPath = string.Format( "_{0}_{1}_{2}", path[0], path[1], stepIndex );
@@ -246,6 +247,7 @@ namespace FirstExperienceController {
 		private void EndIncompletedSteps() {
 			while (incompletedSteps.Count > 0) {
 				TutorialStep endingStep = incompletedSteps.Pop();
+				endingStep.OnStepFinished -= NextStep;
 				endingStep.CompleteStep();
 			}
 			incompletedSteps.Clear();
