@@ -139,6 +139,20 @@ public class BombTests
 	}
 
 	[Fact]
+	public void DamageWhileKneelingDownOpensNoGameAndStandsTheHeroUp()
+	{
+		using (Play play = AtTheBomb())
+		{
+			play.Run("axis Vertical -1", "wait 1.5", "axis Vertical 0");
+			Host.Find("Hero").GetComponent<CharLife>().TakeDamage(5f, Host.Find("Thug(Clone)"), 0f, 0f);
+			string printed = play.Run("send Hero OnEndSitDownKnee", "wait 0.1", "send Hero OnEndStendingUp", "show Hero");
+			Assert.Null(Host.Find(Game));
+			Assert.Equal(1f, Time.timeScale);
+			Assert.DoesNotContain("[kneeling]", printed);
+		}
+	}
+
+	[Fact]
 	public void ATimerThatRunsOutFailsTheQuestAndStandsTheHeroUp()
 	{
 		using (Play play = AtTheBomb())

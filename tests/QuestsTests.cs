@@ -1,4 +1,5 @@
 using System.Linq;
+using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -61,6 +62,86 @@ public class QuestsTests
 			play.Run("wait 3.1");
 			Assert.Equal(1, EventQuestSystem.Instance.CurrentStoryQuest);
 			Assert.Equal("Episode2", EventQuestSystem.Instance.CurrentBaseEventQuest.name);
+		}
+	}
+
+	[Fact]
+	public void EnemiesKilledTogetherEndTheKillItemAtTheNextCheck()
+	{
+		using (Play play = Returning())
+		{
+			AcceptKillQuest(play);
+			KillTargets();
+			// The item's once-a-second check last ran now.
+			Inspector.Set(EventQuestSystem.Instance.CurrentBaseEventQuest.CurrentQuestItem, ("_tStamp", Time.time));
+			Assert.Contains("story_complete_episode_1_quest_2", play.Run("wait 1.5"));
+		}
+	}
+
+	/// <summary>
+	/// A quest outside the story, at the place given, whose one item is an objective with no time
+	/// limit.
+	/// </summary>
+	private static EventQuestBase SideQuest(Vector3 place)
+	{
+		EQI_BaseQuestAdapter chore = Engine.BuildAsset(() =>
+		{
+			GameObject item = new GameObject("Chore");
+			return Inspector.Set(item.AddComponent<EQI_BaseQuestAdapter>(), ("_baseQuestForAdapter", item.AddComponent<BaseQuest>()));
+		});
+		GameObject side = new GameObject("SideQuest");
+		side.transform.position = place;
+		EventQuestBase quest = side.AddComponent<EventQuestBase>();
+		quest.EventQuestItemList = new EventQuestItem[] { chore };
+		return quest;
+	}
+
+	[Fact]
+	public void AQuestOutsideTheStoryStartsItsItemAndItsEndGrantsTheReward()
+	{
+		using (Play play = Returning())
+		{
+			EventQuestBase quest = SideQuest(Vector3.zero);
+			bool? ended = null;
+			quest.OnEndQuest += result => ended = result;
+			int gold = AchievementsManager.CurrentGold;
+			play.Run("wait 0.1");
+			GameObject chore = Host.Find("Chore(Clone)");
+			Assert.NotNull(chore);
+
+			chore.GetComponent<BaseQuest>().Completed(true);
+			play.Run("wait 0.1");
+			Assert.True(ended);
+			Assert.Equal(gold + 100, AchievementsManager.CurrentGold);
+			Assert.Null(Host.Find("SideQuest"));
+		}
+	}
+
+	[Fact]
+	public void AQuestOutsideTheStoryFailsOnceWithTheHeroTooFarAway()
+	{
+		using (Play play = Returning())
+		{
+			// A moment into the game, which fails the quest in a frame of two physics steps.
+			play.Run("wait 0.5");
+			EventQuestBase quest = SideQuest(new Vector3(0f, 0f, 300f));
+			int ends = 0;
+			quest.OnEndItem += () => ends++;
+			string printed = play.Run("wait 1");
+			Assert.DoesNotContain("Exception", printed);
+			Assert.Equal(1, ends);
+		}
+	}
+
+	[Fact]
+	public void ADestroyedPropIsNotCalledWhenItsEpisodeStartsAnItem()
+	{
+		using (Play play = Play.Returning(("TutorialNumber1", 1), ("StoryEpisode", 1)))
+		{
+			play.Run("wait 0.5");
+			Object.Destroy(Host.Find("Episode2Props"));
+			play.Run("wait 1", "tap StoryQuestPanel(Clone)/AcceptButton", "wait 0.1");
+			Assert.DoesNotContain(Object.FindObjectsOfType<MeshRenderer>(), r => r.name == "Hostage(Clone)");
 		}
 	}
 

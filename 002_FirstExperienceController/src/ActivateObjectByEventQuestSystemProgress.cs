@@ -69,6 +69,8 @@ public class ActivateObjectByEventQuestSystemProgress : MonoBehaviour
     {
         EventQuestSystem.OnCureQuestStart -= OnEpisodeSpawn;
         OnSetCurrentGameProgress -= OnGameProgresssetted;
+        if (EventQuestSystem.Instance != null && EventQuestSystem.Instance.CurrentBaseEventQuest != null)
+            EventQuestSystem.Instance.CurrentBaseEventQuest.OnStartItem -= OnQuestSpawned;
         // Any destroyed instance clears the forced progress for all of them, so a scene reload
         // starts from the saved progress again.
         _settedGameProgress = new GameProgress(-1, -1);

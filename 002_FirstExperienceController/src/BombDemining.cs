@@ -209,10 +209,11 @@ public class BombDemining : MonoBehaviour
 
         simonGame.SetOptions(_options);
         _sitting = false;
-        // Damage during the kneel animation only marks _isDamage; it is acted on here by standing
-        // up fast.
+        // Damage during the kneel animation only marks _isDamage; it is acted on here by closing the
+        // panel just opened and standing up fast.
         if (_isDamage)
         {
+            CloseGameWindow();
             _bombDeminingSwitchAnimatorControler.StendingUp(true);
         }
     }

@@ -43,10 +43,10 @@ public class BombDeminingSwitchAnimatorControler : MonoBehaviour
         listBones = new List<DataBone>();
         var animator = GetComponent<Animator>();
         var array = Enum.GetValues(typeof(HumanBodyBones));
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < array.Length - 1; i++)
         {
-            // Casting the index assumes the enum values run 0..N-1; the last entry (LastBone)
-            // gives no transform and is skipped.
+            // Casting the index assumes the enum values run 0..N-1; the last entry (LastBone) is
+            // no bone, which GetBoneTransform refuses, so the loop stops before it.
             var humanBodyBones = (HumanBodyBones) i;
             var transform = animator.GetBoneTransform(humanBodyBones);
             if (transform)

@@ -98,12 +98,12 @@ public class EQI_BaseQuestAdapter : EventQuestItem
     }
 
     /// <summary>
-    /// Tracks the remaining time only while it is above zero. Once it reaches zero or below, it
-    /// stops updating.
+    /// Tracks the remaining time only while it is above zero and a BaseQuest was found. Once it
+    /// reaches zero or below, it stops updating.
     /// </summary>
     private void Update()
     {
-        if (_baseQuestTimer > 0)
+        if (_baseQuestTimer > 0 && _baseQuestForAdapter != null)
             _baseQuestTimer = _baseQuestForAdapter.time;
     }
 }

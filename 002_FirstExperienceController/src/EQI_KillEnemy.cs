@@ -130,9 +130,9 @@ public class EQI_KillEnemy : EventQuestItem
         for (int i = 0; i < _enems.Count; i++)
         {
             if (_enems[i] == null)
-                _enems.RemoveAt(i);
+                _enems.RemoveAt(i--);
             else if (_enems[i].GetComponent<AICharacter>() == null)
-                _enems.RemoveAt(i);
+                _enems.RemoveAt(i--);
         }
 
         if (!_ifKillAllFinish)

@@ -100,8 +100,8 @@ public class EventQuestBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Non-story quests fail as soon as the player leaves _radiusForFail. Story quests are never
-    /// failed by distance.
+    /// Non-story quests fail as soon as the player leaves _radiusForFail while an item runs. Story
+    /// quests are never failed by distance.
     /// </summary>
     void FixedUpdate()
     {
@@ -111,9 +111,11 @@ public class EventQuestBase : MonoBehaviour
         }
         if (!_storyQuest)
         {
-            if ((transform.position - _player.transform.position).magnitude > _radiusForFail)
+            if (_currentQuestItem != null && (transform.position - _player.transform.position).magnitude > _radiusForFail)
             {
                 CureItemEnd(false);
+                // The chain has failed; Destroy takes its item only at the frame's end.
+                _currentQuestItem = null;
             }
         }
     }
@@ -153,6 +155,7 @@ public class EventQuestBase : MonoBehaviour
                     }
                     else
                         Debug.Log("Event Quest UI not found!");
+                    StartQuest();
                 }
             }
             else
@@ -281,6 +284,10 @@ public class EventQuestBase : MonoBehaviour
                 {
                     EventQuestUI.Instance.ShowTextUI(_textEnd);
                 }
+                CollectReward();
+                if (OnEndQuest != null)
+                    OnEndQuest(completed);
+                Destroy(gameObject);
             }
         }
     }

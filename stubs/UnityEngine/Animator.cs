@@ -131,6 +131,10 @@ namespace UnityEngine
 		/// <summary>The descendant (or this object) named after the bone, as the scene names a humanoid rig's bones.</summary>
 		public Transform GetBoneTransform(HumanBodyBones humanBoneId)
 		{
+			if (humanBoneId < 0 || humanBoneId >= HumanBodyBones.LastBone)
+			{
+				throw new IndexOutOfRangeException("humanBoneId must be between 0 and " + HumanBodyBones.LastBone);
+			}
 			return FindBone(transform, humanBoneId.ToString());
 		}
 
@@ -292,7 +296,13 @@ namespace UnityEngine
 	{
 		Hips, LeftUpperLeg, RightUpperLeg, LeftLowerLeg, RightLowerLeg, LeftFoot, RightFoot, Spine, Chest, Neck, Head,
 		LeftShoulder, RightShoulder, LeftUpperArm, RightUpperArm, LeftLowerArm, RightLowerArm, LeftHand, RightHand,
-		LeftToes, RightToes, LeftEye, RightEye, Jaw, UpperChest = 54
+		LeftToes, RightToes, LeftEye, RightEye, Jaw,
+		LeftThumbProximal, LeftThumbIntermediate, LeftThumbDistal, LeftIndexProximal, LeftIndexIntermediate, LeftIndexDistal,
+		LeftMiddleProximal, LeftMiddleIntermediate, LeftMiddleDistal, LeftRingProximal, LeftRingIntermediate, LeftRingDistal,
+		LeftLittleProximal, LeftLittleIntermediate, LeftLittleDistal,
+		RightThumbProximal, RightThumbIntermediate, RightThumbDistal, RightIndexProximal, RightIndexIntermediate, RightIndexDistal,
+		RightMiddleProximal, RightMiddleIntermediate, RightMiddleDistal, RightRingProximal, RightRingIntermediate, RightRingDistal,
+		RightLittleProximal, RightLittleIntermediate, RightLittleDistal, UpperChest, LastBone
 	}
 
 	public enum AvatarIKGoal
