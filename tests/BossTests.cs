@@ -13,6 +13,8 @@ public class BossTests
 	/// </summary>
 	private static Play AtTheBoss()
 	{
+		// The boss picks its super attacks at random; seeded, its first two are kicks.
+		Random.InitState(1);
 		Play play = Play.Returning(("StoryEpisode", 99));
 		play.Run("wait 0.5", "tap HUD/LevelsButton", "tap Menu/WindowSelectLevel/Buttons/Level1", "wait 0.5");
 		KillMinions();
@@ -152,6 +154,52 @@ public class BossTests
 			Assert.NotNull(Host.Find("Levels/Level1/Stage2/PointNextStage"));
 			play.Run("wait 3.5");
 			Assert.NotNull(Host.Find("HUD/WindowEndLevel/Window"));
+		}
+	}
+
+	/// <summary>
+	/// Each super attack is one of the four moves at random: a shock wave comes before the fourth,
+	/// and the right hand's kick and the jump come too.
+	/// </summary>
+	[Fact]
+	public void BossPicksItsSuperAttacksAtRandom()
+	{
+		using (Play play = AtTheBoss())
+		{
+			Animator animator = Boss().GetComponent<Animator>();
+			string moves = string.Empty;
+			for (int i = 0; i < 4; i++)
+			{
+				WaitForSuperAttack(play);
+				bool kick = Host.Find("HUD/BossMoves/KickCounter") != null;
+				moves += kick ? "K" : "S";
+				play.Run(kick ? "tap HUD/BossMoves/KickCounter" : "tap HUD/BossMoves/ShockWaveCounter",
+					"send " + BossPath + (kick ? " OnAnimationEventSuperDamageFromBossHand" : " OnAnimationEventSuperDamageFromBossExplosion"));
+			}
+			Assert.Contains("S", moves.Substring(0, 3));
+			Assert.True(animator.GetBool("Boss_AttackHandRight"));
+			Assert.True(animator.GetBool("Boss_AttackJumpAttack"));
+		}
+	}
+
+	/// <summary>
+	/// Held up on its way by something that is no stage's wall, the boss gives up the chase.
+	/// </summary>
+	[Fact]
+	public void BossStuckOnItsWayGivesUpTheChase()
+	{
+		using (Play play = AtTheBoss())
+		{
+			GameObject rock = new GameObject("Rock");
+			rock.transform.position = new Vector3(Boss().transform.position.x, 0f, 51f);
+			Inspector.Set(rock.AddComponent<BoxCollider>(), ("m_Center", new Vector3(0f, 1f, 0f)), ("m_Size", new Vector3(6f, 2f, 0.5f)));
+			AICharacterBoss boss = Boss().GetComponent<AICharacterBoss>();
+			play.Run("wait 0.2");
+			for (int i = 0; i < 300 && boss.IsRunning(); i++)
+			{
+				play.Run("wait 0.1");
+			}
+			Assert.False(boss.IsRunning());
 		}
 	}
 

@@ -126,6 +126,26 @@ public class NpcsTests
 	}
 
 	[Fact]
+	public void ACalmNpcWithAGunHitByACarTheHeroDrivesShootsAtHim()
+	{
+		using (Play play = Returning())
+		{
+			AICharacter thug = Npc("Thug(Clone)");
+			thug.GetComponent<CharInventory>().AddWeapon(WeaponID.trumpet);
+			thug.TPC.TakeWeapon(WeaponID.trumpet);
+			thug.Walk();
+			GameObject hero = Host.Find("Hero");
+			hero.GetComponent<GTAThirdPersonCharacter>().SitInCar(Host.Find("Car").transform);
+			play.Run("wait 1.2");
+			Assert.Equal(AICharacterState.Neutral, thug.CurrentState);
+
+			thug.GetComponent<CharLife>().TakeDamage(5f, Host.Find("Car"), 0f, 0f);
+			Assert.Equal(AICharacterState.Attack, thug.CurrentState);
+			Assert.Same(hero.transform, thug.AttackTarget);
+		}
+	}
+
+	[Fact]
 	public void ASpawnPointWithNoPathStopsItsNpc()
 	{
 		using (Play play = Returning())

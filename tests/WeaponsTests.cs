@@ -1,3 +1,4 @@
+using StandIn;
 using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.Characters.ThirdPerson;
@@ -37,6 +38,24 @@ public class WeaponsTests
 		{
 			play.Run("wait 0.3", "state Mage enter CastBothHands 2", "send Mage OnCreateMagicBall", "wait 0.3", "send Mage OnThrowMagicBall Hero", "wait 1.8");
 			Assert.Equal(90f, Hero().GetComponent<CharLife>().currentHealth);
+		}
+	}
+
+	[Fact]
+	public void TheMagesBallIsMadeBetweenItsHandsAndThrownWithNoTargetFliesAhead()
+	{
+		using (Play play = Play.Returning())
+		{
+			Transform mage = Host.Find("Mage").transform;
+			Vector3 between = (mage.Find("LeftHand").position + mage.Find("RightHand").position) / 2f;
+			play.Run("wait 0.3", "state Mage enter CastBothHands 2", "send Mage OnCreateMagicBall");
+			Transform ball = Host.Find("MagicBall(Clone)").transform;
+			Assert.True(Vector3.Distance(between, ball.position) < 0.01f);
+
+			play.Run("wait 0.3");
+			mage.GetComponent<MagicAttack>().OnThrowMagicBall(null);
+			play.Run("wait 0.5");
+			Assert.True(Vector3.Distance(between, ball.position) > 3f);
 		}
 	}
 
@@ -126,6 +145,8 @@ public class WeaponsTests
 			CharLife thug = Host.Find("Thug(Clone)").GetComponent<CharLife>();
 			CharLife mage = Host.Find("Mage").GetComponent<CharLife>();
 			CharLife hero = Hero().GetComponent<CharLife>();
+			// A second collider of the thug's, as a ragdoll's bone has: the blast still hurts it once.
+			Inspector.Set(new GameObject("Hips").AddComponent<SphereCollider>(), ("m_Center", Vector3.up), ("m_Radius", 0.2f)).transform.SetParent(thug.transform, false);
 			play.Run("send ExplosiveBarrel Start");
 			Assert.Equal(30f - 20f / Vector3.Distance(thug.transform.position, Host.Find("ExplosiveBarrel").transform.position), thug.currentHealth, 3);
 			Assert.Equal(30f, mage.currentHealth);

@@ -351,10 +351,10 @@ public class AICharacter : MonoBehaviour {
 
                 if (sourceCar.transform.GetComponentInChildren<CarSeatsSystem>().HumanDriver == null) return;
 
-                // With a ranged weapon it shoots at the car; otherwise it tries to drag the driver
-                // out.
+                // With a ranged weapon it shoots at the driver in the car; otherwise it tries to drag
+                // the driver out.
                 if (RangedWeapon) 
-                    Attack(sourceCar.transform);
+                    Attack(sourceCar.transform.GetComponentInChildren<CarSeatsSystem>().HumanDriver);
                 else
                     GetOutFromCar(humanDriver);
             }

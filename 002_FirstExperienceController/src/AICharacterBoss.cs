@@ -365,6 +365,7 @@ public class AICharacterBoss : MonoBehaviour
 
 
                 StopCoroutine(_mainCorutine);
+                _runningBossForward = false;
 
                 _closeCoroutine = true;
             }
@@ -391,7 +392,7 @@ public class AICharacterBoss : MonoBehaviour
 
         GameObject player = GameObject.FindGameObjectWithTag(tagPlayer);
 
-        int ss = UnityEngine.Random.Range(1, 2);
+        int ss = UnityEngine.Random.Range(1, 3);
         if (ss == 1)
         {
             isHands++;
@@ -422,7 +423,7 @@ public class AICharacterBoss : MonoBehaviour
 
         if (debugMode == DebugMode.blocking)
         {
-            rndt = (TypeMovesBoss)(UnityEngine.Random.Range(1, 2) == 1 ? 1 : 2);
+            rndt = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 1 : 2);
             _buttonMovesMainHero.StartButton1();
         }
         else if (debugMode == DebugMode.explosingKick)
@@ -440,11 +441,11 @@ public class AICharacterBoss : MonoBehaviour
             switch (ss)
             {
                 case 1:
-                    rndt = (TypeMovesBoss)(UnityEngine.Random.Range(1, 2) == 1 ? 1 : 2);
+                    rndt = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 1 : 2);
                     _buttonMovesMainHero.StartButton1();
                     break;
                 case 2:
-                    rndt = (TypeMovesBoss)(UnityEngine.Random.Range(1, 2) == 1 ? 3 : 4);
+                    rndt = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 3 : 4);
                     _buttonMovesMainHero.StartButton2();
                     break;
                 default:
@@ -671,6 +672,7 @@ public class AICharacterBoss : MonoBehaviour
                 {
                     break;
                 }
+                lastPosition = transform.position;
             }
         }
         onCollisionWall = false;

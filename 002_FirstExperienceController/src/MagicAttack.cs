@@ -121,7 +121,7 @@ public class MagicAttack : RangedWeapon {
 			Vector3 righHand = _animator.GetBoneTransform(rightHand).position;
             Vector3 leftHand = _animator.GetBoneTransform(this.leftHand).position;
                     
-            Vector3 direction = righHand - leftHand;
+            Vector3 direction = leftHand - righHand;
             Ray rightHandToLeftHand = new Ray(righHand, direction);
             var distToMiddle = Vector3.Distance(righHand, leftHand);
 
@@ -148,6 +148,7 @@ public class MagicAttack : RangedWeapon {
         }
         if(!targetCharacterCharLife) {
             magicBall.Throw(transform.root.forward, _speedMagicBall, transform.root, _magicBallLifeTime);
+            magicBall = null;
             return;
         }
 
@@ -155,11 +156,11 @@ public class MagicAttack : RangedWeapon {
             Vector3 righHand = _animator.GetBoneTransform(rightHand).position;
             Vector3 leftHand = _animator.GetBoneTransform(this.leftHand).position;
                     
-            Vector3 direction = righHand - leftHand;
+            Vector3 direction = leftHand - righHand;
             Ray rightHandToLeftHand = new Ray(righHand, direction);
             var distToMiddle = Vector3.Distance(righHand, leftHand);
 
-            Vector3 point = rightHandToLeftHand.GetPoint(distToMiddle);
+            Vector3 point = rightHandToLeftHand.GetPoint(distToMiddle / 2);
             
             Vector3 directionToTarget = (GetTargetPosition(targetCharacterCharLife.transform) - point).normalized;
 			magicBall.Throw(SetVectorX(transform.root, directionToTarget), _speedMagicBall, transform.root, _magicBallLifeTime);

@@ -76,6 +76,12 @@ namespace UnityEngine
 			return parameters.TryGetValue(StringToHash(name), out value) && value is float ? (float)value : 0f;
 		}
 
+		public bool GetBool(string name)
+		{
+			object value;
+			return parameters.TryGetValue(StringToHash(name), out value) && value is bool && (bool)value;
+		}
+
 		public void SetBool(string name, bool value)
 		{
 			SetBool(StringToHash(name), value);
