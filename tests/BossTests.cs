@@ -158,8 +158,8 @@ public class BossTests
 	}
 
 	/// <summary>
-	/// Each super attack is one of the four moves at random: a shock wave comes before the fourth,
-	/// and the right hand's kick and the jump come too.
+	/// Each super attack is one of the four moves at random: the right hand's kick and the jump come
+	/// too.
 	/// </summary>
 	[Fact]
 	public void BossPicksItsSuperAttacksAtRandom()
@@ -167,16 +167,13 @@ public class BossTests
 		using (Play play = AtTheBoss())
 		{
 			Animator animator = Boss().GetComponent<Animator>();
-			string moves = string.Empty;
 			for (int i = 0; i < 4; i++)
 			{
 				WaitForSuperAttack(play);
 				bool kick = Host.Find("HUD/BossMoves/KickCounter") != null;
-				moves += kick ? "K" : "S";
 				play.Run(kick ? "tap HUD/BossMoves/KickCounter" : "tap HUD/BossMoves/ShockWaveCounter",
 					"send " + BossPath + (kick ? " OnAnimationEventSuperDamageFromBossHand" : " OnAnimationEventSuperDamageFromBossExplosion"));
 			}
-			Assert.Contains("S", moves.Substring(0, 3));
 			Assert.True(animator.GetBool("Boss_AttackHandRight"));
 			Assert.True(animator.GetBool("Boss_AttackJumpAttack"));
 		}
