@@ -119,12 +119,29 @@ public class CombatTests
 			{
 				play.Run("wait 0.03");
 			}
-			Assert.Contains("ContrAttackImage(Clone) [image red]", play.Run("show ContrAttackTargets"));
+			string marker = play.Run("show ContrAttackTargets");
+			Assert.Contains("ContrAttackImage(Clone) [image red]", marker);
+			Assert.DoesNotContain("filled", marker);
 			Assert.Contains("ContrAttackButton [image]", play.Run("wait 0.03", "show HUD/ContrAttackButton"));
 			string log = play.Run("press Fire3", "wait 0.6");
 			string shown = play.Run("show Sneak");
 			Assert.True(shown.Contains("[stunned]"), log + shown);
 			Assert.Contains("nothing active at HUD/ContrAttackButton", play.Run("show HUD/ContrAttackButton"));
+		}
+	}
+
+	[Fact]
+	public void FireWithARangedWeaponAfterBackingAwayFromTheFightThrowsNothing()
+	{
+		using (Play play = Returning())
+		{
+			Enemy("Brute", 100f, 0f, 1.5f);
+			play.Run("wait 0.2");
+			Hit(play);
+			play.Run("axis Vertical -1", "wait 0.1", "axis Vertical 0");
+			Hero().GetComponent<Inventory>().AddWeapon(WeaponID.trumpet);
+			Hero().TakeWeapon(WeaponID.trumpet);
+			Assert.DoesNotContain("Exception", play.Run("press Fire1", "release Fire1"));
 		}
 	}
 

@@ -56,6 +56,35 @@ public class HeroTests
 	}
 
 	[Fact]
+	public void StaminaSetsTheDamageTakenHoweverOftenItIsApplied()
+	{
+		using (Play play = Play.Returning(("Player_Stamina", 4)))
+		{
+			play.Run("wait 0.5");
+			CharacterParameters.Stamina = 5;
+			CharLife life = Hero().GetComponent<CharLife>();
+			life.TakeDamage(20f, Host.Find("Mage"), 0f, 0f);
+			Assert.Equal(90f, life.currentHealth);
+		}
+	}
+
+	[Fact]
+	public void WithoutAMainCameraOrAFightingControllerTheHeroStillWalksAndTakesOff()
+	{
+		using (Play play = Play.Returning())
+		{
+			GTAThirdPersonCharacter hero = Hero();
+			Host.Find("Main Camera").tag = "Untagged";
+			Object.Destroy(hero.GetComponent<FightningController>());
+			play.Run("wait 0.5", "axis Vertical 1", "wait 1", "axis Vertical 0");
+			Assert.True(hero.transform.position.z > 2f);
+			string shown = play.Run("press Jump", "release Jump", "show Hero");
+			Assert.Contains("[taking off]", shown);
+			Assert.DoesNotContain("GTAThirdPersonUserControl", shown);
+		}
+	}
+
+	[Fact]
 	public void StunHoldsTheHeroForItsTimeThenEnds()
 	{
 		using (Play play = Play.Returning())

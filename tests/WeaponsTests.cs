@@ -1,4 +1,5 @@
 using System.Linq;
+using StandIn;
 using UnityEngine;
 using UnityStandardAssets.Characters.ThirdPerson;
 using Xunit;
@@ -21,12 +22,16 @@ public class WeaponsTests
 			Assert.Null(Host.Find("trumpet"));
 			Assert.IsType<RangedWeapon>(hero.currentWeapon);
 			Assert.Contains("icon_fire", play.Run("show HUD/FireButton"));
+			Material outline = Host.Find("Mage/Body").GetComponent<Renderer>().sharedMaterial;
+			Assert.Equal("Outline", outline.name);
 
 			play.Run("press NextWeapon", "wait 0.6");
 			Assert.Null(hero.currentWeapon);
 			Assert.Contains("icon_fist", play.Run("show HUD/FireButton"));
 			play.Run("press NextWeapon");
 			Assert.IsType<RangedWeapon>(hero.currentWeapon);
+			play.Run("wait 0.6");
+			Assert.True(outline == null);
 		}
 	}
 
@@ -61,6 +66,12 @@ public class WeaponsTests
 			play.Run("wait 0.6");
 			hero.currentWeapon.StopAttack();
 			Assert.True(mage.GetComponent<CharLife>().currentHealth < 30f);
+
+			GameObject wall = new GameObject("Wall");
+			wall.transform.position = new Vector3(6f, 0f, 2f);
+			Inspector.Set(wall.AddComponent<BoxCollider>(), ("m_Center", new Vector3(0f, 1f, 0f)), ("m_Size", new Vector3(0.5f, 3f, 3f)));
+			play.Run("wait 0.1");
+			Assert.NotEqual(mage, hero.GetComponent<GTAThirdPersonUserControl>().BattleTarget);
 		}
 	}
 

@@ -38,9 +38,8 @@ public class CheckPlayerParameters : MonoBehaviour {
     void CharacterParametersOnUpdateStrength() {}
 
     void CharacterParametersOnUpdateStamina() {
-        // Builds on the current multiplier, so each call compounds: from 1 with Stamina 5 this
-        // gives 0.5, and a second call gives 0.75.
-        _playerCharLife._damageMultiplier = 1 - _playerCharLife._damageMultiplier * (0.1f * CharacterParameters.Stamina);
+        // Each stamina level takes 10% off the damage taken, e.g. level 5 gives 0.5.
+        _playerCharLife._damageMultiplier = 1 - 0.1f * CharacterParameters.Stamina;
     }
 
     void CharacterParametersOnUpdateAgility() {

@@ -40,7 +40,7 @@ public class ContrAttackCharImage : MonoBehaviour
 		if( _aiCharacter.stateProgress > 0.95f){
 			Repaint(Color.red);
 			FillProgress(1);
-		}if((bool)_aiCharacter) FillProgress(_aiCharacter.stateProgress);
+		}else if((bool)_aiCharacter) FillProgress(_aiCharacter.stateProgress);
 
 		// Zero progress hides all painted images with a fully transparent colour and skips moving
 		// the marker.

@@ -16,6 +16,7 @@ public class OutlineTargetingObject : MonoBehaviour
 
 	Transform _outlinedObj;
 	List<OutlinedMeshes> _outlinedMeshesList = new List<OutlinedMeshes>();
+	List<Material> _outlineMaterials = new List<Material>();
 
 	void Start()
     {
@@ -76,7 +77,10 @@ public class OutlineTargetingObject : MonoBehaviour
     void InitOutline(Transform obj)
     {
 		// The original shared materials are stored before they are replaced so they can be put
-		// back.
+		// back. The copies made for the last target, whose renderers may be gone with it, go first.
+		foreach (Material outlineMaterial in _outlineMaterials)
+			Destroy (outlineMaterial);
+		_outlineMaterials.Clear ();
 		_outlinedMeshesList.Clear ();
 		_outlinedObj = obj;
 		foreach (Renderer rend in obj.GetComponentsInChildren<Renderer>()) {
@@ -85,6 +89,7 @@ public class OutlineTargetingObject : MonoBehaviour
 			// so each copy keeps that renderer's texture.
 			baseOutlineMaterial.mainTexture = rend.sharedMaterial.mainTexture;
 			rend.material = new Material (baseOutlineMaterial);
+			_outlineMaterials.Add (rend.sharedMaterial);
 		}
 	}
 

@@ -15,6 +15,11 @@ public class PlayerCanCounterAttackCondition : MethodCondition {
 		ContrAttackTargetManager.OnAddTarget += SetReady;
 	}
 
+	private void OnDestroy()
+	{
+		ContrAttackTargetManager.OnAddTarget -= SetReady;
+	}
+
 	private void SetReady(GTAThirdPersonCharacter character)
 	{
 		ready = true;

@@ -239,8 +239,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                     {
                         FlyState fly = new FlyState(m_Character);
                         m_Character.TPCState = fly;
-                        // calculate camera relative direction to move:
-                        m_CamForward = Vector3.Scale(m_Cam.forward, new Vector3(1, 0, 1)).normalized;
+                        // calculate camera relative direction to move (without a camera, his own):
+                        m_CamForward = Vector3.Scale(m_Cam != null ? m_Cam.forward : transform.forward, new Vector3(1, 0, 1)).normalized;
                         transform.forward = m_CamForward;
                         // Stores the starting rotation for the fly state to turn from.
                         m_Character.PrevRotationY = transform.rotation;
@@ -284,8 +284,10 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
                         // An immediate attack only happens when the nearest fighting target is
                         // within _minDistanceAttake (0.8 units by default).
-                        if (_fightingMode && Vector3.Distance(transform.position, _targetFightingMode.position) <= _minDistanceAttake)
+                        if (_fightingMode && _targetFightingMode && Vector3.Distance(transform.position, _targetFightingMode.position) <= _minDistanceAttake)
                         {
+                            // The press is spent here, so FixedUpdate does not attack for it again.
+                            _attackButtonPressed = false;
                             if (m_Character.currentWeapon && m_Character.currentWeapon is RangedWeapon)
                             {
                                 m_Character.currentWeapon.StartAttack(m_Character.strangthParam);
@@ -413,10 +415,10 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                         if (_pickUpObjectController.PickingUpState == CharPickingUpObject.PickingState.holding)
                         {
                             // Self-relative movement is the fallback used while climbing or
-                            // flying; otherwise movement follows the camera.
+                            // flying or without a camera; otherwise movement follows the camera.
                             m_Move = v * transform.forward + h * transform.right;
 
-                            if (!m_Character.IsClimbing && !m_Character.IsFlying)
+                            if (!m_Character.IsClimbing && !m_Character.IsFlying && m_Cam != null)
                             {
                                 // calculate camera relative direction to move:
                                 m_CamForward = Vector3.Scale(m_Cam.forward, new Vector3(1, 0, 1)).normalized;
@@ -439,7 +441,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                         // calculate move direction to pass to character
                         m_Move = v * transform.forward + h * transform.right;
 
-					    if (!m_Character.IsClimbing && !m_Character.IsFlying)
+					    if (!m_Character.IsClimbing && !m_Character.IsFlying && m_Cam != null)
 					    {
 						    // calculate camera relative direction to move:
 						    m_CamForward = Vector3.Scale(m_Cam.forward, new Vector3(1, 0, 1)).normalized;
@@ -448,10 +450,11 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 						    m_Move = v * m_CamForward + h * m_Cam.right / 2f;
 					    }
 
-                        // Without a fighting controller the method stops here and the character
-                        // gets no Move call this step.
+                        // Without a fighting controller there is no fight: the character only
+                        // moves by the input.
                         if (FightningController.Instance == null)
                         {
+                            m_Character.Move(m_Move, crouch, m_Jump);
                             return;
                         }
                         GTAThirdPersonCharacter enemy = FightningController.Instance.GetNearEnemy();
@@ -506,6 +509,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                                 {
                                     m_Character.SetIsStandable(true);
                                 }
+                                // Returns early so the later Move call does not override the stop.
+                                return;
                             }
                             else
                             {
@@ -529,8 +534,11 @@ namespace UnityStandardAssets.Characters.ThirdPerson
                             }
                         }
 
-                        // Reached after the attack or stop branches too, so a Move with the input
-                        // direction follows within the same step.
+                        // A press with no fight on is dropped, so it attacks no enemy that comes later.
+                        _attackButtonPressed = false;
+
+                        // Reached after the stop branch too, so a Move with the input direction
+                        // follows within the same step.
                         m_Character.Move(m_Move, crouch, m_Jump);                        
                     }
                 }
@@ -651,8 +659,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				if (pos.normalized.z > _aimAutoNormalZLimit) {
 					// The ray skips 2 units at the player's end and stops 3 units short of its
 					// length, so neither the player's body nor the target itself blocks it.
-					if (Physics.Raycast (transform.position + pos.normalized * 2,
-                        pos.normalized, pos.magnitude - 3))
+					if (Physics.Raycast (transform.position + transform.TransformDirection(pos.normalized) * 2,
+                        transform.TransformDirection(pos.normalized), pos.magnitude - 3))
                         return true;
                     return false;
 				}
