@@ -1,6 +1,5 @@
 using StandIn;
 using System.Linq;
-using StandIn;
 using UnityEngine;
 using UnityStandardAssets.Characters.ThirdPerson;
 using Xunit;
