@@ -121,17 +121,27 @@ public class ServicesTests
 		}
 	}
 
+	/// <summary>
+	/// Opens the character window and titles its health potion with both character title panels at
+	/// the position, for a frame.
+	/// </summary>
+	private static void TitleBothCharacterPanels(Play play, TitlePosition position)
+	{
+		play.Run("tap HUD/CharacterButton");
+		RectTransform window = (RectTransform)Host.Find("Menu/CharacterWindow").transform;
+		RectTransform potion = (RectTransform)Host.Find("Menu/CharacterWindow/HealthPotion").transform;
+		TitlePanelCharacterPanel.SetTitled(window, potion, "damage_flying_text", position, "Health potion", "100");
+		TitlePanelCharacterPanelButton.SetTitled(window, potion, "damage_flying_text", position, "Health potion", "100", () => { });
+		play.Run("wait 0.1");
+	}
+
 	[Fact]
 	public void CharacterTitlePanelsInsideTheirTargetShowTheTextWithoutTheirBackground()
 	{
 		using (Play play = Play.Returning())
 		{
-			play.Run("tap HUD/CharacterButton");
-			RectTransform window = (RectTransform)Host.Find("Menu/CharacterWindow").transform;
-			RectTransform potion = (RectTransform)Host.Find("Menu/CharacterWindow/HealthPotion").transform;
-			TitlePanelCharacterPanel.SetTitled(window, potion, "damage_flying_text", TitlePosition.inside, "Health potion", "100");
-			TitlePanelCharacterPanelButton.SetTitled(window, potion, "damage_flying_text", TitlePosition.inside, "Health potion", "100", () => { });
-			string shown = play.Run("wait 0.1", "show Menu/CharacterWindow/TitlePanelCharacterPanel(Clone)", "show Menu/CharacterWindow/TitlePanelCharacterPanelButton(Clone)");
+			TitleBothCharacterPanels(play, TitlePosition.inside);
+			string shown = play.Run("show Menu/CharacterWindow/TitlePanelCharacterPanel(Clone)", "show Menu/CharacterWindow/TitlePanelCharacterPanelButton(Clone)");
 			Assert.Contains("TitlePanelCharacterPanel(Clone)\n  Panel [image alpha 0]", shown.Replace("\r", ""));
 			Assert.Contains("TitlePanelCharacterPanelButton(Clone)\n  Panel [image alpha 0]", shown.Replace("\r", ""));
 		}
@@ -142,12 +152,7 @@ public class ServicesTests
 	{
 		using (Play play = Play.Returning())
 		{
-			play.Run("tap HUD/CharacterButton");
-			RectTransform window = (RectTransform)Host.Find("Menu/CharacterWindow").transform;
-			RectTransform potion = (RectTransform)Host.Find("Menu/CharacterWindow/HealthPotion").transform;
-			TitlePanelCharacterPanel.SetTitled(window, potion, "damage_flying_text", TitlePosition.left, "Health potion", "100");
-			TitlePanelCharacterPanelButton.SetTitled(window, potion, "damage_flying_text", TitlePosition.left, "Health potion", "100", () => { });
-			play.Run("wait 0.1");
+			TitleBothCharacterPanels(play, TitlePosition.left);
 			Assert.Equal(180f, Host.Find("Menu/CharacterWindow/TitlePanelCharacterPanel(Clone)/Panel/Arrow").transform.rotation.eulerAngles.z, 1);
 			Assert.Equal(180f, Host.Find("Menu/CharacterWindow/TitlePanelCharacterPanelButton(Clone)/Panel/Arrow").transform.rotation.eulerAngles.z, 1);
 		}
