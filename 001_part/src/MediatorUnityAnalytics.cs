@@ -605,7 +605,7 @@ public class MediatorUnityAnalytics
 
 		int playTime = Math.Max((int)Time.unscaledTime - TestPause.PauseTime, 0);
 		eventData.Add("time from start", playTime);
-		var myResult = Analytics.CustomEvent(nameEvent, eventData);
+		Analytics.CustomEvent(nameEvent, eventData);
 
 		var parameters = new List<Firebase.Analytics.Parameter>();
 		foreach (var customEventData in eventData)
