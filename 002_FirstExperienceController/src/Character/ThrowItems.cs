@@ -35,28 +35,28 @@ namespace Character
                     switch (randomWeapon) {
                         case 1:
                             invNPC.AddWeapon(WeaponID.knife);
-                        var kntoGO = GetComponent<Inventory>().GiveWeapon(WeaponID.knife);
-                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(kntoGO);
+                        var knife = GetComponent<Inventory>().GiveWeapon(WeaponID.knife);
+                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(knife);
                         break;
                         case 2:
                         invNPC.AddWeapon(WeaponID.armature);
-                        var ambloGO = GetComponent<Inventory>().GiveWeapon(WeaponID.armature);
-                        GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(ambloGO);
+                        var armature = GetComponent<Inventory>().GiveWeapon(WeaponID.armature);
+                        GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(armature);
                             break;
                         case 3:
                         invNPC.AddWeapon(WeaponID.baseBallRed);
-                        var bateraRedGO = GetComponent<Inventory>().GiveWeapon(WeaponID.baseBallRed);
-                        GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(bateraRedGO);
+                        var redBat = GetComponent<Inventory>().GiveWeapon(WeaponID.baseBallRed);
+                        GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(redBat);
                             break;
                         case 4:
                         invNPC.AddWeapon(WeaponID.baseBall_nelis);
-                        var bateraNelisGO = GetComponent<Inventory>().GiveWeapon(WeaponID.baseBall_nelis);
-                        GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(bateraNelisGO);
+                        var nelisBat = GetComponent<Inventory>().GiveWeapon(WeaponID.baseBall_nelis);
+                        GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(nelisBat);
                             break;
                         case 5:
                         invNPC.AddWeapon(WeaponID.trumpet);
-                        var trumpedGO = GetComponent<Inventory>().GiveWeapon(WeaponID.trumpet);
-                        GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(trumpedGO);
+                        var trumpet = GetComponent<Inventory>().GiveWeapon(WeaponID.trumpet);
+                        GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(trumpet);
                             break;
                     }
                 }
@@ -66,28 +66,28 @@ namespace Character
                     {
                         case 1:
                             inventory.AddWeapon(WeaponID.knife);
-                            var kntoGO = GetComponent<Inventory>().GiveWeapon(WeaponID.knife);
-                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(kntoGO);
+                            var knife = GetComponent<Inventory>().GiveWeapon(WeaponID.knife);
+                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(knife);
                             break;
                         case 2:
                             inventory.AddWeapon(WeaponID.armature);
-                            var ambloGO = GetComponent<Inventory>().GiveWeapon(WeaponID.armature);
-                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(ambloGO);
+                            var armature = GetComponent<Inventory>().GiveWeapon(WeaponID.armature);
+                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(armature);
                             break;
                         case 3:
                             inventory.AddWeapon(WeaponID.baseBallRed);
-                            var bateraRedGO = GetComponent<Inventory>().GiveWeapon(WeaponID.baseBallRed);
-                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(bateraRedGO);
+                            var redBat = GetComponent<Inventory>().GiveWeapon(WeaponID.baseBallRed);
+                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(redBat);
                             break;
                         case 4:
                             inventory.AddWeapon(WeaponID.baseBall_nelis);
-                            var bateraNelisGO = GetComponent<Inventory>().GiveWeapon(WeaponID.baseBall_nelis);
-                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(bateraNelisGO);
+                            var nelisBat = GetComponent<Inventory>().GiveWeapon(WeaponID.baseBall_nelis);
+                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(nelisBat);
                             break;
                         case 5:
                             inventory.AddWeapon(WeaponID.trumpet);
-                            var trumpedGO = GetComponent<Inventory>().GiveWeapon(WeaponID.trumpet);
-                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(trumpedGO);
+                            var trumpet = GetComponent<Inventory>().GiveWeapon(WeaponID.trumpet);
+                            GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SetCurrentWeapon(trumpet);
                             break;
                     }
                 }
