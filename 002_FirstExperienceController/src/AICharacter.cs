@@ -347,7 +347,7 @@ public class AICharacter : MonoBehaviour {
 
             var sourceCar = source.GetComponentInParent<CarLife>();
             if (sourceCar) {
-                var humanDriver = sourceCar.transform.GetComponent<GTAVehicleAdapter>();
+                var vehicle = sourceCar.transform.GetComponent<GTAVehicleAdapter>();
 
                 if (sourceCar.transform.GetComponentInChildren<CarSeatsSystem>().HumanDriver == null) return;
 
@@ -356,7 +356,7 @@ public class AICharacter : MonoBehaviour {
                 if (RangedWeapon) 
                     Attack(sourceCar.transform.GetComponentInChildren<CarSeatsSystem>().HumanDriver);
                 else
-                    GetOutFromCar(humanDriver);
+                    GetOutFromCar(vehicle);
             }
         }
     }
