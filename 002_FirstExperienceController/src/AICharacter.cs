@@ -124,8 +124,8 @@ public class AICharacter : MonoBehaviour {
     public float stateProgress;
     float _stopDistance = 0.5f;
 
-    bool subscribe1 = false;
-    bool subscribe2 = false;
+    bool subscribedToNPCEvents = false;
+    bool subscribedToTrafficEvents = false;
 
     /// <summary>
     /// ChangeState runs before InitComponents, so tpc is still null here; a Neutral starting state
@@ -257,14 +257,14 @@ public class AICharacter : MonoBehaviour {
     /// subscription succeeds; the flags stop double subscription.
     /// </summary>
     void SubscribeOnEvents () {
-        if (!subscribe1 && NPCEventMaster.Instance != null) {
-            subscribe1 = true;
+        if (!subscribedToNPCEvents && NPCEventMaster.Instance != null) {
+            subscribedToNPCEvents = true;
             NPCEventMaster.Instance.OnNPCDamaged += OnNPCDamaged;
             NPCEventMaster.Instance.OnNPCDied += OnNPCDied;
         }
 
-        if (!subscribe2 && TrafficEventMaster.Instance != null) {
-            subscribe2 = true;
+        if (!subscribedToTrafficEvents && TrafficEventMaster.Instance != null) {
+            subscribedToTrafficEvents = true;
             TrafficEventMaster.Instance.OnGetInTheCar += OnGetInTheCar;
             TrafficEventMaster.Instance.OnGetOutTheCar += OnGetOutTheCar;
         }
