@@ -388,19 +388,19 @@ public class AICharacterBoss : MonoBehaviour
 
     TypeMovesBoss GetTypeMovesBoss()
     {
-        TypeMovesBoss rndt = TypeMovesBoss.None;
+        TypeMovesBoss move = TypeMovesBoss.None;
 
         GameObject player = GameObject.FindGameObjectWithTag(tagPlayer);
 
-        int ss = UnityEngine.Random.Range(1, 3);
-        if (ss == 1)
+        int category = UnityEngine.Random.Range(1, 3);
+        if (category == 1)
         {
             isHands++;
             if (isHands > 3)
             {
                 isHands = 0;
                 isExplosion = 1;
-                ss = 2;
+                category = 2;
 
             }
         }
@@ -411,7 +411,7 @@ public class AICharacterBoss : MonoBehaviour
             {
                 isHands = 1;
                 isExplosion = 0;
-                ss = 1;
+                category = 1;
 
             }
         }
@@ -423,29 +423,29 @@ public class AICharacterBoss : MonoBehaviour
 
         if (debugMode == DebugMode.blocking)
         {
-            rndt = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 1 : 2);
+            move = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 1 : 2);
             _buttonMovesMainHero.StartButton1();
         }
         else if (debugMode == DebugMode.explosingKick)
         {
-            rndt = TypeMovesBoss.SuperExplosion;
+            move = TypeMovesBoss.SuperExplosion;
             _buttonMovesMainHero.StartButton2();
         }
         else if (debugMode == DebugMode.explosingJump)
         {
-            rndt = TypeMovesBoss.SuperExplosionJump;
+            move = TypeMovesBoss.SuperExplosionJump;
             _buttonMovesMainHero.StartButton2();
         }
         else
         {
-            switch (ss)
+            switch (category)
             {
                 case 1:
-                    rndt = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 1 : 2);
+                    move = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 1 : 2);
                     _buttonMovesMainHero.StartButton1();
                     break;
                 case 2:
-                    rndt = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 3 : 4);
+                    move = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 3 : 4);
                     _buttonMovesMainHero.StartButton2();
                     break;
                 default:
@@ -453,7 +453,7 @@ public class AICharacterBoss : MonoBehaviour
             }
         }
 
-        return rndt;
+        return move;
     }
 
 
