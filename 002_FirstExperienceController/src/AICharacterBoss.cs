@@ -423,7 +423,7 @@ public class AICharacterBoss : MonoBehaviour
 
         if (debugMode == DebugMode.blocking)
         {
-            move = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 1 : 2);
+            move = UnityEngine.Random.Range(1, 3) == 1 ? TypeMovesBoss.KickLeftHand : TypeMovesBoss.KickRightHand;
             _buttonMovesMainHero.StartButton1();
         }
         else if (debugMode == DebugMode.explosingKick)
@@ -441,11 +441,11 @@ public class AICharacterBoss : MonoBehaviour
             switch (category)
             {
                 case 1:
-                    move = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 1 : 2);
+                    move = UnityEngine.Random.Range(1, 3) == 1 ? TypeMovesBoss.KickLeftHand : TypeMovesBoss.KickRightHand;
                     _buttonMovesMainHero.StartButton1();
                     break;
                 case 2:
-                    move = (TypeMovesBoss)(UnityEngine.Random.Range(1, 3) == 1 ? 3 : 4);
+                    move = UnityEngine.Random.Range(1, 3) == 1 ? TypeMovesBoss.SuperExplosion : TypeMovesBoss.SuperExplosionJump;
                     _buttonMovesMainHero.StartButton2();
                     break;
                 default:
