@@ -42,8 +42,8 @@ public class BombDeminingSwitchAnimatorControler : MonoBehaviour
     {
         listBones = new List<DataBone>();
         var animator = GetComponent<Animator>();
-        var array = Enum.GetValues(typeof(HumanBodyBones));
-        for (int i = 0; i < array.Length - 1; i++)
+        var bones = Enum.GetValues(typeof(HumanBodyBones));
+        for (int i = 0; i < bones.Length - 1; i++)
         {
             // Casting the index assumes the enum values run 0..N-1; the last entry (LastBone) is
             // no bone, which GetBoneTransform refuses, so the loop stops before it.
