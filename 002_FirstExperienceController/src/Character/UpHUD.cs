@@ -63,9 +63,9 @@ namespace Character
         }
         int GetActiveObjects()
         {
-            var gos = transform.childCount;
+            var childCount = transform.childCount;
             var total = 0;
-            for (int i = 0; i < gos; i++)
+            for (int i = 0; i < childCount; i++)
             {
                if( transform.GetChild(i).gameObject.activeSelf)
                 {
