@@ -18,14 +18,14 @@ public class CharacterParameters : MonoBehaviour {
     /// </summary>
     public static float CurrentMaxSpeed {
         get {
-            float factorValue = 0;
+            float maxSpeed = 0;
             if (CharacterParameters.Agility >= 5) {
-                factorValue = CharacterParameters.maxSpeedWithAgility;
+                maxSpeed = CharacterParameters.maxSpeedWithAgility;
             } else {
-                factorValue = CharacterParameters.maxSpeedWithoutAgility;
+                maxSpeed = CharacterParameters.maxSpeedWithoutAgility;
             }
 
-            return factorValue;
+            return maxSpeed;
         }
     }
 
