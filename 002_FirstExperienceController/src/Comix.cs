@@ -23,8 +23,7 @@ public class Comix : MonoBehaviour
 		currentStepIndex = 0;
 		// Includes inactive children, so hidden steps are still found, in hierarchy order.
 		steps = GetComponentsInChildren<ComixStep>(true);
-		ComixStep[] array = steps;
-		foreach (ComixStep comixStep in array)
+		foreach (ComixStep comixStep in steps)
 		{
 			comixStep.gameObject.SetActive(value: false);
 		}
