@@ -31,7 +31,7 @@ public class ComplimentMiniPanel : MonoBehaviour
     public static RectTransform ShowComplimentPanel(string[] mainTexts, Transform parent)
     {
         RectTransform prefab = Resources.Load<RectTransform>(complimentPanelName);
-        RectTransform retObject = Instantiate<RectTransform>(prefab, parent, false) as RectTransform;
+        RectTransform retObject = Instantiate<RectTransform>(prefab, parent, false);
         ComplimentMiniPanel itemParent = retObject.GetComponent<ComplimentMiniPanel>();
 
         // First key becomes the title and the rest are joined with no separator, e.g.

@@ -64,7 +64,7 @@ public class ContrAttackTargetManager : MonoBehaviour
 				// A marker is spawned only when the target was missing from last frame's list, so
 				// each target gets one marker.
 				if(!_idicatebleTargets.Contains(target)){
-					(Instantiate(_imagePrefub,transform) as Transform).SendMessage("SetTarget", target);
+					Instantiate(_imagePrefub,transform).SendMessage("SetTarget", target);
 				}
 			}
 		}

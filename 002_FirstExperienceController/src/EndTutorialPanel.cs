@@ -82,7 +82,7 @@ public class EndTutorialPanel : MonoBehaviour
     public static RectTransform ShowEndPanel(string panelName, string mainText, string startButtonText, string rewatrtText, UnityEngine.Events.UnityAction OnStart, Transform parent, int goldCount = 0, int expCount = 0, int energySmall = 0, int energyBig = 0, int healthSmall = 0, int healthBig = 0)
     {
         RectTransform prefab = Resources.Load<RectTransform>(endPanelName);
-        RectTransform retObject = Instantiate<RectTransform>(prefab, parent, false) as RectTransform;
+        RectTransform retObject = Instantiate<RectTransform>(prefab, parent, false);
         EndTutorialPanel itemParent = retObject.GetComponent<EndTutorialPanel>();
 
         itemParent.GetComponent<RectTransform>().localScale = Vector3.one;
