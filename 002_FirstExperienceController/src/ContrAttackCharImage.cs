@@ -40,14 +40,14 @@ public class ContrAttackCharImage : MonoBehaviour
 		if( _aiCharacter.stateProgress > 0.95f){
 			Repaint(Color.red);
 			FillProgress(1);
-		}else if((bool)_aiCharacter) FillProgress(_aiCharacter.stateProgress);
+		}else if(_aiCharacter) FillProgress(_aiCharacter.stateProgress);
 
 		// Zero progress hides all painted images with a fully transparent colour and skips moving
 		// the marker.
 		if(_progress <= 0){
 			Repaint( new Color(0,0,0,0));
 			return;
-		}else if((bool)_aiCharacter){
+		}else if(_aiCharacter){
 			Color color = Color.yellow;
 			if( _aiCharacter.stateProgress > 0.95f){
 				color = Color.red;
@@ -67,7 +67,7 @@ public class ContrAttackCharImage : MonoBehaviour
 
 	void FillProgress(float volue){
 		_progress = volue;
-		if((bool)_fillebleImage)
+		if(_fillebleImage)
 		_fillebleImage.fillAmount = volue;
 	}
 }

@@ -45,8 +45,8 @@ public class ContrAttackTargetManager : MonoBehaviour
 			// from the lists.
 			var playerPerc = target.GetComponent<GTAThirdPersonCharacter>();
 			if(	
-				(bool)aichar && 
-				(bool)aichar.AttackTarget && aichar.AttackTarget.tag == "Player" && 
+				aichar && 
+				aichar.AttackTarget && aichar.AttackTarget.tag == "Player" && 
 				aichar.PreperingMeleeAttackNow &&
 				FightningController.Instance.CurrentEnemy != null && FightningController.Instance.CurrentEnemy.GetInstanceID() != playerPerc.GetInstanceID()
 				)
@@ -54,7 +54,7 @@ public class ContrAttackTargetManager : MonoBehaviour
 
 				// Above 0.95 progress the enemy is also a counterattack target, and OnAddTarget
 				// fires on every frame it stays there.
-				if((bool)aichar && aichar.stateProgress > 0.95f){
+				if(aichar && aichar.stateProgress > 0.95f){
 					contrAttackTargets.Add(target);
 					if( OnAddTarget != null) OnAddTarget(playerPerc); 
 				}

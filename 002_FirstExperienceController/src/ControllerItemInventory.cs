@@ -51,7 +51,7 @@ public class ControllerItemInventory : MonoBehaviour
         {
             // CharacterMenu.Instance may be absent; Unity's bool conversion also catches a
             // destroyed instance.
-            if ((bool)CharacterMenu.Instance)
+            if (CharacterMenu.Instance)
             {
                 CharacterMenu.Instance.DirtyOpenMarket();
             }
