@@ -427,7 +427,7 @@ public class ControllerItemHotSlots : MonoBehaviour
                 case ItemInventory.TypeAction.Health:
                     // Healing is refused at 96% of max or above, so no stock is spent. With a max
                     // of 200, healing stops once health reaches 192.
-                    if (component2.currentHealth < (double)component2.MaxHealth * 0.96)
+                    if (component2.currentHealth < component2.MaxHealth * 0.96)
                     {
                         // ForceAction is a fraction of max: 0.3 on a max of 200 adds 60, capped at
                         // max.
@@ -449,7 +449,7 @@ public class ControllerItemHotSlots : MonoBehaviour
                     component.DrinkConsumables(currentItem.CurrentTypeAction);
                     break;
                 case ItemInventory.TypeAction.BigHealth:
-                    if (component2.currentHealth < (double)component2.MaxHealth * 0.96)
+                    if (component2.currentHealth < component2.MaxHealth * 0.96)
                     {
                         component2.currentHealth = Mathf.Clamp(component2.currentHealth + component2.MaxHealth * currentItem.ForceAction, 0f, component2.MaxHealth);
                         component.DrinkConsumables(currentItem.CurrentTypeAction);

@@ -107,7 +107,7 @@ public class ControllerItemInventory : MonoBehaviour
                 case ItemInventory.TypeAction.BigHealth:
                     // Same 96% gate as the hot slot, but stock is consumed without any tutorial
                     // check.
-                    if (component.currentHealth < (double)component.MaxHealth * 0.96)
+                    if (component.currentHealth < component.MaxHealth * 0.96)
                     {
                         component.currentHealth = Mathf.Clamp(component.currentHealth + component.MaxHealth * this.currentItem.ForceAction, 0f, component.MaxHealth);
                         this.currentItem.CurrentCountMainCharacter = Mathf.Clamp(this.currentItem.CurrentCountMainCharacter - 1, 0, this.currentItem.CurrentCountMainCharacter - 1);
