@@ -94,22 +94,22 @@ public class ControllerItemInventory : MonoBehaviour
 
     private void ActionItem()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-        if (gameObject)
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player)
         {
             // The component lookup result is discarded; this list consumes stock without playing
             // the drink animation.
-            gameObject.GetComponent<GTAThirdPersonCharacter>();
-            CharLife component = gameObject.GetComponent<CharLife>();
+            player.GetComponent<GTAThirdPersonCharacter>();
+            CharLife life = player.GetComponent<CharLife>();
             switch (this.currentItem.CurrentTypeAction)
             {
                 case ItemInventory.TypeAction.Health:
                 case ItemInventory.TypeAction.BigHealth:
                     // Same 96% gate as the hot slot, but stock is consumed without any tutorial
                     // check.
-                    if (component.currentHealth < component.MaxHealth * 0.96)
+                    if (life.currentHealth < life.MaxHealth * 0.96)
                     {
-                        component.currentHealth = Mathf.Clamp(component.currentHealth + component.MaxHealth * this.currentItem.ForceAction, 0f, component.MaxHealth);
+                        life.currentHealth = Mathf.Clamp(life.currentHealth + life.MaxHealth * this.currentItem.ForceAction, 0f, life.MaxHealth);
                         this.currentItem.CurrentCountMainCharacter = Mathf.Clamp(this.currentItem.CurrentCountMainCharacter - 1, 0, this.currentItem.CurrentCountMainCharacter - 1);
                     }
                     break;
