@@ -417,22 +417,22 @@ public class ControllerItemHotSlots : MonoBehaviour
     /// </summary>
     private void ActionItem(ItemInventory currentItem)
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-        if (gameObject)
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player)
         {
-            GTAThirdPersonCharacter component = gameObject.GetComponent<GTAThirdPersonCharacter>();
-            CharLife component2 = gameObject.GetComponent<CharLife>();
+            GTAThirdPersonCharacter character = player.GetComponent<GTAThirdPersonCharacter>();
+            CharLife life = player.GetComponent<CharLife>();
             switch (currentItem.CurrentTypeAction)
             {
                 case ItemInventory.TypeAction.Health:
                     // Healing is refused at 96% of max or above, so no stock is spent. With a max
                     // of 200, healing stops once health reaches 192.
-                    if (component2.currentHealth < component2.MaxHealth * 0.96)
+                    if (life.currentHealth < life.MaxHealth * 0.96)
                     {
                         // ForceAction is a fraction of max: 0.3 on a max of 200 adds 60, capped at
                         // max.
-                        component2.currentHealth = Mathf.Clamp(component2.currentHealth + component2.MaxHealth * currentItem.ForceAction, 0f, component2.MaxHealth);
-                        component.DrinkConsumables(currentItem.CurrentTypeAction);
+                        life.currentHealth = Mathf.Clamp(life.currentHealth + life.MaxHealth * currentItem.ForceAction, 0f, life.MaxHealth);
+                        character.DrinkConsumables(currentItem.CurrentTypeAction);
                         bool progress = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
                         // Stock is consumed only after the tutorial is completed; tutorial drinks
                         // are free.
@@ -446,13 +446,13 @@ public class ControllerItemHotSlots : MonoBehaviour
                     break;
                 // Energy drinks hand the effect to the character and never decrement stock here.
                 case ItemInventory.TypeAction.BigEnergy:
-                    component.DrinkConsumables(currentItem.CurrentTypeAction);
+                    character.DrinkConsumables(currentItem.CurrentTypeAction);
                     break;
                 case ItemInventory.TypeAction.BigHealth:
-                    if (component2.currentHealth < component2.MaxHealth * 0.96)
+                    if (life.currentHealth < life.MaxHealth * 0.96)
                     {
-                        component2.currentHealth = Mathf.Clamp(component2.currentHealth + component2.MaxHealth * currentItem.ForceAction, 0f, component2.MaxHealth);
-                        component.DrinkConsumables(currentItem.CurrentTypeAction);
+                        life.currentHealth = Mathf.Clamp(life.currentHealth + life.MaxHealth * currentItem.ForceAction, 0f, life.MaxHealth);
+                        character.DrinkConsumables(currentItem.CurrentTypeAction);
                         bool progress2 = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
                         if (progress2)
                         {
@@ -461,7 +461,7 @@ public class ControllerItemHotSlots : MonoBehaviour
                     }
                     break;
                 case ItemInventory.TypeAction.Energy:
-                    component.DrinkConsumables(currentItem.CurrentTypeAction);
+                    character.DrinkConsumables(currentItem.CurrentTypeAction);
                     break;
             }
         }
