@@ -303,9 +303,9 @@ public class ControllerItemHotSlots : MonoBehaviour
     /// </summary>
     private void UpdateData()
     {
-        bool progress = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
-        this.isProgressTutorial = !progress;
-        if (!progress)
+        bool tutorialPassed = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
+        this.isProgressTutorial = !tutorialPassed;
+        if (!tutorialPassed)
         {
             this.SpriteItem.sprite = this._normalSprite;
             this.CountItem.text = string.Empty;
@@ -433,10 +433,10 @@ public class ControllerItemHotSlots : MonoBehaviour
                         // max.
                         life.currentHealth = Mathf.Clamp(life.currentHealth + life.MaxHealth * currentItem.ForceAction, 0f, life.MaxHealth);
                         character.DrinkConsumables(currentItem.CurrentTypeAction);
-                        bool progress = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
+                        bool tutorialPassed = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
                         // Stock is consumed only after the tutorial is completed; tutorial drinks
                         // are free.
-                        if (progress)
+                        if (tutorialPassed)
                         {
                             // With stock above zero this subtracts one. At 0 the upper bound
                             // becomes -1 and Mathf.Clamp returns 0.
@@ -453,8 +453,8 @@ public class ControllerItemHotSlots : MonoBehaviour
                     {
                         life.currentHealth = Mathf.Clamp(life.currentHealth + life.MaxHealth * currentItem.ForceAction, 0f, life.MaxHealth);
                         character.DrinkConsumables(currentItem.CurrentTypeAction);
-                        bool progress2 = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
-                        if (progress2)
+                        bool tutorialPassed = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
+                        if (tutorialPassed)
                         {
                             currentItem.CurrentCountMainCharacter = Mathf.Clamp(currentItem.CurrentCountMainCharacter - 1, 0, currentItem.CurrentCountMainCharacter - 1);
                         }
