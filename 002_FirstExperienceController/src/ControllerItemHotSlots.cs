@@ -91,15 +91,15 @@ public class ControllerItemHotSlots : MonoBehaviour
     {
         this.InitButtonClick();
         this.UpdateData();
-        this.CheckForInternetReachability();
+        this.CheckStockOrRewardedVideo();
     }
 
     /// <summary>
-    /// Despite the name, this tests stock and rewarded-ad readiness, not the network. With stock
+    /// Tests stock and rewarded-ad readiness. With stock
     /// above zero it returns true without asking the ad manager; with zero stock it also swaps the
     /// slot sprite as a side effect.
     /// </summary>
-    private bool CheckForInternetReachability()
+    private bool CheckStockOrRewardedVideo()
     {
         if (this.currentItem.CurrentCountMainCharacter > 0)
         {
@@ -222,7 +222,7 @@ public class ControllerItemHotSlots : MonoBehaviour
             }
             else if (this.currentItem.CurrentTypeAction == ItemInventory.TypeAction.BigEnergy || this.currentItem.CurrentTypeAction == ItemInventory.TypeAction.Health)
             {
-                if (this.CheckForInternetReachability())
+                if (this.CheckStockOrRewardedVideo())
                 {
                     MediatorUnityAnalytics.ShowRewardedVideoOffer();
                     Sprite icon2 = this.itemForAds.Icon;
@@ -274,11 +274,11 @@ public class ControllerItemHotSlots : MonoBehaviour
     /// </summary>
     private void CheckInternetClick()
     {
-        if (!this.CheckForInternetReachability())
+        if (!this.CheckStockOrRewardedVideo())
         {
             NoInternetWindow.Show(delegate
             {
-                if (this.CheckForInternetReachability())
+                if (this.CheckStockOrRewardedVideo())
                 {
                     MediatorUnityAnalytics.ShowRewardedVideoCount();
                     MediatorUnityAnalytics.ShowRewardedVideoStart();
@@ -315,7 +315,7 @@ public class ControllerItemHotSlots : MonoBehaviour
             return;
         }
         // Called before the stock check so the sprite swap still runs on the empty-stock path.
-        bool flag = this.CheckForInternetReachability();
+        bool flag = this.CheckStockOrRewardedVideo();
         if (this.currentItem.CurrentCountMainCharacter > 0)
         {
             this.CountItem.text = this.currentItem.CurrentCountMainCharacter.ToString();
