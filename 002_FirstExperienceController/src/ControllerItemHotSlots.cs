@@ -315,7 +315,7 @@ public class ControllerItemHotSlots : MonoBehaviour
             return;
         }
         // Called before the stock check so the sprite swap still runs on the empty-stock path.
-        bool flag = this.CheckStockOrRewardedVideo();
+        bool stockOrVideoReady = this.CheckStockOrRewardedVideo();
         if (this.currentItem.CurrentCountMainCharacter > 0)
         {
             this.CountItem.text = this.currentItem.CurrentCountMainCharacter.ToString();
@@ -338,7 +338,7 @@ public class ControllerItemHotSlots : MonoBehaviour
             else if (this.currentItem.CurrentTypeAction == ItemInventory.TypeAction.BigEnergy || this.currentItem.CurrentTypeAction == ItemInventory.TypeAction.Health)
             {
                 this.GoToBuyImage.sprite = this.SpriteItem.sprite;
-                if (!flag)
+                if (!stockOrVideoReady)
                 {
                     this._addImage.enabled = false;
                 }
