@@ -225,11 +225,7 @@ public class ControllerItemHotSlots : MonoBehaviour
                 if (this.CheckStockOrRewardedVideo())
                 {
                     MediatorUnityAnalytics.ShowRewardedVideoOffer();
-                    Sprite icon2 = this.itemForAds.Icon;
-                    string name2 = this.itemForAds.Name;
-                    string description2 = this.itemForAds.Description;
-                    int price2 = this.itemForAds.Price;
-                    BuyConsumablesWindowAds.Show(icon2, name2, description2, price2, delegate
+                    BuyConsumablesWindowAds.Show(this.itemForAds.Icon, this.itemForAds.Name, this.itemForAds.Description, this.itemForAds.Price, delegate
                     {
                         MediatorUnityAnalytics.ShowRewardedVideoCount();
                         MediatorUnityAnalytics.ShowRewardedVideoStart();
