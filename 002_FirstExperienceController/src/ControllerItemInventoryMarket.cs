@@ -129,7 +129,7 @@ public class ControllerItemInventoryMarket : MonoBehaviour
                     MediatorUnityAnalytics.ShowRewardedVideoOffer();
                     MediatorUnityAnalytics.ShowRewardedVideoCount();
                     MediatorUnityAnalytics.ShowRewardedVideoStart();
-                    Action onDone2 = delegate
+                    Action onDone = delegate
                     {
                         AdsManager.Instance.ShowRewardedVideo(delegate
                         {
@@ -141,11 +141,11 @@ public class ControllerItemInventoryMarket : MonoBehaviour
                     };
                     if (AdsManager.IsReadyRewardedVideoStatic())
                     {
-                        onDone2();
+                        onDone();
                     }
                     else
                     {
-                        NoInternetWindow.Show(onDone2, null);
+                        NoInternetWindow.Show(onDone, null);
                     }
                     break;
                 }
