@@ -43,12 +43,12 @@ public class ContrAttackTargetManager : MonoBehaviour
 			var aichar = target.GetComponent<AICharacter>();
 			// Compared against CurrentEnemy below, so an AI that is the current enemy is excluded
 			// from the lists.
-			var playerPerc = target.GetComponent<GTAThirdPersonCharacter>();
+			var targetCharacter = target.GetComponent<GTAThirdPersonCharacter>();
 			if(	
 				aichar && 
 				aichar.AttackTarget && aichar.AttackTarget.tag == "Player" && 
 				aichar.PreperingMeleeAttackNow &&
-				FightningController.Instance.CurrentEnemy != null && FightningController.Instance.CurrentEnemy.GetInstanceID() != playerPerc.GetInstanceID()
+				FightningController.Instance.CurrentEnemy != null && FightningController.Instance.CurrentEnemy.GetInstanceID() != targetCharacter.GetInstanceID()
 				)
 			{
 
@@ -56,7 +56,7 @@ public class ContrAttackTargetManager : MonoBehaviour
 				// fires on every frame it stays there.
 				if(aichar && aichar.stateProgress > 0.95f){
 					contrAttackTargets.Add(target);
-					if( OnAddTarget != null) OnAddTarget(playerPerc); 
+					if( OnAddTarget != null) OnAddTarget(targetCharacter); 
 				}
 				
 				idicatebleTargets.Add(target);
