@@ -72,9 +72,9 @@ public class CrossPromoSystem : MonoBehaviour
             gameObject.SetActive (false);
         }
 
-        foreach (object obj in items) {
+        foreach (object app in items) {
 
-            string url = (string)(((Dictionary<string, object>)obj) ["icon"]);
+            string url = (string)(((Dictionary<string, object>)app) ["icon"]);
             System.Action<DownloadRequest> onFinished = (DownloadRequest downloadRequest) => {
                 // LoadImage resizes the texture to the image, so 10x10 is only a starting size.
                 Texture2D tex = new Texture2D (10, 10);
@@ -115,7 +115,7 @@ public class CrossPromoSystem : MonoBehaviour
             };
 
             // The app entry travels in CustomData so the callback can read its fields.
-            DownloadRequest req = new DownloadRequest{url=url, onFinished=onFinished, CustomData = new object[]{obj}};
+            DownloadRequest req = new DownloadRequest{url=url, onFinished=onFinished, CustomData = new object[]{app}};
             Downloader.Instance.Download(req);
         }
     }
