@@ -39,8 +39,8 @@ public class EQI_KillEnemy : EventQuestItem
                 {
                     if (item != null && item.GetComponent<CharLife>())
                     {
-                        CharLife l = item.GetComponent<CharLife>();
-                        if (l.currentHealth > 0)
+                        CharLife life = item.GetComponent<CharLife>();
+                        if (life.currentHealth > 0)
                         {
                             countForReturn += 1;
                         }
