@@ -182,17 +182,17 @@ public class EQI_KillEnemy : EventQuestItem
             {
                 for (int i = itSize; i < itSize + itSizeTo; i++)
                 {
-                    Transform enemyFirst = Instantiate(NpcAsset.Instance.GetRandomNpc(item.npcType),
+                    Transform enemy = Instantiate(NpcAsset.Instance.GetRandomNpc(item.npcType),
                         transform.position + (Vector3.forward * Random.Range(-_spawnRange, _spawnRange)) + (Vector3.right * Random.Range(-_spawnRange, _spawnRange)),
                         new Quaternion());
-                    enemyFirst.gameObject.AddComponent<TargetArrowNPC>().type = JoinArrow.ColorArrow.RED;
-                    enemyFirst.GetComponent<AICharacter>().Follow(transform.position + (Vector3.forward * Random.Range(-_spawnRange, _spawnRange)) + (Vector3.right * Random.Range(-_spawnRange, _spawnRange)));
+                    enemy.gameObject.AddComponent<TargetArrowNPC>().type = JoinArrow.ColorArrow.RED;
+                    enemy.GetComponent<AICharacter>().Follow(transform.position + (Vector3.forward * Random.Range(-_spawnRange, _spawnRange)) + (Vector3.right * Random.Range(-_spawnRange, _spawnRange)));
 
-                    if (enemyFirst.GetComponent<IndicateObjOnMap>())
-                        enemyFirst.GetComponent<IndicateObjOnMap>().Color = Color.red;
+                    if (enemy.GetComponent<IndicateObjOnMap>())
+                        enemy.GetComponent<IndicateObjOnMap>().Color = Color.red;
                     else
-                        enemyFirst.gameObject.AddComponent<IndicateObjOnMap>().Color = Color.red;
-                    _enems.Add(enemyFirst);
+                        enemy.gameObject.AddComponent<IndicateObjOnMap>().Color = Color.red;
+                    _enems.Add(enemy);
                 }
                 itSize += itSizeTo;
             }
@@ -200,17 +200,17 @@ public class EQI_KillEnemy : EventQuestItem
             {
                 for (int i = itSize; i < itSize + itSizeTo; i++)
                 {
-                    Transform enemyFirst = Instantiate(NpcAsset.Instance.GetExactNpc(item.keyName),
+                    Transform enemy = Instantiate(NpcAsset.Instance.GetExactNpc(item.keyName),
                         transform.position + (Vector3.forward * Random.Range(-_spawnRange, _spawnRange)) + (Vector3.right * Random.Range(-_spawnRange, _spawnRange)),
                         new Quaternion());
-                    enemyFirst.gameObject.AddComponent<TargetArrowNPC>().type = JoinArrow.ColorArrow.RED;
-                    enemyFirst.GetComponent<AICharacter>().Follow(transform.position + (Vector3.forward * Random.Range(-_spawnRange, _spawnRange)) + (Vector3.right * Random.Range(-_spawnRange, _spawnRange)));
+                    enemy.gameObject.AddComponent<TargetArrowNPC>().type = JoinArrow.ColorArrow.RED;
+                    enemy.GetComponent<AICharacter>().Follow(transform.position + (Vector3.forward * Random.Range(-_spawnRange, _spawnRange)) + (Vector3.right * Random.Range(-_spawnRange, _spawnRange)));
 
-                    if (enemyFirst.GetComponent<IndicateObjOnMap>())
-                        enemyFirst.GetComponent<IndicateObjOnMap>().Color = Color.red;
+                    if (enemy.GetComponent<IndicateObjOnMap>())
+                        enemy.GetComponent<IndicateObjOnMap>().Color = Color.red;
                     else
-                        enemyFirst.gameObject.AddComponent<IndicateObjOnMap>().Color = Color.red;
-                    _enems.Add(enemyFirst);
+                        enemy.gameObject.AddComponent<IndicateObjOnMap>().Color = Color.red;
+                    _enems.Add(enemy);
                 }
                 itSize += itSizeTo;
             }
