@@ -43,20 +43,20 @@ public class ContrAttackTargetManager : MonoBehaviour
 			var aichar = target.GetComponent<AICharacter>();
 			// Compared against CurrentEnemy below, so an AI that is the current enemy is excluded
 			// from the lists.
-			var playerPerc = target.GetComponent<GTAThirdPersonCharacter>();
+			var targetCharacter = target.GetComponent<GTAThirdPersonCharacter>();
 			if(	
-				(bool)aichar && 
-				(bool)aichar.AttackTarget && aichar.AttackTarget.tag == "Player" && 
+				aichar && 
+				aichar.AttackTarget && aichar.AttackTarget.tag == "Player" && 
 				aichar.PreperingMeleeAttackNow &&
-				FightningController.Instance.CurrentEnemy != null && FightningController.Instance.CurrentEnemy.GetInstanceID() != playerPerc.GetInstanceID()
+				FightningController.Instance.CurrentEnemy != null && FightningController.Instance.CurrentEnemy.GetInstanceID() != targetCharacter.GetInstanceID()
 				)
 			{
 
 				// Above 0.95 progress the enemy is also a counterattack target, and OnAddTarget
 				// fires on every frame it stays there.
-				if((bool)aichar && aichar.stateProgress > 0.95f){
+				if(aichar && aichar.stateProgress > 0.95f){
 					contrAttackTargets.Add(target);
-					if( OnAddTarget != null) OnAddTarget(playerPerc); 
+					if( OnAddTarget != null) OnAddTarget(targetCharacter); 
 				}
 				
 				idicatebleTargets.Add(target);
@@ -64,7 +64,7 @@ public class ContrAttackTargetManager : MonoBehaviour
 				// A marker is spawned only when the target was missing from last frame's list, so
 				// each target gets one marker.
 				if(!_idicatebleTargets.Contains(target)){
-					(Instantiate(_imagePrefub,transform) as Transform).SendMessage("SetTarget", target);
+					Instantiate(_imagePrefub,transform).SendMessage("SetTarget", target);
 				}
 			}
 		}

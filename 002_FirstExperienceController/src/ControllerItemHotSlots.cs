@@ -91,15 +91,15 @@ public class ControllerItemHotSlots : MonoBehaviour
     {
         this.InitButtonClick();
         this.UpdateData();
-        this.CheckForInternetReachability();
+        this.CheckStockOrRewardedVideo();
     }
 
     /// <summary>
-    /// Despite the name, this tests stock and rewarded-ad readiness, not the network. With stock
+    /// Tests stock and rewarded-ad readiness. With stock
     /// above zero it returns true without asking the ad manager; with zero stock it also swaps the
     /// slot sprite as a side effect.
     /// </summary>
-    private bool CheckForInternetReachability()
+    private bool CheckStockOrRewardedVideo()
     {
         if (this.currentItem.CurrentCountMainCharacter > 0)
         {
@@ -222,14 +222,10 @@ public class ControllerItemHotSlots : MonoBehaviour
             }
             else if (this.currentItem.CurrentTypeAction == ItemInventory.TypeAction.BigEnergy || this.currentItem.CurrentTypeAction == ItemInventory.TypeAction.Health)
             {
-                if (this.CheckForInternetReachability())
+                if (this.CheckStockOrRewardedVideo())
                 {
                     MediatorUnityAnalytics.ShowRewardedVideoOffer();
-                    Sprite icon2 = this.itemForAds.Icon;
-                    string name2 = this.itemForAds.Name;
-                    string description2 = this.itemForAds.Description;
-                    int price2 = this.itemForAds.Price;
-                    BuyConsumablesWindowAds.Show(icon2, name2, description2, price2, delegate
+                    BuyConsumablesWindowAds.Show(this.itemForAds.Icon, this.itemForAds.Name, this.itemForAds.Description, this.itemForAds.Price, delegate
                     {
                         MediatorUnityAnalytics.ShowRewardedVideoCount();
                         MediatorUnityAnalytics.ShowRewardedVideoStart();
@@ -274,11 +270,11 @@ public class ControllerItemHotSlots : MonoBehaviour
     /// </summary>
     private void CheckInternetClick()
     {
-        if (!this.CheckForInternetReachability())
+        if (!this.CheckStockOrRewardedVideo())
         {
             NoInternetWindow.Show(delegate
             {
-                if (this.CheckForInternetReachability())
+                if (this.CheckStockOrRewardedVideo())
                 {
                     MediatorUnityAnalytics.ShowRewardedVideoCount();
                     MediatorUnityAnalytics.ShowRewardedVideoStart();
@@ -303,9 +299,9 @@ public class ControllerItemHotSlots : MonoBehaviour
     /// </summary>
     private void UpdateData()
     {
-        bool progress = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
-        this.isProgressTutorial = !progress;
-        if (!progress)
+        bool tutorialPassed = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
+        this.isProgressTutorial = !tutorialPassed;
+        if (!tutorialPassed)
         {
             this.SpriteItem.sprite = this._normalSprite;
             this.CountItem.text = string.Empty;
@@ -315,7 +311,7 @@ public class ControllerItemHotSlots : MonoBehaviour
             return;
         }
         // Called before the stock check so the sprite swap still runs on the empty-stock path.
-        bool flag = this.CheckForInternetReachability();
+        bool stockOrVideoReady = this.CheckStockOrRewardedVideo();
         if (this.currentItem.CurrentCountMainCharacter > 0)
         {
             this.CountItem.text = this.currentItem.CurrentCountMainCharacter.ToString();
@@ -338,7 +334,7 @@ public class ControllerItemHotSlots : MonoBehaviour
             else if (this.currentItem.CurrentTypeAction == ItemInventory.TypeAction.BigEnergy || this.currentItem.CurrentTypeAction == ItemInventory.TypeAction.Health)
             {
                 this.GoToBuyImage.sprite = this.SpriteItem.sprite;
-                if (!flag)
+                if (!stockOrVideoReady)
                 {
                     this._addImage.enabled = false;
                 }
@@ -417,26 +413,26 @@ public class ControllerItemHotSlots : MonoBehaviour
     /// </summary>
     private void ActionItem(ItemInventory currentItem)
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-        if (gameObject)
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player)
         {
-            GTAThirdPersonCharacter component = gameObject.GetComponent<GTAThirdPersonCharacter>();
-            CharLife component2 = gameObject.GetComponent<CharLife>();
+            GTAThirdPersonCharacter character = player.GetComponent<GTAThirdPersonCharacter>();
+            CharLife life = player.GetComponent<CharLife>();
             switch (currentItem.CurrentTypeAction)
             {
                 case ItemInventory.TypeAction.Health:
                     // Healing is refused at 96% of max or above, so no stock is spent. With a max
                     // of 200, healing stops once health reaches 192.
-                    if (component2.currentHealth < (double)component2.MaxHealth * 0.96)
+                    if (life.currentHealth < life.MaxHealth * 0.96)
                     {
                         // ForceAction is a fraction of max: 0.3 on a max of 200 adds 60, capped at
                         // max.
-                        component2.currentHealth = Mathf.Clamp(component2.currentHealth + component2.MaxHealth * currentItem.ForceAction, 0f, component2.MaxHealth);
-                        component.DrinkConsumables(currentItem.CurrentTypeAction);
-                        bool progress = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
+                        life.currentHealth = Mathf.Clamp(life.currentHealth + life.MaxHealth * currentItem.ForceAction, 0f, life.MaxHealth);
+                        character.DrinkConsumables(currentItem.CurrentTypeAction);
+                        bool tutorialPassed = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
                         // Stock is consumed only after the tutorial is completed; tutorial drinks
                         // are free.
-                        if (progress)
+                        if (tutorialPassed)
                         {
                             // With stock above zero this subtracts one. At 0 the upper bound
                             // becomes -1 and Mathf.Clamp returns 0.
@@ -446,22 +442,22 @@ public class ControllerItemHotSlots : MonoBehaviour
                     break;
                 // Energy drinks hand the effect to the character and never decrement stock here.
                 case ItemInventory.TypeAction.BigEnergy:
-                    component.DrinkConsumables(currentItem.CurrentTypeAction);
+                    character.DrinkConsumables(currentItem.CurrentTypeAction);
                     break;
                 case ItemInventory.TypeAction.BigHealth:
-                    if (component2.currentHealth < (double)component2.MaxHealth * 0.96)
+                    if (life.currentHealth < life.MaxHealth * 0.96)
                     {
-                        component2.currentHealth = Mathf.Clamp(component2.currentHealth + component2.MaxHealth * currentItem.ForceAction, 0f, component2.MaxHealth);
-                        component.DrinkConsumables(currentItem.CurrentTypeAction);
-                        bool progress2 = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
-                        if (progress2)
+                        life.currentHealth = Mathf.Clamp(life.currentHealth + life.MaxHealth * currentItem.ForceAction, 0f, life.MaxHealth);
+                        character.DrinkConsumables(currentItem.CurrentTypeAction);
+                        bool tutorialPassed = FirstExperienceController.FirstExpirienceController.Instance.GetProgress(TutorialType.tutorial);
+                        if (tutorialPassed)
                         {
                             currentItem.CurrentCountMainCharacter = Mathf.Clamp(currentItem.CurrentCountMainCharacter - 1, 0, currentItem.CurrentCountMainCharacter - 1);
                         }
                     }
                     break;
                 case ItemInventory.TypeAction.Energy:
-                    component.DrinkConsumables(currentItem.CurrentTypeAction);
+                    character.DrinkConsumables(currentItem.CurrentTypeAction);
                     break;
             }
         }
