@@ -17,10 +17,10 @@ namespace FirstExperienceController
         const string mouseX = "Mouse X";
         const string mouseY = "Mouse Y";
 
-        bool lookedUp;
-        bool lookedRight;
-        bool lookedDown;
-        bool lookedLeft;
+        bool thirdThresholdPassed;
+        bool firstThresholdPassed;
+        bool fourthThresholdPassed;
+        bool secondThresholdPassed;
 
         float processingSpeed = 0.25f;
 
@@ -34,27 +34,27 @@ namespace FirstExperienceController
         void Update()
         {
             // Scaled by 0.01: summed absolute axis values of 100 reach the first threshold.
-            // Direction does not matter despite the flag names.
+            // Direction does not matter.
             currentProgress += (Mathf.Abs(CrossPlatformInputManager.GetAxis(mouseX)) + Mathf.Abs(CrossPlatformInputManager.GetAxis(mouseY))) * 0.01f;
-            if (!lookedRight && currentProgress >= processingSpeed)
+            if (!firstThresholdPassed && currentProgress >= processingSpeed)
             {
                 processTutorialStep.Progress += processingSpeed;
-                lookedRight = true;
+                firstThresholdPassed = true;
             }
-            if (!lookedLeft && currentProgress >= processingSpeed * 2)
+            if (!secondThresholdPassed && currentProgress >= processingSpeed * 2)
             {
                 processTutorialStep.Progress += processingSpeed;
-                lookedLeft = true;
+                secondThresholdPassed = true;
             }
-            if (!lookedUp && currentProgress >= processingSpeed * 3)
+            if (!thirdThresholdPassed && currentProgress >= processingSpeed * 3)
             {
                 processTutorialStep.Progress += processingSpeed;
-                lookedUp = true;
+                thirdThresholdPassed = true;
             }
-            if (!lookedDown && currentProgress >= processingSpeed * 4)
+            if (!fourthThresholdPassed && currentProgress >= processingSpeed * 4)
             {
                 processTutorialStep.Progress += processingSpeed;
-                lookedDown = true;
+                fourthThresholdPassed = true;
             }
         }
     }
