@@ -17,10 +17,10 @@ namespace FirstExperienceController
 
         float _processingSpeed = 0.25f;
 
-        bool movedUp;
-        bool movedRight;
-        bool movedDown;
-        bool movedLeft;
+        bool thirdThresholdPassed;
+        bool firstThresholdPassed;
+        bool fourthThresholdPassed;
+        bool secondThresholdPassed;
 
         float currentProcess = 0;
 
@@ -33,25 +33,25 @@ namespace FirstExperienceController
         {
             // Direction is ignored; only total absolute deflection counts.
             currentProcess += (Mathf.Abs(CrossPlatformInputManager.GetAxis(_horizontal)) + Mathf.Abs(CrossPlatformInputManager.GetAxis(_vertical))) * 0.01f;
-            if (!movedRight && currentProcess >= 0.25f)
+            if (!firstThresholdPassed && currentProcess >= 0.25f)
             {
                 processTutorialStep.Progress += _processingSpeed;
-                movedRight = true;
+                firstThresholdPassed = true;
             }
-            if (!movedLeft && currentProcess >= 0.5f)
+            if (!secondThresholdPassed && currentProcess >= 0.5f)
             {
                 processTutorialStep.Progress += _processingSpeed;
-                movedLeft = true;
+                secondThresholdPassed = true;
             }
-            if (!movedUp && currentProcess >= 0.75f)
+            if (!thirdThresholdPassed && currentProcess >= 0.75f)
             {
                 processTutorialStep.Progress += _processingSpeed;
-                movedUp = true;
+                thirdThresholdPassed = true;
             }
-            if (!movedDown && currentProcess >= 1f)
+            if (!fourthThresholdPassed && currentProcess >= 1f)
             {
                 processTutorialStep.Progress += _processingSpeed;
-                movedDown = true;
+                fourthThresholdPassed = true;
             }
         }
     }
