@@ -55,8 +55,7 @@ namespace FirstExperienceController
         public override void FinishEffect()
         {
             base.FinishEffect();
-            // Removes the mascot panel despite the method name.
-            FlushEndPanel();
+            FlushGremlinPanel();
         }
         #endregion
 
@@ -84,7 +83,7 @@ namespace FirstExperienceController
             tutorialUI.AddCustomPanel(gremlinPanel, -1f, -1f);
         }
 
-        private void FlushEndPanel()
+        private void FlushGremlinPanel()
         {
             tutorialUI.RemoveCustomPanel(gremlinPanel);
         }
