@@ -19,22 +19,22 @@ public class ExplosionDamage : MonoBehaviour
 
     // Damage falls off as 1/distance. With explosionDamage 100 at distance 2, a car takes 200 and
     // a character takes 50. Colliders closer than 1 unit take more than the base value.
-    Collider[] zombiemassive = Physics.OverlapSphere(transform.position, explosionRange);
+    Collider[] hitColliders = Physics.OverlapSphere(transform.position, explosionRange);
     List<Transform> damaged = new List<Transform>();
 
-    foreach (Collider zmB in zombiemassive)
+    foreach (Collider hitCollider in hitColliders)
     {
-      if (damaged.Contains(zmB.transform.root))
+      if (damaged.Contains(hitCollider.transform.root))
         continue;
-      damaged.Add(zmB.transform.root);
-      if (zmB.transform.root.GetComponent<CarLife>())
+      damaged.Add(hitCollider.transform.root);
+      if (hitCollider.transform.root.GetComponent<CarLife>())
       {
-        zmB.transform.root.GetComponent<CarLife>().TakeDamage(explosionDamage * 4.0f / Vector3.Distance(zmB.transform.position, transform.position), Source);
+        hitCollider.transform.root.GetComponent<CarLife>().TakeDamage(explosionDamage * 4.0f / Vector3.Distance(hitCollider.transform.position, transform.position), Source);
       }
 
-      if (zmB.transform.root.GetComponent<CharLife>())
+      if (hitCollider.transform.root.GetComponent<CharLife>())
       {
-        zmB.transform.root.GetComponent<CharLife>().TakeDamage(explosionDamage / Vector3.Distance(zmB.transform.position, transform.position), Source, 1, 0);
+        hitCollider.transform.root.GetComponent<CharLife>().TakeDamage(explosionDamage / Vector3.Distance(hitCollider.transform.position, transform.position), Source, 1, 0);
       }
     }
   }
