@@ -128,16 +128,16 @@ public class EventQuestBase : MonoBehaviour
     {
         if (_currentQuestItemNumber < _eventQuestItemList.Length)
         {
-            EventQuestItem _currentQuestItem = _eventQuestItemList[_currentQuestItemNumber];
+            EventQuestItem questItemPrefab = _eventQuestItemList[_currentQuestItemNumber];
             // Cutscene items start at once. Other items wait for the player: story quests through
             // the info panel, which calls StartQuest, and other quests after a start text is
             // shown.
-            if (_currentQuestItem.GetComponent<EQI_CutscenePlayer>() == null)
+            if (questItemPrefab.GetComponent<EQI_CutscenePlayer>() == null)
             {
-                _textStart = _currentQuestItem.StartText;
+                _textStart = questItemPrefab.StartText;
                 if (_storyQuest)
                 {
-                    EQI_BaseQuestAdapter adapter = _currentQuestItem.GetComponent<EQI_BaseQuestAdapter>();
+                    EQI_BaseQuestAdapter adapter = questItemPrefab.GetComponent<EQI_BaseQuestAdapter>();
                     GetComponent<StoryQuestInfo>().PrepareInfo(
                         adapter.NameText,
                         adapter.DescriptionText,
