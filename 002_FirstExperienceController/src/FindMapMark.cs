@@ -66,12 +66,12 @@ public class FindMapMark : MonoBehaviour
 
 		//Find mark by type and name
 		Dictionary<int,GTAGameObjectInfoUniversalMapMark> info = GTAGameObjectsInfoManager.GetAll<GTAGameObjectInfoUniversalMapMark>();
-		foreach(GTAGameObjectInfoUniversalMapMark mark in info.Values)
+		foreach(GTAGameObjectInfoUniversalMapMark markInfo in info.Values)
 		{
-			UniversalMapMarks markComponent = mark.UniversalMark;
+			UniversalMapMarks markComponent = markInfo.UniversalMark;
 			if(markComponent.KeyOfGameObjectInfo == key && markComponent.IsClickable == isClickable)
 			{
-				Mark = mark.UniversalMark;
+				Mark = markInfo.UniversalMark;
 				break;
 			}
 		}
@@ -88,8 +88,8 @@ public class FindMapMark : MonoBehaviour
 	{
 		if(info is GTAGameObjectInfoUniversalMapMark)
 		{
-			GTAGameObjectInfoUniversalMapMark mark = info as GTAGameObjectInfoUniversalMapMark;
-			UniversalMapMarks markComponent = mark.UniversalMark;
+			GTAGameObjectInfoUniversalMapMark markInfo = info as GTAGameObjectInfoUniversalMapMark;
+			UniversalMapMarks markComponent = markInfo.UniversalMark;
 			if(markComponent.KeyOfGameObjectInfo == key && markComponent.IsClickable == isClickable)
 			{
 				Mark = markComponent;
