@@ -37,10 +37,10 @@ namespace FirstExperienceController
             {
                 // The arrow is carried by the object tagged Player; without one, or without a
                 // target, no arrow spawns.
-                var obj = GameObject.FindGameObjectWithTag("Player");
-                if (obj != null)
+                var player = GameObject.FindGameObjectWithTag("Player");
+                if (player != null)
                 {
-                    arrowCarrier = obj.transform;
+                    arrowCarrier = player.transform;
                 }
             }
         }
