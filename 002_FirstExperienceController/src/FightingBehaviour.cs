@@ -13,7 +13,7 @@ public class FightingBehaviour : StateMachineBehaviour
 	{
 		attackIndexValue = animator.GetFloat(attackIndexParam);
 		// Cycles 0 to animationsCount-1 on each exit; with 3 animations values run 0, 1, 2, 0.
-		attackIndexValue = ((attackIndexValue < (float)(animationsCount - 1)) ? (attackIndexValue + 1f) : 0f);
+		attackIndexValue = ((attackIndexValue < animationsCount - 1) ? (attackIndexValue + 1f) : 0f);
 		animator.SetFloat(attackIndexParam, attackIndexValue);
 	}
 }
