@@ -28,15 +28,15 @@ public class FireBtnAutoImage : MonoBehaviour
 	{
 		if(_playerPersonal == null)
 		{
-			if((bool)GameObject.FindGameObjectWithTag("Player") 
-				&& (bool)GameObject.FindGameObjectWithTag("Player").GetComponent<GTAThirdPersonCharacter>() )
+			if(GameObject.FindGameObjectWithTag("Player") 
+				&& GameObject.FindGameObjectWithTag("Player").GetComponent<GTAThirdPersonCharacter>() )
 			{
 				_playerPersonal = GameObject.FindGameObjectWithTag("Player").GetComponent<GTAThirdPersonCharacter>();
 			}
 			return;
 		}
 
-		if( (bool)_playerPersonal.currentWeapon  && Condition() && _playerPersonal.isActiveAndEnabled)
+		if( _playerPersonal.currentWeapon  && Condition() && _playerPersonal.isActiveAndEnabled)
 		{
 			_btnImage.sprite = _fireIcon;
 		}else{
