@@ -106,14 +106,14 @@ public class FightingFX : MonoBehaviour
                 break;
         }
 
-        AudioSource hitAudio = new GameObject("UseConsumablesAudio").AddComponent<AudioSource>();
-        hitAudio.clip = _useConsumablesSound;
-        hitAudio.spatialBlend = 0.5f;
-        hitAudio.minDistance = 10f;
-        hitAudio.maxDistance = 30f;
-        hitAudio.volume = MSound.volume;
-        hitAudio.Play();
-        Destroy(hitAudio.gameObject, 3);
+        AudioSource useAudio = new GameObject("UseConsumablesAudio").AddComponent<AudioSource>();
+        useAudio.clip = _useConsumablesSound;
+        useAudio.spatialBlend = 0.5f;
+        useAudio.minDistance = 10f;
+        useAudio.maxDistance = 30f;
+        useAudio.volume = MSound.volume;
+        useAudio.Play();
+        Destroy(useAudio.gameObject, 3);
 
         // The sound plays even when no particle prefab is assigned.
         if (effectParticles != null)
