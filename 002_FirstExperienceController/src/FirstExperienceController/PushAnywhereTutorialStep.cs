@@ -33,13 +33,13 @@ namespace FirstExperienceController {
 
 		private void InitStep() {
 			for(int i = 0; i < buttonsToAllot.Count; i++) {
-				UIManagebleElement input = tutorialUI.AllotUIElement(buttonsToAllot[i]);
-				allotedElements.Add(input);
+				UIManagebleElement element = tutorialUI.AllotUIElement(buttonsToAllot[i]);
+				allotedElements.Add(element);
 				// With disableButtons set, the allotted copy's Image stops taking raycasts, so a
 				// tap on it reaches no button and only ends the step.
-				if (disableButtons && input.GetComponent<Image>() != null) {
-					input.GetComponent<Image>().raycastTarget = false;
-					disableRaycastImages.Add(input.GetComponent<Image>());
+				if (disableButtons && element.GetComponent<Image>() != null) {
+					element.GetComponent<Image>().raycastTarget = false;
+					disableRaycastImages.Add(element.GetComponent<Image>());
 				}
 			}
 		}
