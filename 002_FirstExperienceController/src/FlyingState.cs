@@ -256,11 +256,11 @@ public class FlyingState : AbstractState
         // Both the surface align and the ground check cast from one unit above the character down,
         // reach distanceToTheSurface plus 1, and subtract that 1 again. A miss counts as 100,
         // which is far away.
-        int ignoreLayerMask = LayerMask.GetMask("Default", "Vehicles");
+        int groundMask = LayerMask.GetMask("Default", "Vehicles");
 
         RaycastHit hit = new RaycastHit();
         float distance = 0f;
-        if (Physics.Raycast(character.transform.position + Vector3.up, Vector3.down, out hit, distanceToTheSurface + 1f, ignoreLayerMask))
+        if (Physics.Raycast(character.transform.position + Vector3.up, Vector3.down, out hit, distanceToTheSurface + 1f, groundMask))
         {
             distance = hit.distance - 1f;
         }
@@ -292,11 +292,11 @@ public class FlyingState : AbstractState
     {
         bool isGroundedTemp = false;
 
-        int ignoreLayerMask = LayerMask.GetMask("Default", "Vehicles");
+        int groundMask = LayerMask.GetMask("Default", "Vehicles");
 
         RaycastHit hit = new RaycastHit();
         float distance = 0f;
-        if (Physics.Raycast(character.transform.position + Vector3.up, Vector3.down, out hit, distanceToTheSurface + 1f, ignoreLayerMask))
+        if (Physics.Raycast(character.transform.position + Vector3.up, Vector3.down, out hit, distanceToTheSurface + 1f, groundMask))
         {
             distance = hit.distance - 1f;
         }
