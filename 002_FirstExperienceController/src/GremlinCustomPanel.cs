@@ -50,7 +50,7 @@ public class GremlinCustomPanel : MonoBehaviour
     public static RectTransform ShowGremlinPanel(string panelName, string[] mainTexts, string startButtonText, UnityEngine.Events.UnityAction OnStart, Transform parent, GremlinEmotion emotion, UnityEngine.Events.UnityAction OnSkip, bool skipIsAvailable = false)
     {
         RectTransform prefab = Resources.Load<RectTransform>(gremlinPanelName);
-        RectTransform retObject = Instantiate<RectTransform>(prefab, parent, false) as RectTransform;
+        RectTransform retObject = Instantiate<RectTransform>(prefab, parent, false);
         GremlinCustomPanel itemParent = retObject.GetComponent<GremlinCustomPanel>();
 
         itemParent.GetComponent<RectTransform>().localScale = Vector3.one;

@@ -183,7 +183,7 @@ public class MagicAttack : RangedWeapon {
     }
 
     private MagicBall CreateMagicBall(Vector3 pointCreate) {
-		MagicBall magicBall = (Instantiate(prefabBall) as GameObject).GetComponent<MagicBall>();
+		MagicBall magicBall = Instantiate(prefabBall).GetComponent<MagicBall>();
         magicBall.transform.position = pointCreate;
         return magicBall;
     }

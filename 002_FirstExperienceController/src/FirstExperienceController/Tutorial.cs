@@ -63,7 +63,7 @@ namespace FirstExperienceController {
 
 		private void CreateTutorialUI() {
 			TutorialUI pref = Resources.Load<TutorialUI>(shortTutorialUIName);
-			tutorialUI = Instantiate(pref) as TutorialUI;
+			tutorialUI = Instantiate(pref);
 		}
 
 		private void PrepareSteps() {
