@@ -35,9 +35,6 @@ public class ItemInventory : MonoBehaviour
     [SerializeField]
     private ItemInventory.TypeAction currentTypeAction;
 
-    /// <summary>
-    /// Declared but never read in the shown code.
-    /// </summary>
     private const string _predicateKeyPlayerPrefs = "character_main_item_inventory_";
 
     public string Name
