@@ -30,7 +30,7 @@ namespace ManagerGameProgress
         const string stageName = "PointNextStage";
         [SerializeField]
         GameObject[] prefabs;
-        CustomYieldInstruction _waitFor_1Seconds;
+        CustomYieldInstruction _waitFor3Seconds;
         Coroutine coroutine;
         bool prefabsAdded;
         GameObject _goArrow;
@@ -90,8 +90,7 @@ namespace ManagerGameProgress
 		
         void Awake()
         {
-            // Despite the field name the wait is 3 real-time seconds.
-            _waitFor_1Seconds =  new WaitForSecondsRealtime(3);
+            _waitFor3Seconds =  new WaitForSecondsRealtime(3);
         }
 
         // Use this for initialization
@@ -223,7 +222,7 @@ namespace ManagerGameProgress
             while (goPlayer == null)
             {
                 goPlayer = GameObject.FindGameObjectWithTag("Player");
-                yield return _waitFor_1Seconds;
+                yield return _waitFor3Seconds;
             }
             foreach (var prefab in prefabs) {
                 Instantiate(prefab, transform);
