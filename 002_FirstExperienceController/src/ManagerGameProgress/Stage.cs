@@ -50,7 +50,7 @@ namespace ManagerGameProgress
                     Vector3 position = base.transform.position + randomVector;
                     Ray ray = new Ray(position, Vector3.down * 100);
                     RaycastHit hit;
-                    var hitpoint = Physics.Raycast(ray, out hit);
+                    Physics.Raycast(ray, out hit);
                     if (hit.collider == null)
                     {
                         var go = (_managerCharacters.Spawn(levelData[i].characterType, position)).GetComponent<SpawnPointNPCAsset>();
