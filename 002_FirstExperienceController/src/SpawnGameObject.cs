@@ -11,7 +11,7 @@ public class SpawnGameObject : MonoBehaviour {
 	#region Unity Callback Methods
 	void OnEnable(){
 		// Each enable makes a new copy; a paired disable removes the previous one first.
-		spawnedGameObject = Instantiate (gameObjectToSpawn) as Transform;
+		spawnedGameObject = Instantiate (gameObjectToSpawn);
 	}
 
 	void OnDisable(){
