@@ -37,7 +37,7 @@ public class ShowMoney : MonoBehaviour
 
     private void OnGoldChangeEvent()
     {
-        if ((bool)this._moneyText)
+        if (this._moneyText)
         {
             this._moneyText.text = AchievementsManager.CurrentGold.ToString();
         }
