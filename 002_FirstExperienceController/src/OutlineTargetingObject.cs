@@ -47,19 +47,19 @@ public class OutlineTargetingObject : MonoBehaviour
         }
 	}
 
-    void ActivateOutline(Transform obj)
+    void ActivateOutline(Transform target)
     {
         if (_outlinedObj == null)
         {
-            InitOutline(obj);
+            InitOutline(target);
         }
         else
         {
             // A different target restores the old one before outlining the new one.
-            if (_outlinedObj.GetInstanceID() != obj.GetInstanceID())
+            if (_outlinedObj.GetInstanceID() != target.GetInstanceID())
             {
                 DeactivateOutline();
-                InitOutline(obj);
+                InitOutline(target);
             }
         }
     }
@@ -74,7 +74,7 @@ public class OutlineTargetingObject : MonoBehaviour
 		_outlinedMeshesList.Clear ();
 	}
 
-    void InitOutline(Transform obj)
+    void InitOutline(Transform target)
     {
 		// The original shared materials are stored before they are replaced so they can be put
 		// back. The copies made for the last target, whose renderers may be gone with it, go first.
@@ -82,8 +82,8 @@ public class OutlineTargetingObject : MonoBehaviour
 			Destroy (outlineMaterial);
 		_outlineMaterials.Clear ();
 		_outlinedMeshesList.Clear ();
-		_outlinedObj = obj;
-		foreach (Renderer rend in obj.GetComponentsInChildren<Renderer>()) {
+		_outlinedObj = target;
+		foreach (Renderer rend in target.GetComponentsInChildren<Renderer>()) {
 			_outlinedMeshesList.Add (new OutlinedMeshes (rend, rend.sharedMaterial));
 			// The shared outline material's texture is overwritten per renderer and then copied,
 			// so each copy keeps that renderer's texture.
