@@ -153,10 +153,10 @@ public class SimonGame : MonoBehaviour
         {
             foreach (Transform t in _lastButtons)
             {
-                Button b = t.GetComponent<Button>();
+                Button button = t.GetComponent<Button>();
 
-                if (b)
-                    b.onClick.RemoveAllListeners();
+                if (button)
+                    button.onClick.RemoveAllListeners();
             }
         }
     }
