@@ -73,10 +73,10 @@ public class MarkOnSceneGenerator : MonoBehaviour
         // height.
         if (anim != null && anim.isHuman)
         {
-            Transform t1 = anim.GetBoneTransform(HumanBodyBones.Hips);
-            Transform t2 = anim.GetBoneTransform(HumanBodyBones.Head);
+            Transform hips = anim.GetBoneTransform(HumanBodyBones.Hips);
+            Transform head = anim.GetBoneTransform(HumanBodyBones.Head);
 
-            float height = Vector3.Distance(t1.position, t2.position);
+            float height = Vector3.Distance(hips.position, head.position);
 
             prefub.GetComponent<ArrowAnimation>().targetGoal = anim.GetBoneTransform(HumanBodyBones.Hips);
             prefub.GetComponent<ArrowAnimation>().height = height + 1.5f;
