@@ -38,9 +38,9 @@ public class StoryQuestEpisodeActionPart : MonoBehaviour
     }
     
     
-    protected void ActionStarting(EpisodeTypeEnum result)
+    protected void ActionStarting(EpisodeTypeEnum episodeType)
     {
-        switch (result)
+        switch (episodeType)
         {
             case EpisodeTypeEnum.None:
                 break;
