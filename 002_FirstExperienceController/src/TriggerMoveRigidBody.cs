@@ -29,7 +29,7 @@ public class TriggerMoveRigidBody : MonoBehaviour
 	}
 
 	void Update(){
-		var dict = new List<Rigidbody>();
+		var toRemove = new List<Rigidbody>();
 		foreach( var r in _bodys.Keys){
 			Collider c;
 			if( _bodys.TryGetValue(r, out c) )
@@ -38,18 +38,18 @@ public class TriggerMoveRigidBody : MonoBehaviour
 				// waits until after the loop, because changing a dictionary while it is enumerated
 				// throws.
 				if(!r || !c || !c.enabled){
-					dict.Add(r);
+					toRemove.Add(r);
 					continue;
 				}
 				// Velocity is cleared so the body moves only by the platform offset.
 				r.velocity = Vector3.zero;
 				r.transform.position += transform.position - _prevPosition;
 			}else{
-				dict.Add(r);
+				toRemove.Add(r);
 			}
 		}
 
-		foreach( var k in dict){
+		foreach( var k in toRemove){
 			_bodys.Remove(k);
 		}
 		_prevPosition = transform.position;
