@@ -38,8 +38,8 @@ public class TakeGunBtnImageSwitcher : MonoBehaviour
 		// Once the player is found, a poll does nothing further.
 		if(_playerPersonal == null)
 		{
-			if((bool)GameObject.FindGameObjectWithTag("Player") 
-				&& (bool)GameObject.FindGameObjectWithTag("Player").GetComponent<GTAThirdPersonCharacter>() )
+			if(GameObject.FindGameObjectWithTag("Player") 
+				&& GameObject.FindGameObjectWithTag("Player").GetComponent<GTAThirdPersonCharacter>() )
 			{
 				_playerPersonal = GameObject.FindGameObjectWithTag("Player").GetComponent<GTAThirdPersonCharacter>();
 			}

@@ -48,8 +48,8 @@ public class TargetImage : MonoBehaviour
 		// subscription is made once, on the first find.
 		if(_playerPersonal == null)
 		{
-			if((bool)GameObject.FindGameObjectWithTag("Player") 
-				&& (bool)GameObject.FindGameObjectWithTag("Player").GetComponent<GTAThirdPersonCharacter>())
+			if(GameObject.FindGameObjectWithTag("Player") 
+				&& GameObject.FindGameObjectWithTag("Player").GetComponent<GTAThirdPersonCharacter>())
 			{
 				_playerPersonal = GameObject.FindGameObjectWithTag("Player").GetComponent<GTAThirdPersonCharacter>();
 				_playerPersonal.charManualLateUpdateEvent+=ManualLateUpdate;
@@ -58,7 +58,7 @@ public class TargetImage : MonoBehaviour
 			return;
 		}
 
-		if( (bool)_playerPersonal.currentWeapon && _playerPersonal.currentWeapon is RangedWeapon 
+		if( _playerPersonal.currentWeapon && _playerPersonal.currentWeapon is RangedWeapon 
 			&& _playerPersonal.isActiveAndEnabled)
 		{
 			_isAimModeOn = true;

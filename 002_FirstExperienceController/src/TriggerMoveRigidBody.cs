@@ -17,13 +17,13 @@ public class TriggerMoveRigidBody : MonoBehaviour
 
 	void OnTriggerEnter(Collider c){	
 
-		if( (bool)c.GetComponent<Rigidbody>() ){
+		if( c.GetComponent<Rigidbody>() ){
 			// A body entering again without leaving, as with a second collider on it, keeps one entry.
 			_bodys[c.GetComponent<Rigidbody>()] = c;
 		}
 	}
 	void OnTriggerExit(Collider c){
-		if( (bool)c.GetComponent<Rigidbody>() ){
+		if( c.GetComponent<Rigidbody>() ){
 			_bodys.Remove(c.GetComponent<Rigidbody>());
 		}
 	}
