@@ -157,7 +157,7 @@ public class TitlePanelCharacterPanel : MonoBehaviour
         // to 30 (to even) while 61 / 2 is 30, so with 61 characters the second half is 30
         // characters starting at index 30.
         string firstString = message.Substring(0, message.Length / 2);
-        string secondString = message.Substring(message.Length / 2, Mathf.RoundToInt((float)message.Length / (float)2));
+        string secondString = message.Substring(message.Length / 2, Mathf.RoundToInt((float)message.Length / 2));
         int firstIndex = firstString.LastIndexOf(spliter);
         // LastIndexOf returns -1 when there is no space, making firstDist length + 1, so the break
         // then falls after the middle.

@@ -142,7 +142,7 @@ public class TitlePanelCharacterPanelButton : MonoBehaviour
     {
         char spliter = ' ';
         string firstString = message.Substring(0, message.Length / 2);
-        string secondString = message.Substring(message.Length / 2, Mathf.RoundToInt((float)message.Length / (float)2));
+        string secondString = message.Substring(message.Length / 2, Mathf.RoundToInt((float)message.Length / 2));
         int firstIndex = firstString.LastIndexOf(spliter);
         // With no space, LastIndexOf gives -1, so firstDist becomes length + 1.
         int firstDist = firstString.Length - firstString.LastIndexOf(spliter);
