@@ -75,47 +75,47 @@ public class TitlePanelCharacterPanelButton : MonoBehaviour
 	/// </summary>
 	private void SetTitlePosition(RectTransform titleTarget, TitlePosition titlePosition)
 	{ 
-		var targetTransform = panelImage.GetComponent<RectTransform>(); 
+		var panelTransform = panelImage.GetComponent<RectTransform>(); 
 		switch (titlePosition)
 		{
 		case TitlePosition.inside:
-			targetTransform.sizeDelta = titleTarget.sizeDelta;
-			targetTransform.anchorMax = titleTarget.anchorMax;
-			targetTransform.anchorMin = titleTarget.anchorMin;
-			targetTransform.anchoredPosition = titleTarget.anchoredPosition;
+			panelTransform.sizeDelta = titleTarget.sizeDelta;
+			panelTransform.anchorMax = titleTarget.anchorMax;
+			panelTransform.anchorMin = titleTarget.anchorMin;
+			panelTransform.anchoredPosition = titleTarget.anchoredPosition;
 			break;
 		case TitlePosition.upper:
-			targetTransform.anchorMax = titleTarget.anchorMax;
-			targetTransform.anchorMin = titleTarget.anchorMin;
-			targetTransform.sizeDelta = titleTarget.sizeDelta;
+			panelTransform.anchorMax = titleTarget.anchorMax;
+			panelTransform.anchorMin = titleTarget.anchorMin;
+			panelTransform.sizeDelta = titleTarget.sizeDelta;
 			// Example: target height 40 and panel height 60 give an upward shift of 50.
-			targetTransform.anchoredPosition = titleTarget.anchoredPosition + new Vector2(0f, (titleTarget.rect.height + targetTransform.rect.height)/2);
+			panelTransform.anchoredPosition = titleTarget.anchoredPosition + new Vector2(0f, (titleTarget.rect.height + panelTransform.rect.height)/2);
 			break;
 		case TitlePosition.lower:
-			targetTransform.anchorMax = titleTarget.anchorMax;
-			targetTransform.anchorMin = titleTarget.anchorMin;
-			targetTransform.sizeDelta = titleTarget.sizeDelta;
-			targetTransform.anchoredPosition = titleTarget.anchoredPosition - new Vector2(0f, (titleTarget.rect.height + targetTransform.rect.height)/2);
+			panelTransform.anchorMax = titleTarget.anchorMax;
+			panelTransform.anchorMin = titleTarget.anchorMin;
+			panelTransform.sizeDelta = titleTarget.sizeDelta;
+			panelTransform.anchoredPosition = titleTarget.anchoredPosition - new Vector2(0f, (titleTarget.rect.height + panelTransform.rect.height)/2);
 			break;
 		case TitlePosition.left: 
 			var sizeDeltaY = titleTarget.sizeDelta.y; 
-			targetTransform.sizeDelta = new Vector2(targetTransform.sizeDelta.x, sizeDeltaY);
-			targetTransform.anchorMax = titleTarget.anchorMax;
-			targetTransform.anchorMin = titleTarget.anchorMin;
-			targetTransform.anchoredPosition = titleTarget.anchoredPosition - new Vector2((titleTarget.rect.width + targetTransform.rect.width)/2, 0f);
+			panelTransform.sizeDelta = new Vector2(panelTransform.sizeDelta.x, sizeDeltaY);
+			panelTransform.anchorMax = titleTarget.anchorMax;
+			panelTransform.anchorMin = titleTarget.anchorMin;
+			panelTransform.anchoredPosition = titleTarget.anchoredPosition - new Vector2((titleTarget.rect.width + panelTransform.rect.width)/2, 0f);
 			break;
 		case TitlePosition.right: 
 			sizeDeltaY = titleTarget.sizeDelta.y;
-			targetTransform.sizeDelta = new Vector2(targetTransform.sizeDelta.x, sizeDeltaY);
-			targetTransform.anchorMax = titleTarget.anchorMax;
-			targetTransform.anchorMin = titleTarget.anchorMin;
-			targetTransform.anchoredPosition = titleTarget.anchoredPosition + new Vector2((titleTarget.rect.width + targetTransform.rect.width)/2, 0f);
+			panelTransform.sizeDelta = new Vector2(panelTransform.sizeDelta.x, sizeDeltaY);
+			panelTransform.anchorMax = titleTarget.anchorMax;
+			panelTransform.anchorMin = titleTarget.anchorMin;
+			panelTransform.anchoredPosition = titleTarget.anchoredPosition + new Vector2((titleTarget.rect.width + panelTransform.rect.width)/2, 0f);
 			break;
 		default:
 			break;
 		} 
 		// Stored as the base position for the arrow offset in UpdateArrowAndPanelColor.
-		titleLocalPosition = targetTransform.localPosition;
+		titleLocalPosition = panelTransform.localPosition;
 	}
 
     private void ApplyTitleSizeByText(string message)
