@@ -27,10 +27,10 @@ public class TitlePanel : MonoBehaviour {
     /// </summary>
     public static RectTransform SetTitled(RectTransform titleContainer, RectTransform titleTarget, string titleMessage, TitlePosition titlePositioning)
     {
-        var tempLink = Resources.Load<TitlePanel>(titlePanelName);
-        var tempObj = Instantiate(tempLink, titleTarget.position, Quaternion.identity, titleContainer);
-        var rt = tempObj.GetComponent<RectTransform>();
-        tempObj.TuneTitle(titleTarget, titleMessage, titlePositioning);
+        var prefab = Resources.Load<TitlePanel>(titlePanelName);
+        var panel = Instantiate(prefab, titleTarget.position, Quaternion.identity, titleContainer);
+        var rt = panel.GetComponent<RectTransform>();
+        panel.TuneTitle(titleTarget, titleMessage, titlePositioning);
 
         return rt;
     }
