@@ -122,13 +122,13 @@ public class StoryQuestUI : MonoBehaviour {
     }
 
     string name = _currenQuestInfo.BaseName;
-    string desr;
+    string description;
     if (questFromSenpai)
-      desr = _currenQuestInfo.BaseDescriptionFromSenpai;
+      description = _currenQuestInfo.BaseDescriptionFromSenpai;
     else
-      desr = _currenQuestInfo.BaseDescription;
+      description = _currenQuestInfo.BaseDescription;
     
-    _currenDialogWindow.PrepareInfoPanel(name, desr, senpaiAvatar);
+    _currenDialogWindow.PrepareInfoPanel(name, description, senpaiAvatar);
 
     // The caller's callback is subscribed before HidePanel, so it runs while the window still
     // exists and play is still paused.
