@@ -11,8 +11,8 @@ public class StoryQuestUI : MonoBehaviour {
 
   [SerializeField]
   private StoryQuestDialogWindow _currenVictoryDialogWindow;
-  private const string sTamplate1 = "{0} : {1}";
-  private const string sTamplate2 = "00";
+  private const string timerFormat = "{0} : {1}";
+  private const string twoDigitsFormat = "00";
   private int _lastMinuts = 0;
   private int _lastSeconds = 0;
   [SerializeField]
@@ -71,7 +71,7 @@ public class StoryQuestUI : MonoBehaviour {
       // The text is rebuilt only when the value changes, which avoids a new string every frame.
       // For example, 125 seconds shows as "02 : 05".
       if (isNotEqual) {
-        _textTimer.text = string.Format (sTamplate1, timer.Minutes.ToString (sTamplate2), timer.Seconds.ToString (sTamplate2));
+        _textTimer.text = string.Format (timerFormat, timer.Minutes.ToString (twoDigitsFormat), timer.Seconds.ToString (twoDigitsFormat));
       }
     }
   }
