@@ -59,7 +59,7 @@ public class StoryQuestUI : MonoBehaviour {
     if (_textTimer.gameObject.activeSelf) {
       // The timer reads the current quest adapter every frame while it is visible, so a current
       // quest must exist then.
-      TimeSpan timer = TimeSpan.FromSeconds ((float)EventQuestSystem.Instance.CurrentBaseEventQuest.CurrentQuestItem.GetComponent<EQI_BaseQuestAdapter>().BaseQuestTimer);
+      TimeSpan timer = TimeSpan.FromSeconds (EventQuestSystem.Instance.CurrentBaseEventQuest.CurrentQuestItem.GetComponent<EQI_BaseQuestAdapter>().BaseQuestTimer);
       bool isNotEqual = false;
       if (_lastMinuts != timer.Minutes) {
         _lastMinuts = timer.Minutes;
