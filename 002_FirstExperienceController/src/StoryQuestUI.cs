@@ -93,8 +93,7 @@ public class StoryQuestUI : MonoBehaviour {
 
   public void PrepareButton(string nameForButton, string additionalText)
   {
-    string t = XLocalization.Get (nameForButton);
-    _textButtonQuest.text = t + " " + additionalText;
+    _textButtonQuest.text = XLocalization.Get (nameForButton) + " " + additionalText;
   }
 
   /// <summary>
