@@ -70,10 +70,10 @@ public class WindowEndLevel : MonoBehaviour {
     }
     public void NewLevel(int level)
     {
-        string s = XLocalization.Get(_idLevelComplite);
+        string text = XLocalization.Get(_idLevelComplite);
         string value = _managerGameProgress.Level.ToString();
         // Every "X" in the localized text is replaced with the progress level; the level parameter
         // is ignored.
-        _textLevelComplete.text = s.Replace("X", value);
+        _textLevelComplete.text = text.Replace("X", value);
     }
 }
