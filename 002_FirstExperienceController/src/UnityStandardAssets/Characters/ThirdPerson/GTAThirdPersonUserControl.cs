@@ -50,7 +50,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
         private int groundMask = -1;
         TargetableObject _aimAutoTarget;
         float interval = 1f;
-        float t1;
+        float lastPosTimer;
         Vector3 last_pos;
 
         float _aimAutoNextSearchTime;
@@ -209,10 +209,10 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
                 // Samples the position once per interval (1 second) into last_pos; OnEnable resets
                 // it to zero.
-                t1 += Time.deltaTime;
-                if (t1 > interval)
+                lastPosTimer += Time.deltaTime;
+                if (lastPosTimer > interval)
                 {
-                    t1 = 0;
+                    lastPosTimer = 0;
                     last_pos = transform.position;
                 }
 
