@@ -652,9 +652,9 @@ namespace UnityStandardAssets.Characters.ThirdPerson
         /// Returns true when the target is not usable: blocked, behind, closer than 2, beyond 150
         /// units, or outside the forward cone (normalized z of 0.8 or less).
         /// </summary>
-        bool AimAutoCheckWalls(Transform targetPosition)
+        bool AimAutoCheckWalls(Transform target)
         {
-            Vector3 pos = transform.InverseTransformPoint(targetPosition.position);
+            Vector3 pos = transform.InverseTransformPoint(target.position);
 			if (pos.z > 2f && pos.z < 150) {
 				if (pos.normalized.z > _aimAutoNormalZLimit) {
 					// The ray skips 2 units at the player's end and stops 3 units short of its
