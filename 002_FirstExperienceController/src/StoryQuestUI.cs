@@ -11,8 +11,8 @@ public class StoryQuestUI : MonoBehaviour {
 
   [SerializeField]
   private StoryQuestDialogWindow _currenVictoryDialogWindow;
-  private const string sTamplate1 = "{0} : {1}";
-  private const string sTamplate2 = "00";
+  private const string timerFormat = "{0} : {1}";
+  private const string twoDigitsFormat = "00";
   private int _lastMinuts = 0;
   private int _lastSeconds = 0;
   [SerializeField]
@@ -59,7 +59,7 @@ public class StoryQuestUI : MonoBehaviour {
     if (_textTimer.gameObject.activeSelf) {
       // The timer reads the current quest adapter every frame while it is visible, so a current
       // quest must exist then.
-      TimeSpan timer = TimeSpan.FromSeconds ((float)EventQuestSystem.Instance.CurrentBaseEventQuest.CurrentQuestItem.GetComponent<EQI_BaseQuestAdapter>().BaseQuestTimer);
+      TimeSpan timer = TimeSpan.FromSeconds (EventQuestSystem.Instance.CurrentBaseEventQuest.CurrentQuestItem.GetComponent<EQI_BaseQuestAdapter>().BaseQuestTimer);
       bool isNotEqual = false;
       if (_lastMinuts != timer.Minutes) {
         _lastMinuts = timer.Minutes;
@@ -71,7 +71,7 @@ public class StoryQuestUI : MonoBehaviour {
       // The text is rebuilt only when the value changes, which avoids a new string every frame.
       // For example, 125 seconds shows as "02 : 05".
       if (isNotEqual) {
-        _textTimer.text = string.Format (sTamplate1, timer.Minutes.ToString (sTamplate2), timer.Seconds.ToString (sTamplate2));
+        _textTimer.text = string.Format (timerFormat, timer.Minutes.ToString (twoDigitsFormat), timer.Seconds.ToString (twoDigitsFormat));
       }
     }
   }
@@ -93,8 +93,7 @@ public class StoryQuestUI : MonoBehaviour {
 
   public void PrepareButton(string nameForButton, string additionalText)
   {
-    string t = XLocalization.Get (nameForButton);
-    _textButtonQuest.text = t + " " + additionalText;
+    _textButtonQuest.text = XLocalization.Get (nameForButton) + " " + additionalText;
   }
 
   /// <summary>
@@ -122,13 +121,13 @@ public class StoryQuestUI : MonoBehaviour {
     }
 
     string name = _currenQuestInfo.BaseName;
-    string desr;
+    string description;
     if (questFromSenpai)
-      desr = _currenQuestInfo.BaseDescriptionFromSenpai;
+      description = _currenQuestInfo.BaseDescriptionFromSenpai;
     else
-      desr = _currenQuestInfo.BaseDescription;
+      description = _currenQuestInfo.BaseDescription;
     
-    _currenDialogWindow.PrepareInfoPanel(name, desr, senpaiAvatar);
+    _currenDialogWindow.PrepareInfoPanel(name, description, senpaiAvatar);
 
     // The caller's callback is subscribed before HidePanel, so it runs while the window still
     // exists and play is still paused.

@@ -17,19 +17,19 @@ public class TriggerMoveRigidBody : MonoBehaviour
 
 	void OnTriggerEnter(Collider c){	
 
-		if( (bool)c.GetComponent<Rigidbody>() ){
+		if( c.GetComponent<Rigidbody>() ){
 			// A body entering again without leaving, as with a second collider on it, keeps one entry.
 			_bodys[c.GetComponent<Rigidbody>()] = c;
 		}
 	}
 	void OnTriggerExit(Collider c){
-		if( (bool)c.GetComponent<Rigidbody>() ){
+		if( c.GetComponent<Rigidbody>() ){
 			_bodys.Remove(c.GetComponent<Rigidbody>());
 		}
 	}
 
 	void Update(){
-		var dict = new List<Rigidbody>();
+		var toRemove = new List<Rigidbody>();
 		foreach( var r in _bodys.Keys){
 			Collider c;
 			if( _bodys.TryGetValue(r, out c) )
@@ -38,18 +38,18 @@ public class TriggerMoveRigidBody : MonoBehaviour
 				// waits until after the loop, because changing a dictionary while it is enumerated
 				// throws.
 				if(!r || !c || !c.enabled){
-					dict.Add(r);
+					toRemove.Add(r);
 					continue;
 				}
 				// Velocity is cleared so the body moves only by the platform offset.
 				r.velocity = Vector3.zero;
 				r.transform.position += transform.position - _prevPosition;
 			}else{
-				dict.Add(r);
+				toRemove.Add(r);
 			}
 		}
 
-		foreach( var k in dict){
+		foreach( var k in toRemove){
 			_bodys.Remove(k);
 		}
 		_prevPosition = transform.position;

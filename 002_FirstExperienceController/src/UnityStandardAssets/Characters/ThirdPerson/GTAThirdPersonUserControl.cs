@@ -50,7 +50,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
         private int groundMask = -1;
         TargetableObject _aimAutoTarget;
         float interval = 1f;
-        float t1;
+        float lastPosTimer;
         Vector3 last_pos;
 
         float _aimAutoNextSearchTime;
@@ -209,10 +209,10 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
                 // Samples the position once per interval (1 second) into last_pos; OnEnable resets
                 // it to zero.
-                t1 += Time.deltaTime;
-                if (t1 > interval)
+                lastPosTimer += Time.deltaTime;
+                if (lastPosTimer > interval)
                 {
-                    t1 = 0;
+                    lastPosTimer = 0;
                     last_pos = transform.position;
                 }
 
@@ -652,9 +652,9 @@ namespace UnityStandardAssets.Characters.ThirdPerson
         /// Returns true when the target is not usable: blocked, behind, closer than 2, beyond 150
         /// units, or outside the forward cone (normalized z of 0.8 or less).
         /// </summary>
-        bool AimAutoCheckWalls(Transform targetPosition)
+        bool AimAutoCheckWalls(Transform target)
         {
-            Vector3 pos = transform.InverseTransformPoint(targetPosition.position);
+            Vector3 pos = transform.InverseTransformPoint(target.position);
 			if (pos.z > 2f && pos.z < 150) {
 				if (pos.normalized.z > _aimAutoNormalZLimit) {
 					// The ray skips 2 units at the player's end and stops 3 units short of its
