@@ -95,9 +95,8 @@ public class ControllerItemHotSlots : MonoBehaviour
     }
 
     /// <summary>
-    /// Tests stock and rewarded-ad readiness. With stock
-    /// above zero it returns true without asking the ad manager; with zero stock it also swaps the
-    /// slot sprite as a side effect.
+    /// Tests stock and rewarded-ad readiness. With stock above zero it returns true without asking
+    /// the ad manager; with zero stock it also swaps the slot sprite as a side effect.
     /// </summary>
     private bool CheckStockOrRewardedVideo()
     {
